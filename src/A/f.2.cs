@@ -1,0 +1,34 @@
+using BansheeGz.BGDatabase;
+using BansheeGz.BGDatabase.Editor;
+using UnityEngine;
+using va;
+
+namespace A
+{
+	internal class MetaSelector : d<BGMetaEntity>
+	{
+		private static string GetName(BGMetaEntity meta)
+		{
+			if (meta != null)
+			{
+				return meta.Name;
+			}
+			return apa.cC();
+		}
+
+		public override void Gui()
+		{
+			using (BGUsingEditor.DisableGUI(this.Selected == null))
+			{
+				if (GUILayout.Button(apa.HR(), BGStyle.Button, new GUILayoutOption[0]))
+				{
+					this.Selected = null;
+				}
+			}
+			this.filter.Gui();
+			base.Gui();
+		}
+
+		private readonly FilterField<BGMetaEntity> filter;
+	}
+}

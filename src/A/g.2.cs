@@ -1,0 +1,34 @@
+using BansheeGz.BGDatabase;
+using BansheeGz.BGDatabase.Editor;
+using UnityEngine;
+using va;
+
+namespace A
+{
+	internal class ViewSelector : d<BGMetaView>
+	{
+		private static string GetName(BGMetaView view)
+		{
+			if (view != null)
+			{
+				return view.Name;
+			}
+			return apa.cC();
+		}
+
+		public override void Gui()
+		{
+			using (BGUsingEditor.DisableGUI(this.Selected == null))
+			{
+				if (GUILayout.Button(apa.HR(), BGStyle.Button, new GUILayoutOption[0]))
+				{
+					this.Selected = null;
+				}
+			}
+			this.filter.Gui();
+			base.Gui();
+		}
+
+		private readonly FilterField<BGMetaView> filter;
+	}
+}

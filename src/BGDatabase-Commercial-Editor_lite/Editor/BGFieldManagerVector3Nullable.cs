@@ -1,0 +1,16 @@
+using BansheeGz.BGDatabase;
+using UnityEngine;
+
+namespace BansheeGz.BGDatabase.Editor
+{
+    /// <summary>
+    /// Editor for BGFieldVector3Nullable
+    /// </summary>
+    public class BGFieldManagerVector3Nullable :BGFieldManagerNullableA<Vector3>
+    {
+        protected override Vector3 Edit(Vector3 value, BGFieldViewContext fieldContext)
+        {
+            return BGFieldManagerVector3.Show(value, fieldContext);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using BansheeGz.BGDatabase;
+
+// ReSharper disable ArrangeMethodOrOperatorBody
+
+
+namespace BansheeGz.BGDatabase.Editor
+{
+    public class BGFieldManagerEnumList : BGFieldManagerEnumListA<int>
+    {
+        
+    }
+}

@@ -1,0 +1,10 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    public interface BGEntitiesColumnI
+    {
+        /// <summary>
+        /// Column id
+        /// </summary>
+        string ColumnId { get; }
+    }
+}

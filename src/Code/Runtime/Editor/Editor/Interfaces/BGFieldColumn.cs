@@ -1,0 +1,7 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    public interface BGFieldColumnI
+    {
+        BGField Field { get; }
+    }
+}

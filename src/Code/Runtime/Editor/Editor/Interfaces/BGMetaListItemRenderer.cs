@@ -1,0 +1,13 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    /// <summary>
+    /// I am called to render meta list item.
+    /// </summary>
+    public interface BGMetaListItemRendererI
+    {
+        /// <summary>
+        /// I am called to render meta list item title
+        /// </summary>
+        void RenderItem(BGMetaListItemRendererContext context);
+    }
+}

@@ -1,0 +1,6 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    public class BGSpriteEditorNoProtocol : BGSpriteEditor
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    public enum BGGuiSkin { Light, Dark }
+}

@@ -1,0 +1,11 @@
+using BansheeGz.BGDatabase;
+using UnityEditor.Experimental.GraphView;
+
+namespace BansheeGz.BGDatabase.Editor
+{
+    public class BGCalcEdgeView : Edge
+    {
+    }
+
+    
+}

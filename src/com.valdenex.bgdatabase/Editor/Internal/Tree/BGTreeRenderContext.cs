@@ -1,0 +1,7 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    public class BGTreeRenderContext
+    {
+        public int CurrentRow;
+    }
+}
