@@ -5,6 +5,241 @@ namespace va
 [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 internal partial class apa
 {
+  public static string pO()
+  {
+    return apa.gte[1640] ?? apa.gtf(1640, 48175, 4);
+  }
+
+  public static string QJ()
+  {
+    return apa.gte[1682] ?? apa.gtf(1682, 49609, 3);
+  }
+
+  public static string QP()
+  {
+    return apa.gte[1694] ?? apa.gtf(1694, 49996, 5);
+  }
+
+  public static string Qp()
+  {
+    return apa.gte[1695] ?? apa.gtf(1695, 50001, 104);
+  }
+
+  public static string QQ()
+  {
+    return apa.gte[1696] ?? apa.gtf(1696, 50105, 7);
+  }
+
+  public static string Qq()
+  {
+    return apa.gte[1697] ?? apa.gtf(1697, 50112, 6);
+  }
+
+  public static string QR()
+  {
+    return apa.gte[1698] ?? apa.gtf(1698, 50118, 47);
+  }
+
+  public static string Qr()
+  {
+    return apa.gte[1699] ?? apa.gtf(1699, 50165, 27);
+  }
+
+  public static string QS()
+  {
+    return apa.gte[1700] ?? apa.gtf(1700, 50192, 45);
+  }
+
+  public static string Qs()
+  {
+    return apa.gte[1701] ?? apa.gtf(1701, 50237, 46);
+  }
+
+  public static string QT()
+  {
+    return apa.gte[1702] ?? apa.gtf(1702, 50283, 10);
+  }
+
+  public static string Qt()
+  {
+    return apa.gte[1703] ?? apa.gtf(1703, 50293, 11);
+  }
+
+  public static string QU()
+  {
+    return apa.gte[1704] ?? apa.gtf(1704, 50304, 17);
+  }
+
+  public static string Qu()
+  {
+    return apa.gte[1705] ?? apa.gtf(1705, 50321, 5);
+  }
+
+  public static string QV()
+  {
+    return apa.gte[1706] ?? apa.gtf(1706, 50326, 5);
+  }
+
+  public static string qE()
+  {
+    return apa.gte[1724] ?? apa.gtf(1724, 50925, 2);
+  }
+
+  public static string qK()
+  {
+    return apa.gte[1736] ?? apa.gtf(1736, 51311, 8);
+  }
+
+  public static string qk()
+  {
+    return apa.gte[1737] ?? apa.gtf(1737, 51319, 13);
+  }
+
+  public static string qL()
+  {
+    return apa.gte[1738] ?? apa.gtf(1738, 51332, 5);
+  }
+
+  public static string ql()
+  {
+    return apa.gte[1739] ?? apa.gtf(1739, 51337, 5);
+  }
+
+  public static string qM()
+  {
+    return apa.gte[1740] ?? apa.gtf(1740, 51342, 4);
+  }
+
+  public static string qm()
+  {
+    return apa.gte[1741] ?? apa.gtf(1741, 51346, 7);
+  }
+
+  public static string qN()
+  {
+    return apa.gte[1742] ?? apa.gtf(1742, 51353, 6);
+  }
+
+  public static string qV()
+  {
+    return apa.gte[1758] ?? apa.gtf(1758, 51882, 4);
+  }
+
+  public static string Ro()
+  {
+    return apa.gte[1797] ?? apa.gtf(1797, 53212, 20);
+  }
+
+  public static string RP()
+  {
+    return apa.gte[1798] ?? apa.gtf(1798, 53232, 26);
+  }
+
+  public static string Rp()
+  {
+    return apa.gte[1799] ?? apa.gtf(1799, 53258, 9);
+  }
+
+  public static string RQ()
+  {
+    return apa.gte[1800] ?? apa.gtf(1800, 53267, 5);
+  }
+
+  public static string Rq()
+  {
+    return apa.gte[1801] ?? apa.gtf(1801, 53272, 23);
+  }
+
+  public static string RR()
+  {
+    return apa.gte[1802] ?? apa.gtf(1802, 53295, 26);
+  }
+
+  public static string Rr()
+  {
+    return apa.gte[1803] ?? apa.gtf(1803, 53321, 21);
+  }
+
+  public static string RS()
+  {
+    return apa.gte[1804] ?? apa.gtf(1804, 53342, 9);
+  }
+
+  public static string Rs()
+  {
+    return apa.gte[1805] ?? apa.gtf(1805, 53351, 34);
+  }
+
+  public static string rQ()
+  {
+    return apa.gte[1852] ?? apa.gtf(1852, 54991, 10);
+  }
+
+  public static string rq()
+  {
+    return apa.gte[1853] ?? apa.gtf(1853, 55001, 19);
+  }
+
+  public static string rr()
+  {
+    return apa.gte[1855] ?? apa.gtf(1855, 55055, 28);
+  }
+
+  public static string rs()
+  {
+    return apa.gte[1857] ?? apa.gtf(1857, 55117, 4);
+  }
+
+  public static string rt()
+  {
+    return apa.gte[1859] ?? apa.gtf(1859, 55156, 29);
+  }
+
+  public static string rU()
+  {
+    return apa.gte[1860] ?? apa.gtf(1860, 55185, 71);
+  }
+
+  public static string ru()
+  {
+    return apa.gte[1861] ?? apa.gtf(1861, 55256, 77);
+  }
+
+  public static string SA()
+  {
+    return apa.gte[1872] ?? apa.gtf(1872, 55682, 17);
+  }
+
+  public static string sK()
+  {
+    return apa.gte[1944] ?? apa.gtf(1944, 58177, 12);
+  }
+
+  public static string sk()
+  {
+    return apa.gte[1945] ?? apa.gtf(1945, 58189, 7);
+  }
+
+  public static string sL()
+  {
+    return apa.gte[1946] ?? apa.gtf(1946, 58196, 6);
+  }
+
+  public static string sv()
+  {
+    return apa.gte[1967] ?? apa.gtf(1967, 58900, 22);
+  }
+
+  public static string Um()
+  {
+    return apa.gte[2105] ?? apa.gtf(2105, 63704, 11);
+  }
+
+  public static string UN()
+  {
+    return apa.gte[2106] ?? apa.gtf(2106, 63715, 45);
+  }
+
   public static string UV()
   {
     return apa.gte[2122] ?? apa.gtf(2122, 64283, 20);
@@ -428,6 +663,32 @@ internal partial class apa
   public static string VL()
   {
     return apa.gte[2206] ?? apa.gtf(2206, 66937, 19);
+  }
+
+  private static readonly string[] gte = new string[2207];
+  private static System.Collections.Generic.Dictionary<int, string> texts;
+
+  private static string gtf(int index, int offset, int length)
+  {
+    if (apa.texts == null)
+    {
+      var loaded = new System.Collections.Generic.Dictionary<int, string>();
+      using (var reader = new System.IO.StreamReader(typeof(apa).Assembly.GetManifestResourceStream("va.apa.tsv")))
+      {
+        string line;
+        while ((line = reader.ReadLine()) != null)
+        {
+          var tab = line.IndexOf('\t');
+          if (tab > 0)
+            loaded[int.Parse(line.Substring(0, tab))] = System.Text.RegularExpressions.Regex.Replace(line.Substring(tab + 1), @"\\(.)",
+              m => m.Value == @"\n" ? "\n" : m.Value == @"\t" ? "\t" : m.Groups[1].Value);
+        }
+      }
+      apa.texts = loaded;
+    }
+    string text;
+    apa.texts.TryGetValue(index, out text);
+    return apa.gte[index] = text ?? string.Empty;
   }
 }
 }

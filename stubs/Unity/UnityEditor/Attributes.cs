@@ -24,4 +24,27 @@ namespace UnityEditor
     public sealed class InitializeOnLoadAttribute : Attribute
     {
     }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class CustomEditor : Attribute
+    {
+        internal readonly Type inspectedType;
+        internal readonly bool editorForChildClasses;
+
+        public CustomEditor(Type inspectedType) : this(inspectedType, false) { }
+        public CustomEditor(Type inspectedType, bool editorForChildClasses)
+        {
+            this.inspectedType = inspectedType;
+            this.editorForChildClasses = editorForChildClasses;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class CustomPropertyDrawer : Attribute
+    {
+        public CustomPropertyDrawer(Type type) : this(type, false) { }
+        public CustomPropertyDrawer(Type type, bool useForChildren)
+        {
+        }
+    }
 }

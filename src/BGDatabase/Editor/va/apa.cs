@@ -4,6 +4,521 @@ namespace va
 {
     internal partial class apa
     {
+        public static string B()
+        {
+            return gte[2] ?? gtf(2, 62, 26);
+        }
+
+        public static string K()
+        {
+            return gte[20] ?? gtf(20, 618, 0);
+        }
+
+        public static string l()
+        {
+            return gte[23] ?? gtf(23, 680, 7);
+        }
+
+        public static string M()
+        {
+            return gte[24] ?? gtf(24, 687, 9);
+        }
+
+        public static string m()
+        {
+            return gte[25] ?? gtf(25, 696, 16);
+        }
+
+        public static string N()
+        {
+            return gte[26] ?? gtf(26, 712, 18);
+        }
+
+        public static string s()
+        {
+            return gte[37] ?? gtf(37, 1042, 3);
+        }
+
+        public static string T()
+        {
+            return gte[38] ?? gtf(38, 1045, 6);
+        }
+
+        public static string U()
+        {
+            return gte[40] ?? gtf(40, 1082, 1);
+        }
+
+        public static string u()
+        {
+            return gte[41] ?? gtf(41, 1083, 3);
+        }
+
+        public static string aa()
+        {
+            return gte[53] ?? gtf(53, 1429, 3);
+        }
+
+        public static string aK()
+        {
+            return gte[72] ?? gtf(72, 1993, 6);
+        }
+
+        public static string aL()
+        {
+            return gte[74] ?? gtf(74, 2030, 4);
+        }
+
+        public static string ap()
+        {
+            return gte[83] ?? gtf(83, 2284, 16);
+        }
+
+        public static string aW()
+        {
+            return gte[96] ?? gtf(96, 2674, 57);
+        }
+
+        public static string ax()
+        {
+            return gte[99] ?? gtf(99, 2793, 6);
+        }
+
+        public static string aZ()
+        {
+            return gte[102] ?? gtf(102, 2861, 72);
+        }
+
+        public static string BE()
+        {
+            return gte[112] ?? gtf(112, 3214, 9);
+        }
+
+        public static string Bh()
+        {
+            return gte[119] ?? gtf(119, 3410, 1);
+        }
+
+        public static string BZ()
+        {
+            return gte[154] ?? gtf(154, 4470, 9);
+        }
+
+        public static string bD()
+        {
+            return gte[162] ?? gtf(162, 4697, 3);
+        }
+
+        public static string bd()
+        {
+            return gte[163] ?? gtf(163, 4700, 5);
+        }
+
+        public static string bH()
+        {
+            return gte[170] ?? gtf(170, 4892, 6);
+        }
+
+        public static string bJ()
+        {
+            return gte[174] ?? gtf(174, 4992, 6);
+        }
+
+        public static string bn()
+        {
+            return gte[183] ?? gtf(183, 5247, 21);
+        }
+
+        public static string bO()
+        {
+            return gte[184] ?? gtf(184, 5268, 12);
+        }
+
+        public static string bQ()
+        {
+            return gte[188] ?? gtf(188, 5374, 4);
+        }
+
+        public static string bX()
+        {
+            return gte[202] ?? gtf(202, 5783, 30);
+        }
+
+        public static string bx()
+        {
+            return gte[203] ?? gtf(203, 5813, 48);
+        }
+
+        public static string bY()
+        {
+            return gte[204] ?? gtf(204, 5861, 28);
+        }
+
+        public static string by()
+        {
+            return gte[205] ?? gtf(205, 5889, 23);
+        }
+
+        public static string bZ()
+        {
+            return gte[206] ?? gtf(206, 5912, 29);
+        }
+
+        public static string bz()
+        {
+            return gte[207] ?? gtf(207, 5941, 18);
+        }
+
+        public static string CA()
+        {
+            return gte[208] ?? gtf(208, 5959, 61);
+        }
+
+        public static string Ca()
+        {
+            return gte[209] ?? gtf(209, 6020, 18);
+        }
+
+        public static string CB()
+        {
+            return gte[210] ?? gtf(210, 6038, 13);
+        }
+
+        public static string Cb()
+        {
+            return gte[211] ?? gtf(211, 6051, 29);
+        }
+
+        public static string CC()
+        {
+            return gte[212] ?? gtf(212, 6080, 29);
+        }
+
+        public static string Cc()
+        {
+            return gte[213] ?? gtf(213, 6109, 25);
+        }
+
+        public static string CD()
+        {
+            return gte[214] ?? gtf(214, 6134, 16);
+        }
+
+        public static string Cd()
+        {
+            return gte[215] ?? gtf(215, 6150, 67);
+        }
+
+        public static string CE()
+        {
+            return gte[216] ?? gtf(216, 6217, 21);
+        }
+
+        public static string Ce()
+        {
+            return gte[217] ?? gtf(217, 6238, 48);
+        }
+
+        public static string CF()
+        {
+            return gte[218] ?? gtf(218, 6286, 10);
+        }
+
+        public static string Cf()
+        {
+            return gte[219] ?? gtf(219, 6296, 57);
+        }
+
+        public static string CG()
+        {
+            return gte[220] ?? gtf(220, 6353, 6);
+        }
+
+        public static string CK()
+        {
+            return gte[228] ?? gtf(228, 6577, 10);
+        }
+
+        public static string CS()
+        {
+            return gte[244] ?? gtf(244, 7054, 17);
+        }
+
+        public static string CV()
+        {
+            return gte[250] ?? gtf(250, 7227, 5);
+        }
+
+        public static string Cy()
+        {
+            return gte[257] ?? gtf(257, 7419, 13);
+        }
+
+        public static string CZ()
+        {
+            return gte[258] ?? gtf(258, 7432, 7);
+        }
+
+        public static string Cz()
+        {
+            return gte[259] ?? gtf(259, 7439, 10);
+        }
+
+        public static string cA()
+        {
+            return gte[260] ?? gtf(260, 7449, 2);
+        }
+
+        public static string ca()
+        {
+            return gte[261] ?? gtf(261, 7451, 5);
+        }
+
+        public static string cC()
+        {
+            return gte[264] ?? gtf(264, 7519, 6);
+        }
+
+        public static string cL()
+        {
+            return gte[282] ?? gtf(282, 8054, 21);
+        }
+
+        public static string cM()
+        {
+            return gte[284] ?? gtf(284, 8107, 1);
+        }
+
+        public static string cN()
+        {
+            return gte[286] ?? gtf(286, 8139, 13);
+        }
+
+        public static string co()
+        {
+            return gte[289] ?? gtf(289, 8214, 2);
+        }
+
+        public static string cP()
+        {
+            return gte[290] ?? gtf(290, 8216, 34);
+        }
+
+        public static string cp()
+        {
+            return gte[291] ?? gtf(291, 8250, 25);
+        }
+
+        public static string cQ()
+        {
+            return gte[292] ?? gtf(292, 8275, 11);
+        }
+
+        public static string cq()
+        {
+            return gte[293] ?? gtf(293, 8286, 17);
+        }
+
+        public static string cR()
+        {
+            return gte[294] ?? gtf(294, 8303, 7);
+        }
+
+        public static string cr()
+        {
+            return gte[295] ?? gtf(295, 8310, 14);
+        }
+
+        public static string cS()
+        {
+            return gte[296] ?? gtf(296, 8324, 2);
+        }
+
+        public static string cs()
+        {
+            return gte[297] ?? gtf(297, 8326, 8);
+        }
+
+        public static string cT()
+        {
+            return gte[298] ?? gtf(298, 8334, 99);
+        }
+
+        public static string ct()
+        {
+            return gte[299] ?? gtf(299, 8433, 83);
+        }
+
+        public static string cU()
+        {
+            return gte[300] ?? gtf(300, 8516, 8);
+        }
+
+        public static string cu()
+        {
+            return gte[301] ?? gtf(301, 8524, 2);
+        }
+
+        public static string cV()
+        {
+            return gte[302] ?? gtf(302, 8526, 15);
+        }
+
+        public static string cv()
+        {
+            return gte[303] ?? gtf(303, 8541, 6);
+        }
+
+        public static string cW()
+        {
+            return gte[304] ?? gtf(304, 8547, 18);
+        }
+
+        public static string cw()
+        {
+            return gte[305] ?? gtf(305, 8565, 7);
+        }
+
+        public static string DH()
+        {
+            return gte[326] ?? gtf(326, 9195, 6);
+        }
+
+        public static string Dh()
+        {
+            return gte[327] ?? gtf(327, 9201, 8);
+        }
+
+        public static string DI()
+        {
+            return gte[328] ?? gtf(328, 9209, 8);
+        }
+
+        public static string Di()
+        {
+            return gte[329] ?? gtf(329, 9217, 7);
+        }
+
+        public static string DJ()
+        {
+            return gte[330] ?? gtf(330, 9224, 4);
+        }
+
+        public static string Dj()
+        {
+            return gte[331] ?? gtf(331, 9228, 7);
+        }
+
+        public static string DK()
+        {
+            return gte[332] ?? gtf(332, 9235, 13);
+        }
+
+        public static string Dk()
+        {
+            return gte[333] ?? gtf(333, 9248, 5);
+        }
+
+        public static string DL()
+        {
+            return gte[334] ?? gtf(334, 9253, 8);
+        }
+
+        public static string Dl()
+        {
+            return gte[335] ?? gtf(335, 9261, 5);
+        }
+
+        public static string DM()
+        {
+            return gte[336] ?? gtf(336, 9266, 8);
+        }
+
+        public static string Dm()
+        {
+            return gte[337] ?? gtf(337, 9274, 4);
+        }
+
+        public static string DN()
+        {
+            return gte[338] ?? gtf(338, 9278, 5);
+        }
+
+        public static string Dn()
+        {
+            return gte[339] ?? gtf(339, 9283, 6);
+        }
+
+        public static string DO()
+        {
+            return gte[340] ?? gtf(340, 9289, 6);
+        }
+
+        public static string Do()
+        {
+            return gte[341] ?? gtf(341, 9295, 6);
+        }
+
+        public static string DP()
+        {
+            return gte[342] ?? gtf(342, 9301, 15);
+        }
+
+        public static string Dp()
+        {
+            return gte[343] ?? gtf(343, 9316, 16);
+        }
+
+        public static string DQ()
+        {
+            return gte[344] ?? gtf(344, 9332, 17);
+        }
+
+        public static string Dq()
+        {
+            return gte[345] ?? gtf(345, 9349, 16);
+        }
+
+        public static string DR()
+        {
+            return gte[346] ?? gtf(346, 9365, 17);
+        }
+
+        public static string Dr()
+        {
+            return gte[347] ?? gtf(347, 9382, 15);
+        }
+
+        public static string DS()
+        {
+            return gte[348] ?? gtf(348, 9397, 4);
+        }
+
+        public static string DT()
+        {
+            return gte[350] ?? gtf(350, 9433, 3);
+        }
+
+        public static string Dt()
+        {
+            return gte[351] ?? gtf(351, 9436, 6);
+        }
+
+        public static string DU()
+        {
+            return gte[352] ?? gtf(352, 9442, 6);
+        }
+
+        public static string Du()
+        {
+            return gte[353] ?? gtf(353, 9448, 36);
+        }
+
+        public static string DV()
+        {
+            return gte[354] ?? gtf(354, 9484, 18);
+        }
+
         public static string dA()
         {
             return gte[364] ?? gtf(364, 9782, 65);

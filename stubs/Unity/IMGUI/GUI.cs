@@ -1,0 +1,104 @@
+// Stand-in for Unity's API: UnityEngine.GUI, rect-based controls; each is recorded by UnityStandIn.Imgui, textures draw nothing.
+using UnityStandIn;
+
+namespace UnityEngine
+{
+    public static class GUI
+    {
+        private static GUISkin defaultSkin;
+        private static GUISkin currentSkin;
+        private static string focusedControl = "";
+
+        public static Color color { get; set; } = Color.white;
+
+        public static Color backgroundColor { get; set; } = Color.white;
+
+        public static bool enabled { get; set; } = true;
+
+        public static bool changed { get; set; }
+
+        public static GUISkin skin
+        {
+            get
+            {
+                if (currentSkin != null)
+                {
+                    return currentSkin;
+                }
+                return defaultSkin ?? (defaultSkin = ScriptableObject.CreateInstance<GUISkin>());
+            }
+            set { currentSkin = value; }
+        }
+
+        public static void Label(Rect position, string text)
+        {
+            Label(position, new GUIContent(text), null);
+        }
+
+        public static void Label(Rect position, string text, GUIStyle style)
+        {
+            Label(position, new GUIContent(text), style);
+        }
+
+        public static void Label(Rect position, GUIContent content)
+        {
+            Label(position, content, null);
+        }
+
+        public static void Label(Rect position, GUIContent content, GUIStyle style)
+        {
+            Imgui.Record("Label", content == null ? null : content.text, null, position);
+        }
+
+        public static void Box(Rect position, string text, GUIStyle style)
+        {
+            Box(position, new GUIContent(text), style);
+        }
+
+        public static void Box(Rect position, GUIContent content, GUIStyle style)
+        {
+            Imgui.Record("Box", content == null ? null : content.text, null, position);
+        }
+
+        public static bool Button(Rect position, string text, GUIStyle style)
+        {
+            return Button(position, new GUIContent(text), style);
+        }
+
+        public static bool Button(Rect position, Texture image, GUIStyle style)
+        {
+            return Button(position, new GUIContent(image), style);
+        }
+
+        public static bool Button(Rect position, GUIContent content, GUIStyle style)
+        {
+            return Imgui.Button("Button", content, position);
+        }
+
+        public static void DrawTexture(Rect position, Texture image)
+        {
+        }
+
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
+        {
+        }
+
+        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
+        {
+        }
+
+        public static void SetNextControlName(string name)
+        {
+        }
+
+        public static void FocusControl(string name)
+        {
+            focusedControl = name ?? "";
+        }
+
+        public static string GetNameOfFocusedControl()
+        {
+            return focusedControl;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's API: UnityEditor.Experimental.GraphView.ContentDragger (inert: the host moves and selects through UnityStandIn.Elements).
+using UnityEngine.UIElements;
+
+namespace UnityEditor.Experimental.GraphView
+{
+    public class ContentDragger : Manipulator
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's API: UnityEngine.UIElements.TextField.
+namespace UnityEngine.UIElements
+{
+    public class TextField : BaseField<string>
+    {
+    }
+}

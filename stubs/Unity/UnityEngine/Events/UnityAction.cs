@@ -1,0 +1,7 @@
+// Stand-in for Unity's API: UnityEngine.Events.UnityAction, Unity's callback delegates.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+}

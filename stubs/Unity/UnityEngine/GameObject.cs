@@ -1,0 +1,114 @@
+// Stand-in for Unity's API: UnityEngine.GameObject, a named object that keeps its components (a Transform first).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        private readonly List<Component> components = new List<Component>();
+        private bool active = true;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            transform = (Transform)AddComponent(typeof(Transform));
+            foreach (var type in components)
+            {
+                AddComponent(type);
+            }
+        }
+
+        public Transform transform { get; }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return active; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
+        }
+
+        public void SetActive(bool value)
+        {
+            active = value;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            var component = (Component)Activator.CreateInstance(componentType, true);
+            component.gameObject = this;
+            components.Add(component);
+            return component;
+        }
+
+        public T GetComponent<T>()
+        {
+            return GetComponents<T>().FirstOrDefault();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return GetComponents(type).FirstOrDefault();
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            return components.Where(type.IsInstanceOfType).ToArray();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var result = new List<T>();
+            if (includeInactive || activeInHierarchy)
+            {
+                result.AddRange(GetComponents<T>());
+            }
+            foreach (Transform child in transform)
+            {
+                result.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+            }
+            return result.ToArray();
+        }
+
+        internal void RemoveComponent(Component component)
+        {
+            components.Remove(component);
+        }
+
+        internal override void OnDestroyed()
+        {
+            foreach (var component in components.ToArray())
+            {
+                DestroyImmediate(component);
+            }
+            foreach (Transform child in transform.Cast<Transform>().ToArray())
+            {
+                DestroyImmediate(child.gameObject);
+            }
+            transform.SetParent(null);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's API: UnityEngine.MonoBehaviour, the base of script components.
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+    }
+}
