@@ -17,7 +17,6 @@ namespace UnityEditor
 
     public enum DragAndDropVisualMode
     {
-        None,
         Copy,
         Link
     }

@@ -253,6 +253,12 @@ namespace UnityEditor
             return Imgui.Choice("Popup", label, selectedIndex, displayedOptions, FieldRect(label, style, options));
         }
 
+        public static int Popup(GUIContent label, int selectedIndex, GUIContent[] displayedOptions, GUIStyle style, params GUILayoutOption[] options)
+        {
+            var names = Array.ConvertAll(displayedOptions, option => option.text);
+            return Imgui.Choice("Popup", Text(label), selectedIndex, names, FieldRect(Text(label), style, options));
+        }
+
         public static int IntPopup(int selectedValue, string[] displayedOptions, int[] optionValues, GUIStyle style, params GUILayoutOption[] options)
         {
             var index = Imgui.Choice("Popup", null, Array.IndexOf(optionValues, selectedValue), displayedOptions, FieldRect(null, style, options));

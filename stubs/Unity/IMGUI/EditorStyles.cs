@@ -5,12 +5,12 @@ namespace UnityEditor
 {
     public static class EditorStyles
     {
-        public static GUIStyle label { get; } = new GUIStyle { name = "label" };
+        public static GUIStyle label { get; } = new GUIStyle();
 
-        public static GUIStyle foldout { get; } = new GUIStyle { name = "foldout" };
+        public static GUIStyle foldout { get; } = new GUIStyle();
 
-        public static GUIStyle helpBox { get; } = new GUIStyle { name = "helpBox", wordWrap = true };
+        public static GUIStyle helpBox { get; } = new GUIStyle { wordWrap = true };
 
-        public static GUIStyle miniButton { get; } = new GUIStyle { name = "miniButton" };
+        public static GUIStyle miniButton { get; } = new GUIStyle();
     }
 }

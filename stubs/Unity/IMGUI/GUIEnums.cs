@@ -9,7 +9,6 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft,
         UpperCenter,
         UpperRight,
         MiddleLeft,

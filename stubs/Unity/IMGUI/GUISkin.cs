@@ -36,8 +36,8 @@ namespace UnityEngine
             GUIStyle style;
             if (!styles.TryGetValue(styleName ?? "", out style))
             {
-                style = new GUIStyle { name = styleName ?? "" };
-                styles[style.name] = style;
+                style = new GUIStyle();
+                styles[styleName ?? ""] = style;
             }
             return style;
         }

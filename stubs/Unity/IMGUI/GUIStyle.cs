@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public GUIStyle(GUIStyle other)
         {
-            name = other.name;
             normal = other.normal.Copy();
             hover = other.hover.Copy();
             active = other.active.Copy();
@@ -47,8 +46,6 @@ namespace UnityEngine
         {
             get { return new GUIStyle(); }
         }
-
-        public string name { get; set; } = "";
 
         public GUIStyleState normal { get; set; } = new GUIStyleState();
 
@@ -100,35 +97,14 @@ namespace UnityEngine
 
         public Vector2 CalcSize(GUIContent content)
         {
-            var lines = Lines(content);
+            var lines = (content.text ?? "").Split('\n');
             var width = lines.Max(line => line.Length) * CharWidth + padding.horizontal + (content.image != null ? Imgui.LineHeight : 0);
-            return new Vector2(width, Height(lines.Length));
-        }
-
-        public float CalcHeight(GUIContent content, float width)
-        {
-            var lines = Lines(content);
-            if (!wordWrap)
-            {
-                return Height(lines.Length);
-            }
-            var perLine = Math.Max(1, (int)((width - padding.horizontal) / CharWidth));
-            return Height(lines.Sum(line => Math.Max(1, (line.Length + perLine - 1) / perLine)));
+            return new Vector2(width, Math.Max(Imgui.LineHeight, lines.Length * TextLineHeight + 4 + padding.vertical));
         }
 
         public static implicit operator GUIStyle(string styleName)
         {
             return GUI.skin.GetStyle(styleName);
-        }
-
-        private static string[] Lines(GUIContent content)
-        {
-            return (content.text ?? "").Split('\n');
-        }
-
-        private float Height(int lines)
-        {
-            return Math.Max(Imgui.LineHeight, lines * TextLineHeight + 4 + padding.vertical);
         }
 
         private static RectOffset Copy(RectOffset offset)

@@ -49,11 +49,6 @@ namespace UnityEditor
             Imgui.Menu = this;
         }
 
-        public void DropDown(Rect position)
-        {
-            Imgui.Menu = this;
-        }
-
         internal void Run(int index)
         {
             var item = items[index];

@@ -11,6 +11,7 @@ namespace UnityStandIn
     public static class Imgui
     {
         internal const float LineHeight = 18f;
+        private static readonly Vector2 Nowhere = new Vector2(-1, -1);
 
         public static List<Control> Controls = new List<Control>();
         public static GenericMenu Menu;
@@ -67,7 +68,7 @@ namespace UnityStandIn
             pendingKey = KeyCode.None;
             origin = area.position;
             ViewWidth = area.width;
-            Pass(onGui, area, EventType.Layout, Vector2.zero, KeyCode.None);
+            Pass(onGui, area, EventType.Layout, Nowhere, KeyCode.None);
             try
             {
                 if (click >= 0 && click < shown.Count)
@@ -81,15 +82,15 @@ namespace UnityStandIn
                 {
                     setIndex = set;
                     setValue = pendingValue;
-                    Pass(onGui, area, EventType.KeyDown, Vector2.zero, KeyCode.None);
+                    Pass(onGui, area, EventType.KeyDown, Nowhere, KeyCode.None);
                 }
                 else if (key != KeyCode.None)
                 {
-                    Pass(onGui, area, EventType.KeyDown, Vector2.zero, key);
+                    Pass(onGui, area, EventType.KeyDown, Nowhere, key);
                 }
                 else
                 {
-                    Pass(onGui, area, EventType.Repaint, Vector2.zero, KeyCode.None);
+                    Pass(onGui, area, EventType.Repaint, Nowhere, KeyCode.None);
                     return;
                 }
             }
@@ -97,8 +98,8 @@ namespace UnityStandIn
             {
                 clickIndex = setIndex = -1;
             }
-            Pass(onGui, area, EventType.Layout, Vector2.zero, KeyCode.None);
-            Pass(onGui, area, EventType.Repaint, Vector2.zero, KeyCode.None);
+            Pass(onGui, area, EventType.Layout, Nowhere, KeyCode.None);
+            Pass(onGui, area, EventType.Repaint, Nowhere, KeyCode.None);
         }
 
         private static void Pass(Action onGui, Rect area, EventType type, Vector2 mouse, KeyCode key)

@@ -77,7 +77,7 @@ namespace UnityStandIn
             return null;
         }
 
-        internal static Action Message(object target, string name)
+        private static Action Message(object target, string name)
         {
             for (var type = target.GetType(); type != null; type = type.BaseType)
             {

@@ -46,18 +46,17 @@ namespace UnityEditor
         public static Object[] LoadAllAssetsAtPath(string assetPath)
         {
             var path = Normalize(assetPath);
-            var file = Path.Combine(Directory.GetCurrentDirectory(), path);
-            var isFolder = Directory.Exists(file);
-            if (!isFolder && !File.Exists(file))
+            var isFolder = Directory.Exists(path);
+            if (!IsAssetPath(path) || !isFolder && !File.Exists(path))
             {
                 return new Object[0];
             }
-            var written = isFolder ? DateTime.MinValue : File.GetLastWriteTimeUtc(file);
+            var written = isFolder ? DateTime.MinValue : File.GetLastWriteTimeUtc(path);
             if (loaded.TryGetValue(path, out var known) && known.Written == written)
             {
                 return known.Assets;
             }
-            var assets = isFolder ? new[] { new Object { name = Path.GetFileName(path) } } : Load(path, file);
+            var assets = isFolder ? new[] { new Object { name = Path.GetFileName(path) } } : Load(path);
             loaded[path] = new Loaded { Written = written, Assets = assets };
             foreach (var asset in assets)
             {
@@ -69,13 +68,13 @@ namespace UnityEditor
         public static bool IsValidFolder(string path)
         {
             var normalized = Normalize(path);
-            return (normalized == "Assets" || normalized.StartsWith("Assets/", StringComparison.Ordinal)) && Directory.Exists(Path.Combine(Directory.GetCurrentDirectory(), normalized));
+            return IsAssetPath(normalized) && Directory.Exists(normalized);
         }
 
         public static string AssetPathToGUID(string path)
         {
             var normalized = Normalize(path);
-            if (!File.Exists(normalized) && !Directory.Exists(normalized))
+            if (!IsAssetPath(normalized) || !File.Exists(normalized) && !Directory.Exists(normalized))
             {
                 return "";
             }
@@ -89,14 +88,14 @@ namespace UnityEditor
 
         public static string GUIDToAssetPath(string guid)
         {
-            if (!guids.ContainsKey(guid))
+            if (!guids.ContainsKey(guid ?? ""))
             {
                 foreach (var path in AllPaths("Assets"))
                 {
                     AssetPathToGUID(path);
                 }
             }
-            return guids.TryGetValue(guid, out var found) && (File.Exists(found) || Directory.Exists(found)) ? found : "";
+            return guids.TryGetValue(guid ?? "", out var found) && (File.Exists(found) || Directory.Exists(found)) ? found : "";
         }
 
         public static bool TryGetGUIDAndLocalFileIdentifier(Object obj, out string guid, out long localId)
@@ -161,18 +160,22 @@ namespace UnityEditor
             return path.Replace('\\', '/').TrimEnd('/');
         }
 
+        private static bool IsAssetPath(string path)
+        {
+            return path == "Assets" || path.StartsWith("Assets/", StringComparison.Ordinal);
+        }
+
         private static IEnumerable<string> AllPaths(string folder)
         {
-            var root = Directory.GetCurrentDirectory();
-            var full = Path.Combine(root, Normalize(folder));
-            if (!Directory.Exists(full))
+            var root = Normalize(folder);
+            if (!Directory.Exists(root))
             {
                 return new string[0];
             }
-            return Directory.EnumerateFileSystemEntries(full, "*", SearchOption.AllDirectories)
+            return Directory.EnumerateFileSystemEntries(root, "*", SearchOption.AllDirectories)
                 .Where(entry => !entry.EndsWith(".meta", StringComparison.Ordinal))
-                .OrderBy(entry => entry, StringComparer.Ordinal)
-                .Select(entry => Normalize(Path.GetRelativePath(root, entry)));
+                .Select(Normalize)
+                .OrderBy(entry => entry, StringComparer.Ordinal);
         }
 
         private static bool IsOfType(string path, string typeName)
@@ -194,9 +197,9 @@ namespace UnityEditor
             });
         }
 
-        private static Object[] Load(string path, string file)
+        private static Object[] Load(string path)
         {
-            var main = Path.GetExtension(path) == ".unity" ? new SceneAsset { name = Path.GetFileNameWithoutExtension(path) } : Resources.LoadFile(file);
+            var main = Path.GetExtension(path) == ".unity" ? new SceneAsset { name = Path.GetFileNameWithoutExtension(path) } : Resources.LoadFile(path);
             var importer = AssetImporter.GetAtPath(path) as TextureImporter;
             if (!(main is Texture2D texture) || importer == null || importer.textureType != TextureImporterType.Sprite)
             {

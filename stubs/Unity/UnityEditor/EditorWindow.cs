@@ -51,10 +51,6 @@ namespace UnityEditor
                 window.titleContent = new GUIContent(title ?? t.Name);
                 window.Show();
             }
-            else if (title != null)
-            {
-                window.titleContent = new GUIContent(title);
-            }
             if (focus)
             {
                 window.Focus();

@@ -1,7 +1,6 @@
 // Stand-in for Unity's API: UnityEditor.SerializedObject, the serialized fields of a target object, read and written by reflection.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 namespace UnityEditor

@@ -111,7 +111,7 @@ namespace UnityEditor
             for (var type = owner; type != null && type != typeof(Object) && type != typeof(object); type = type.BaseType)
             {
                 fields.InsertRange(0, type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(field => field.IsPublic ? !field.IsNotSerialized : field.IsDefined(typeof(SerializeField), true)));
+                    .Where(field => field.IsPublic ? !field.IsDefined(typeof(NonSerializedAttribute)) : field.IsDefined(typeof(SerializeField), true)));
             }
             return fields;
         }

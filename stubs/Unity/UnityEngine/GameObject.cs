@@ -8,7 +8,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         private readonly List<Component> components = new List<Component>();
-        private bool active = true;
 
         public GameObject() : this("New Game Object")
         {
@@ -25,26 +24,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
-        public bool activeSelf
-        {
-            get { return active; }
-        }
-
-        public bool activeInHierarchy
-        {
-            get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
-        }
-
-        public void SetActive(bool value)
-        {
-            active = value;
-        }
 
         public T AddComponent<T>() where T : Component
         {
@@ -81,11 +60,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            var result = new List<T>();
-            if (includeInactive || activeInHierarchy)
-            {
-                result.AddRange(GetComponents<T>());
-            }
+            var result = new List<T>(GetComponents<T>());
             foreach (Transform child in transform)
             {
                 result.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));

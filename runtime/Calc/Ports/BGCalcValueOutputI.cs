@@ -1,0 +1,6 @@
+namespace BansheeGz.BGDatabase
+{
+    public interface BGCalcValueOutputI : BGCalcPortI
+    {
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using UnityEngine;
+
+namespace BansheeGz.BGDatabase
+{
+    /// <summary>The default database (BGRepo.I): loaded from the database asset, through a custom model if one is set, else from Resources</summary>
+    public partial class BGRepo
+    {
+        /// <summary>DefaultRepoErrorOnLoad when there is no database asset</summary>
+        private const string NotFoundError = "Database asset is not found";
+
+        public const string NoRepoMess = "Database is not loaded";
+        public const string PrefRepoId = "repo_";
+
+        private static BGRepo defaultRepo;
+        private static BGRepoEvents defaultEvents = new BGRepoEvents();
+
+        /// <summary>Path of the database asset inside a Resources folder, without extension</summary>
+        public static string DefaultRepoAssetPath { get; set; } = "bansheegz_database";
+
+        public static bool DefaultRepoLoaded { get; set; }
+
+        /// <summary>Why the last load failed; null if it succeeded</summary>
+        public static string DefaultRepoErrorOnLoad { get; set; }
+
+        /// <summary>If set, the next load starts with fresh DefaultEvents (no listeners)</summary>
+        public static bool DefaultRepoResetEventsOnLoad { get; set; }
+
+        public static bool IsLoading { get; private set; }
+
+        /// <summary>There is no fallback database: a failed load leaves an empty one with Ok false</summary>
+        public static bool IsFallbackRepo
+        {
+            get { return false; }
+        }
+
+        public static BGRepoCustomLoaderModel DefaultRepoCustomLoaderModel { get; private set; }
+
+        /// <summary>Where the default database was loaded from</summary>
+        public static BGLoaderForRepoA DefaultRepoLoader { get; private set; }
+
+        /// <summary>Events of the default database; they stay with it across reloads</summary>
+        public static BGRepoEvents DefaultEvents
+        {
+            get { return defaultEvents; }
+        }
+
+        /// <summary>Fired after each load of the default database: true if it loaded</summary>
+        public static event Action<bool> OnLoad;
+
+        public static BGRepo I
+        {
+            get
+            {
+                if (!DefaultRepoLoaded) Load();
+                return defaultRepo;
+            }
+        }
+
+        public static bool Ok
+        {
+            get { return I != null && DefaultRepoErrorOnLoad == null; }
+        }
+
+        /// <summary>The database content to load instead of the Resources asset (null: use Resources)</summary>
+        public static void SetDefaultRepoContentModel(BGRepoCustomLoaderModel model)
+        {
+            DefaultRepoCustomLoaderModel = model;
+        }
+
+        public static void Load()
+        {
+            Load(null);
+        }
+
+        public static void Load(BGRepoLoadingContext context)
+        {
+            IsLoading = true;
+            try
+            {
+                var repo = new BGRepo();
+                string error = null;
+                BGLoaderForRepoA loader = DefaultRepoCustomLoaderModel != null
+                    ? new BGLoaderForRepoCustomModel(DefaultRepoCustomLoaderModel)
+                    : (BGLoaderForRepoA)new BGLoaderForRepoResources(DefaultRepoAssetPath);
+                try
+                {
+                    var content = loader.Load();
+                    if (content == null) error = NotFoundError;
+                    else repo.Load(content);
+                }
+                catch (Exception e)
+                {
+                    error = "Database can not be loaded: " + e.Message;
+                    Debug.LogException(e);
+                    repo = new BGRepo();
+                }
+
+                if (DefaultRepoResetEventsOnLoad)
+                {
+                    defaultEvents = new BGRepoEvents();
+                    DefaultRepoResetEventsOnLoad = false;
+                }
+                repo.Events = defaultEvents;
+                defaultRepo = repo;
+                DefaultRepoLoader = loader;
+                DefaultRepoErrorOnLoad = error;
+                DefaultRepoLoaded = true;
+                context?.OnBeforeFiringOnLoad?.Invoke();
+                OnLoad?.Invoke(error == null);
+            }
+            finally
+            {
+                IsLoading = false;
+            }
+        }
+    }
+}

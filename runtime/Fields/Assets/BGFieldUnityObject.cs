@@ -1,0 +1,112 @@
+using System;
+using Object = UnityEngine.Object;
+
+namespace BansheeGz.BGDatabase
+{
+    /// <summary>
+    /// Assets of any type (AssetType, if set, restricts it, to subclasses as well with AllowSubclasses).
+    /// The stored path is an asset's path or, for a sub-asset, an AssetLocation's FullPath.
+    /// </summary>
+    [FieldDescriptor(Name = "unityObject", Folder = "Unity Asset", ManagerType = "BansheeGz.BGDatabase.Editor.BGFieldManagerUnityObject")]
+    public class BGFieldUnityObject : BGFieldUnityAssetA<Object>
+    {
+        private const string SubObjectKind = "sub";
+
+        /// <summary>Where an asset is: an asset file, or a named sub-object of one</summary>
+        public enum AssetLocationEnum
+        {
+            AssetFile,
+            SubObject,
+            Folder = SubObject
+        }
+
+        /// <summary>An asset location and its text form (FullPath)</summary>
+        public class AssetLocation
+        {
+            public AssetLocation(string fullPath)
+            {
+                Location = BGAssetPath.Read(fullPath, out var assetPath, out var subAssetPath) == SubObjectKind ? AssetLocationEnum.SubObject : AssetLocationEnum.AssetFile;
+                AssetPath = Location == AssetLocationEnum.SubObject ? assetPath : fullPath;
+                SubAssetPath = Location == AssetLocationEnum.SubObject ? subAssetPath : null;
+            }
+
+            public AssetLocation(AssetLocationEnum location, string assetPath, string subAssetPath)
+            {
+                Location = location;
+                AssetPath = assetPath;
+                SubAssetPath = subAssetPath;
+            }
+
+            public AssetLocationEnum Location { get; }
+
+            public string AssetPath { get; }
+
+            public string SubAssetPath { get; }
+
+            public string FullPath
+            {
+                get { return BGAssetPath.Write(Location == AssetLocationEnum.SubObject ? SubObjectKind : null, AssetPath, SubAssetPath); }
+            }
+        }
+
+        private Type assetType;
+        private bool allowSubclasses;
+
+        public BGFieldUnityObject(BGMetaEntity meta, string name) : base(meta, name)
+        {
+        }
+
+        public BGFieldUnityObject(BGMetaEntity meta, BGId id, string name) : base(meta, id, name)
+        {
+        }
+
+        /// <summary>The type of the assets, null for any type</summary>
+        public override Type AssetType
+        {
+            get { return assetType; }
+            set
+            {
+                if (assetType == value) return;
+                assetType = value;
+                FireStructureChange();
+            }
+        }
+
+        public bool AllowSubclasses
+        {
+            get { return allowSubclasses; }
+            set
+            {
+                if (allowSubclasses == value) return;
+                allowSubclasses = value;
+                FireStructureChange();
+            }
+        }
+
+        internal override void WriteSettings(BGFieldAssetSettings settings)
+        {
+            settings.AssetType = BGFieldAssetSettings.TypeName(assetType);
+            settings.AllowSubclasses = allowSubclasses;
+        }
+
+        internal override void ReadSettings(BGFieldAssetSettings settings)
+        {
+            assetType = BGFieldAssetSettings.ToType(settings.AssetType);
+            allowSubclasses = settings.AllowSubclasses;
+        }
+
+        protected override Object Load(string path)
+        {
+            var location = new AssetLocation(path);
+            var asset = location.Location == AssetLocationEnum.AssetFile
+                ? AssetLoader.Load<Object>(location.AssetPath)
+                : Array.Find(AssetLoader.LoadAll<Object>(location.AssetPath), subAsset => subAsset != null && subAsset.name == location.SubAssetPath);
+            return asset == null || IsOfAssetType(asset.GetType()) ? asset : null;
+        }
+
+        private bool IsOfAssetType(Type type)
+        {
+            return assetType == null || type == assetType || allowSubclasses && type.IsSubclassOf(assetType);
+        }
+    }
+}

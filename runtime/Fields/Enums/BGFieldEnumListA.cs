@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BansheeGz.BGDatabase
+{
+    /// <summary>A field of lists of enum values stored as numbers of type T; the settings hold the enum type's name and the edit mode</summary>
+    public abstract class BGFieldEnumListA<T> : BGFieldStoredA<List<Enum>, List<T>>, BGFieldEnumAContract where T : struct
+    {
+        private readonly BGFieldEnumType enumType = new BGFieldEnumType(typeof(T));
+        private BGFieldEnumListModeEnum mode;
+
+        protected BGFieldEnumListA(BGMetaEntity meta, string name, Type enumType) : base(meta, name)
+        {
+            try
+            {
+                this.enumType.Type = enumType;
+            }
+            catch
+            {
+                Delete();
+                throw;
+            }
+        }
+
+        protected BGFieldEnumListA(BGMetaEntity meta, BGId id, string name) : base(meta, id, name)
+        {
+        }
+
+        public Type EnumType
+        {
+            get { return enumType.Type; }
+            set
+            {
+                enumType.Type = value;
+                FireStructureChange();
+            }
+        }
+
+        public Type EnumTypeNullable
+        {
+            get { return enumType.TypeNullable; }
+        }
+
+        public string EnumTypeName
+        {
+            get { return enumType.Name; }
+        }
+
+        public Type UnderlyingType
+        {
+            get { return typeof(T); }
+        }
+
+        public BGFieldEnumListModeEnum Mode
+        {
+            get { return mode; }
+            set
+            {
+                if (mode == value) return;
+                mode = value;
+                FireStructureChange();
+            }
+        }
+
+        public override string ConfigToString()
+        {
+            return JsonUtility.ToJson(new Settings { EnumType = enumType.Name, Mode = mode });
+        }
+
+        public override void ConfigFromString(string config)
+        {
+            var settings = string.IsNullOrEmpty(config) ? new Settings() : JsonUtility.FromJson<Settings>(config);
+            enumType.Name = settings.EnumType;
+            mode = settings.Mode;
+        }
+
+        protected override List<Enum> FromStored(List<T> value)
+        {
+            var type = EnumTypeNullable;
+            return value == null || type == null ? null : value.ConvertAll(item => (Enum)Enum.ToObject(type, item));
+        }
+
+        protected override List<T> ToStored(List<Enum> value)
+        {
+            return value?.ConvertAll(item => (T)Convert.ChangeType(item, typeof(T)));
+        }
+
+        protected override string StoredToString(List<T> value)
+        {
+            return BGFieldConvert.ListToString(value);
+        }
+
+        protected override List<T> StoredFromString(string value)
+        {
+            return BGFieldConvert.ListFromString<T>(value);
+        }
+
+        protected override bool StoredEquals(List<T> oldValue, List<T> newValue)
+        {
+            return BGFieldConvert.ListEquals(oldValue, newValue);
+        }
+
+        [Serializable]
+        private class Settings
+        {
+            public string EnumType;
+            public BGFieldEnumListModeEnum Mode;
+        }
+    }
+}

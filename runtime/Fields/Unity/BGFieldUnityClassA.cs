@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace BansheeGz.BGDatabase
+{
+    /// <summary>Unity's serializable classes (gradients, curves), kept as their Unity JSON</summary>
+    public abstract class BGFieldUnityClassA<T> : BGFieldMutableA<T> where T : class, new()
+    {
+        protected BGFieldUnityClassA(BGMetaEntity meta, string name) : base(meta, name)
+        {
+        }
+
+        protected BGFieldUnityClassA(BGMetaEntity meta, BGId id, string name) : base(meta, id, name)
+        {
+        }
+
+        protected override string ConvertToString(T value)
+        {
+            return JsonUtility.ToJson(value);
+        }
+
+        protected override T ConvertFromString(string value)
+        {
+            return string.IsNullOrEmpty(value) ? new T() : JsonUtility.FromJson<T>(value);
+        }
+    }
+}
