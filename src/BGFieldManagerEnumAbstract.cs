@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public abstract class BGFieldManagerEnumAbstract<T> : BGFieldManagerA
+    public abstract partial class BGFieldManagerEnumAbstract<T> : BGFieldManagerA
         where T : struct, IComparable, IConvertible, IFormattable
     {
         public override void Edit(BGEntityViewContext context, BGField field, BGEntity entity,

@@ -287,7 +287,7 @@ namespace BansheeGz.BGDatabase.Editor
       {
          if (String.IsNullOrEmpty(path)) return null;
          Object result;
-         if (cache.A(path, loader, out result)) return result;
+         if (cache.TryGet(path, loader, out result)) return result;
          result = loaderManager.TryToLoad<Object>(path, loader);
 
          cache.Add(loader, path, result);
@@ -316,7 +316,7 @@ namespace BansheeGz.BGDatabase.Editor
          var key = location.FullPath;
 
          BGObjectWithAttributes result;
-         if (cachedLoader.A(key, loader, out result)) return result;
+         if (cachedLoader.TryGetValue(key, loader, out result)) return result;
 
          result = null;
 

@@ -49,7 +49,7 @@ namespace BansheeGz.BGDatabase.Editor
             Add(new BGView.DefaultView(ShowWarning));
 
             //initialize tables and views
-            fieldsTable = new BGTableMetaFields(meta);
+            fieldsTable = new BGTableMetaFields(meta, false);
             var fieldsView = new BGView.DefaultView(() =>
             {
                 using (BGUsingEditor.DisableGUI(true))
@@ -262,7 +262,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
             if (meta?.meta == null || this.meta.Id != meta.meta.Id) return;
             Init();
-            fieldsTable.RefreshTable(meta.fieldsTable);
+            fieldsTable.CopyStateFrom(meta.fieldsTable);
         }
 
 

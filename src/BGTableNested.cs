@@ -37,7 +37,7 @@ namespace BansheeGz.BGDatabase.Editor
             emptyEntitiesInRelation = CountEmptyEntities().Count;
 
             MarkDataDirty();
-            afterDataRefreeshed();
+            MarkFilterDirty();
         }
 
         public override void AddEntity()

@@ -123,7 +123,7 @@ namespace BansheeGz.BGDatabase
         {
             var error = Error;
             if (error != null) throw new BGException(error);
-            SetTargetValue(ValueToBind);
+            SetValue(targetComponent, 0, ValueToBind);
         }
 
         /// <summary>The current value of the target member</summary>
@@ -132,11 +132,6 @@ namespace BansheeGz.BGDatabase
             object owner = targetComponent;
             foreach (var item in Path) owner = BGMemberAccess.GetValue(owner, FindMember(owner.GetType(), item.Field, item.IsProperty));
             return BGMemberAccess.GetValue(owner, TargetAsMember);
-        }
-
-        private void SetTargetValue(object value)
-        {
-            SetValue(targetComponent, 0, value);
         }
 
         private object SetValue(object owner, int depth, object value)

@@ -67,7 +67,7 @@ namespace BansheeGz.BGDatabase
             get { return new SourceProvider(GetFieldPath()); }
         }
 
-        public BGFBFuntion Function
+        private BGFBFuntion Function
         {
             get
             {

@@ -18,7 +18,7 @@ namespace BansheeGz.BGDatabase
 
         protected override string FindError()
         {
-            return BGRepo.Ok ? null : BGRepo.NoRepoMess;
+            return null;
         }
 
         protected override void BindInternal()

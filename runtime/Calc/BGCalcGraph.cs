@@ -66,7 +66,7 @@ namespace BansheeGz.BGDatabase
         {
             var unitA = (BGCalcUnitA)unit;
             if (units.Contains(unitA)) return;
-            BGException.ThrowIf(units.Count > byte.MaxValue, "Too many units: max {0}", byte.MaxValue + 1);
+            BGException.ThrowIf(units.Count >= byte.MaxValue, "Too many units: max {0}", byte.MaxValue);
             unitA.Graph = this;
             units.Add(unitA);
             FireChange();

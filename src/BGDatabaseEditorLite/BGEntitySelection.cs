@@ -53,7 +53,7 @@ namespace BansheeGz.BGDatabase.Editor
 
                 var selectedEntities = EntitiesToList();
 
-                var activeEntities = tableEntities._getActiveEntitiesFunc();
+                var activeEntities = tableEntities.GetEntities();
 
                 var shownEntities = tableEntities.FilterEnabled
                     ? tableEntities.EntityFilter.Entities

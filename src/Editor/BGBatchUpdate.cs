@@ -124,7 +124,7 @@ namespace BansheeGz.BGDatabase.Editor
                         }
                     }
 
-                    var filtered = table.Filtered();
+                    var filtered = table.CachedEntityProvider();
                     using (BGUsingEditor.DisableGUI(!valid || filtered.Count == 0))
                     {
                         if (BGEditorUtility.Button(BGDBLoc.BatchUpdateFiltered + filtered.Count + BGDBLoc.BatchUpdateAll2))
@@ -133,7 +133,7 @@ namespace BansheeGz.BGDatabase.Editor
                         }
                     }
 
-                    var visible = table.VisibleRows();
+                    var visible = table.GetEntities();
                     using (BGUsingEditor.DisableGUI(!valid || visible.Count == 0))
                     {
                         if (BGEditorUtility.Button(BGDBLoc.BatchUpdateVisible + visible.Count + BGDBLoc.BatchUpdateAll2))

@@ -5,7 +5,7 @@ using UnityEditor;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGRepoWindow : EditorWindow, ISerializationCallbackReceiver, BGWindowWithAttenuation
+    public partial class BGRepoWindow : EditorWindow, ISerializationCallbackReceiver, BGWindowWithAttenuation
     {
         private static BGRepoWindow activeWindow;
 

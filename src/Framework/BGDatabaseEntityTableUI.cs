@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-	public class BGEntityListTable : BGTableView<BGEntity>
+	public partial class BGEntityListTable : BGTableView<BGEntity>
 	{
 		public enum ColumnType
 		{
@@ -19,7 +19,7 @@ namespace BansheeGz.BGDatabase.Editor
 
 		}
 
-		private class FieldColumn : BGTableView<BGEntity>.Column
+		private partial class FieldColumn : BGTableView<BGEntity>.Column
 		{
 			private readonly BGEntityListTable table;
 			private readonly BGField field;

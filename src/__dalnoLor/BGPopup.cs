@@ -12,7 +12,7 @@ namespace BansheeGz.BGDatabase.Editor
     /// <summary>
     /// Window containing popup
     /// </summary>
-    public class BGPopup2 : EditorWindow
+    public partial class BGPopup2 : EditorWindow
     {
         public Action<BGPopup2> Action;
         /// <summary>

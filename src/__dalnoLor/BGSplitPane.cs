@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGSplitPane<L, R> : BGView where L : BGView where R : BGView
+    public partial class BGSplitPane<L, R> : BGView where L : BGView where R : BGView
     {
         private const float minSideWidth = 80;
         private const float resizerWidth = 8;
@@ -28,6 +28,8 @@ namespace BansheeGz.BGDatabase.Editor
             RightView = rightView;
 
             resizer = new BGResizer(false, false);
+            left = new GUIStyle {fixedWidth = GetLeftWidth()};
+            right = new GUIStyle();
         }
 
         public override void Gui()
@@ -53,7 +55,7 @@ namespace BansheeGz.BGDatabase.Editor
                 //resizer
                 //needed because there is some feedback - changing the width making resizer success on next iteration, changing values all over.
                 //so, once you start resizing, the width is taken from the saved value
-                resizer.Gui(height, x => savedWidth = GetLeftWidth(), dx =>
+                resizer.Process((int) resizerWidth, height, x => savedWidth = GetLeftWidth(), dx =>
                 {
                     var newWidth = savedWidth + dx;
                     if (newWidth >= minSideWidth)

@@ -140,7 +140,7 @@ namespace BansheeGz.BGDatabase.Editor
         /// <summary>
         /// Set given decoration
         /// </summary>
-        public void DecorateTab(bool condition, int index, ref GUIContent decorationContent, Texture image)
+        public void DecorateTab(bool condition, int index, ref GUIContent decorationContent, Texture image = null)
         {
             if (!condition)
             {

@@ -83,6 +83,12 @@ namespace BansheeGz.BGDatabase
             }
         }
 
+        /// <summary>Whether the object can be a value of this field (its type fits AssetType)</summary>
+        public bool CanBeAssigned(Object value)
+        {
+            return value == null || IsOfType(value.GetType(), assetType, allowSubclasses);
+        }
+
         internal override void WriteSettings(BGFieldAssetSettings settings)
         {
             settings.AssetType = BGFieldAssetSettings.TypeName(assetType);
@@ -97,14 +103,20 @@ namespace BansheeGz.BGDatabase
 
         protected override Object Load(string path)
         {
-            var location = new AssetLocation(path);
-            var asset = location.Location == AssetLocationEnum.AssetFile
-                ? AssetLoader.Load<Object>(location.AssetPath)
-                : Array.Find(AssetLoader.LoadAll<Object>(location.AssetPath), subAsset => subAsset != null && subAsset.name == location.SubAssetPath);
-            return asset == null || IsOfAssetType(asset.GetType()) ? asset : null;
+            var asset = LoadAsset(AssetLoader, path);
+            return CanBeAssigned(asset) ? asset : null;
         }
 
-        private bool IsOfAssetType(Type type)
+        /// <summary>Loads the asset (or sub-asset) at the stored path</summary>
+        internal static Object LoadAsset(BGAssetLoaderA loader, string path)
+        {
+            var location = new AssetLocation(path);
+            if (location.Location == AssetLocationEnum.AssetFile) return loader.Load<Object>(location.AssetPath);
+            return Array.Find(loader.LoadAll<Object>(location.AssetPath), subAsset => subAsset != null && subAsset.name == location.SubAssetPath);
+        }
+
+        /// <summary>Whether an asset of the type can be a value when assets must be of assetType (null: any type)</summary>
+        internal static bool IsOfType(Type type, Type assetType, bool allowSubclasses)
         {
             return assetType == null || type == assetType || allowSubclasses && type.IsSubclassOf(assetType);
         }

@@ -49,12 +49,10 @@ namespace BansheeGz.BGDatabase
             }
         }
 
-        /// <summary>Whether the object can be a value of this field</summary>
+        /// <summary>Whether the object can be a value of this field (a ScriptableObject whose type fits ScriptableObjectType)</summary>
         public bool CanBeAssigned(Object value)
         {
-            if (!(value is ScriptableObject)) return false;
-            var type = value.GetType();
-            return scriptableObjectType == null || type == scriptableObjectType || allowSubclasses && type.IsSubclassOf(scriptableObjectType);
+            return value == null || value is ScriptableObject && BGFieldUnityObject.IsOfType(value.GetType(), scriptableObjectType, allowSubclasses);
         }
 
         internal override void WriteSettings(BGFieldAssetSettings settings)

@@ -8,7 +8,7 @@ namespace BansheeGz.BGDatabase.Editor
     /// <summary>
     /// Window with bool[,] editor
     /// </summary>
-    internal class BGFieldManagerBool2dWindow : EditorWindow
+    internal partial class BGFieldManagerBool2dWindow : EditorWindow
     {
         private static Texture2D onTexture;
         static readonly GUILayoutOption[] ButtonsOptions = {GUILayout.Width(BGEditorUtility.MinRowHeight - 4), GUILayout.Height(BGEditorUtility.MinRowHeight-4)};
@@ -161,7 +161,7 @@ namespace BansheeGz.BGDatabase.Editor
                                 GUILayout.Width(BGEditorUtility.MinRowHeight)
                             };
 
-                            GUILayout.BeginScrollView(new Vector2(0, table.c().y), GUIStyle.none, GUIStyle.none,
+                            GUILayout.BeginScrollView(new Vector2(0, table.ScrollPosition.y), GUIStyle.none, GUIStyle.none,
                                 GUILayout.Width(BGEditorUtility.MinRowHeight));
                             for (var i = 0; i < rows; i++)
                                 GUILayout.Label(i.ToString(), BGStyle.CellHeaderLTB, options);
@@ -290,7 +290,7 @@ namespace BansheeGz.BGDatabase.Editor
         }
 
 
-        class BGBoolRowColumn : BGTableView<BoolRowModel>.Column
+        partial class BGBoolRowColumn : BGTableView<BoolRowModel>.Column
         {
             private readonly int column;
             private readonly BGFieldBool2d field;

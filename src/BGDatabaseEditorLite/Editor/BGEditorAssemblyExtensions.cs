@@ -52,13 +52,13 @@ namespace BansheeGz.BGDatabase.Editor
                     //not a multiple sprite - store the path only
                     if (mode != SpriteImportMode.Multiple)
                     {
-                        ResolveLocationConstrinats(unitySprite2, BGFieldUnitySprite.LocationConstraintEnum.Folder);
+                        ResolveLocationConstrinats(unitySprite2, BGFieldUnitySprite.LocationConstraintEnum.SingleSprite);
                         field.SetStoredValue(entityIndex, path);
                         return;
                     }
 
                     //multiple sprite - store the path with the sprite name
-                    ResolveLocationConstrinats(unitySprite2, BGFieldUnitySprite.LocationConstraintEnum.Multiple);
+                    ResolveLocationConstrinats(unitySprite2, BGFieldUnitySprite.LocationConstraintEnum.MultipleSprites);
 
                     var location = new BGFieldUnitySprite.SpriteLocation(BGFieldUnitySprite.LocationEnum.Folder, path, sprite.name);
                     var fullpath = location.FullPath;

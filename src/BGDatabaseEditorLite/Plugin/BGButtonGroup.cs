@@ -57,7 +57,7 @@ namespace BansheeGz.BGDatabase.Editor
         /// <param name="sizes">Buttons sizes.</param>
         /// <param name="stateChanged">Called when button selection changes.</param>
         /// <param name="labelWidth">Width of the label - if any.</param>
-        public BGButtonGroup(GUIContent label, int labelWidth, GUIContent[] options, int[] sizes, Action stateChanged):this(options, sizes, stateChanged)
+        public BGButtonGroup(GUIContent label, int labelWidth, GUIContent[] options, int[] sizes, Action stateChanged = null):this(options, sizes, stateChanged)
         {
             this.label = label;
             this.labelWidth = labelWidth;

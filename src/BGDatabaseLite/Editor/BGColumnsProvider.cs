@@ -135,16 +135,16 @@ namespace BansheeGz.BGDatabase.Editor
                     IsDisabled = entity => table.deltaOn && dataProtectionUI.IsDeleteDisabled(entity.MetaId, entity.Id),
                     Gui = (entity, context) =>
                     {
-	                    if (table.isOldVisible) GUI.enabled = true;
-	                    if (!GUILayout.Button(Warnings.sp, table.isOldVisible ? BGStyle.ButtonRevert : BGStyle.ButtonDelete, context.Options)) return;
-	                    if (BGEditorPrefs.DisableDeleteWarning) table.DeleteRow(entity);
+	                    if (table.rowRemovedDeltaFilter) GUI.enabled = true;
+	                    if (!GUILayout.Button(Warnings.sp, table.rowRemovedDeltaFilter ? BGStyle.ButtonRevert : BGStyle.ButtonDelete, context.Options)) return;
+	                    if (BGEditorPrefs.DisableDeleteWarning) table.RemoveRow(entity);
 	                    else
 	                    {
 		                    var entityName = BGEditorUtility.GetEntityName(entity);
 		                    BGEditorUtility.Confirm(Warnings.deleteConfirm + (string.IsNullOrEmpty(entityName) ? Warnings.sp : Warnings.deleteConfirmName + entityName + Warnings.deleteConfirmNameEnd) + Warnings.deleteConfirmEnd,
-			                    () => table.DeleteRow(entity));
+			                    () => table.RemoveRow(entity));
 	                    }
-	                    if (table.isOldVisible) GUI.enabled = false;
+	                    if (table.rowRemovedDeltaFilter) GUI.enabled = false;
                     }
                 };
 
@@ -208,8 +208,8 @@ namespace BansheeGz.BGDatabase.Editor
 			BGColumnField fieldColumn;
 			if (table.deltaOn) fieldColumn = new BGColumnDelta(table.Context, field, fieldManager, table.EntitySelection, 
 				dataProtectionUI, table.ShortCutsController, table.KeyboardNavigationProvider,
-				() => table.isOldVisible, () => table.isSpecVisible,
-				table.deltaProvider?.GetField(field.Id, false), () => table.oldSpecEntity);
+				() => table.rowRemovedDeltaFilter, () => table.rowAdded,
+				table.iSavedMeta?.GetField(field.Id, false), () => table.iEntity);
 			else fieldColumn = new BGColumnField(table.Context, field, fieldManager, table.EntitySelection, dataProtectionUI, table.ShortCutsController, table.KeyboardNavigationProvider, table.CustomCellRenderer);
 			fieldColumn.rowHighLighter = table.rowHighLighter;
 			return fieldColumn;

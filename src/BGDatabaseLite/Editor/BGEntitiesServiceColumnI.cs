@@ -8,7 +8,7 @@ namespace BansheeGz.BGDatabase.Editor
 	/// <summary>
 	/// Add, valid, edit, index, delete columns
 	/// </summary>
-	public class BGEntitiesServiceColumn:BGTableView<BGEntity>.Column, BGEntitiesColumnI
+	public partial class BGEntitiesServiceColumn:BGTableView<BGEntity>.Column, BGEntitiesColumnI
 	{
 		private readonly string columnId;
 

@@ -118,7 +118,7 @@ namespace BansheeGz.BGDatabase.Editor
 				{
 					rendererContext.Entity = entity;
 					rendererContext.Context = context;
-					rendererContext.customAction = () => RenderColumnInRow(entity);
+					rendererContext.RenderDefaultAction = () => RenderColumnInRow(entity);
 					renderer.RenderCell(rendererContext);
 				}
 				else RenderColumnInRow(entity);

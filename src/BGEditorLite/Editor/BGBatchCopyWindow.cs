@@ -147,7 +147,7 @@ namespace BansheeGz.BGDatabase.Editor {
                         }
 
                     // visible entities button 
-                    var visibleEntities = table.GetVisibleEntities();
+                    var visibleEntities = table.GetEntities();
                     using (BGUsingEditor.DisableGUI(!compatible || visibleEntities.Count == 0))
                         if (BGEditorUtility.Button(BGResource.Batch_copy_visible_button() + visibleEntities.Count +
                                                    BGResource.Batch_copy_entities_suffix())) {

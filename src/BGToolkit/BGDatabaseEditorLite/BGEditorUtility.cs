@@ -1017,7 +1017,7 @@ namespace BansheeGz.BGDatabase.Editor
         public static string GetClipboardValue() => EditorGUIUtility.systemCopyBuffer;
 
         /// <summary>Invokes the action after a given number of editor updates</summary>
-        public static void InvokeDelayed(int steps, Action action, Action<Exception, string> failure)
+        public static void InvokeDelayed(int steps, Action action, Action<Exception, string> failure = null)
         {
             var counter = 0;
             EditorApplication.CallbackFunction update = null;
@@ -1174,7 +1174,7 @@ namespace BansheeGz.BGDatabase.Editor
         }
 
         /// <summary>Help box, which uses the library help box colors</summary>
-        public static void HelpBox(string message, MessageType info)
+        public static void HelpBox(string message, MessageType info = MessageType.Info)
         {
             var style = EditorStyles.helpBox;
             var textColorWas = style.normal.textColor;

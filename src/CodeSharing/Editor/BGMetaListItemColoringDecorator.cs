@@ -24,7 +24,7 @@ namespace BansheeGz.BGDatabase.Editor
             var settings = BGColoringSettings.Model.GetMetaSetting(metaId);
             
             //no coloring, no texture
-            if (settings == null || settings.Mode == BGColoringModelMeta.ModeEnum.Disabled) return null;
+            if (settings == null || settings.Mode == BGColoringModelMeta.BGColoringModeEnum.NoColor) return null;
             //no coloring for current meta, no texture (can't use default GUIStyle for rendering current meta and anything else as we need to rotate, so, we switched of coloring completely)
             if (isCurrent && !BGColoringSettings.Model.ApplyToSelectedMeta) return null;
             

@@ -6,7 +6,7 @@ namespace BansheeGz.BGDatabase.Editor
     [BGDoc(@"
     Model of <BGMetaEntity's> list for <BGListView> aka MetaList (for example at <BGSettingsWindowMetas> - top left list of <BGMetaEntity's>).
     ")]
-    public class BGMetaListModel
+    public partial class BGMetaListModel
     {
         [BGDoc(@"`True`, if model contains all the top <BGMetaEntityE>'s. That is, no explicit list of <BGMetaEntity's> was provided. In this case we simply display all top <BGMetaEntityE>'s.")]
         public bool IsDefault => model == null;
@@ -30,7 +30,7 @@ namespace BansheeGz.BGDatabase.Editor
         }
         
         [BGDoc("")]
-        public BGMetaListModel(BGMetaListViewModel model, bool skipHidden)
+        public BGMetaListModel(BGMetaListViewModel model, bool skipHidden = false)
         {
             this.model = model;
             this.skipHidden = skipHidden;

@@ -6,7 +6,7 @@ using BansheeGz.BGDatabase;
 namespace BansheeGz.BGDatabase.Editor
 {
 	[System.Serializable]
-	public class BGTreeModelForGui
+	public partial class BGTreeModelForGui
 	{
 		[System.Serializable]
 		public abstract class AbstractNode
@@ -21,7 +21,7 @@ namespace BansheeGz.BGDatabase.Editor
 		}
 
 		[System.Serializable]
-		public class StructureNode : AbstractNode
+		public partial class StructureNode : AbstractNode
 		{
 			public List<String> ChildNodes = new List<string>();
 

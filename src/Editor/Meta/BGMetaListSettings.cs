@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEditor;
-using layout = BansheeGz.BGDatabase.BGEditorUtility;
+using layout = BansheeGz.BGDatabase.Editor.BGEditorUtility;
 
 namespace BansheeGz.BGDatabase.Editor
 {
@@ -43,7 +43,7 @@ namespace BansheeGz.BGDatabase.Editor
         private void Gui(BGPopup popup)
         {
             listConfig.Window = popup;
-            treeConfig.Window = popup;
+            treeConfig.Popup = popup;
             BGSettingsEditorModel model = BGSettingsEditor.Model;
             layout.Toggle(ModelShowFilter, BGSettingsEditor.Model.ShowMetaListFilter, b =>
             {
@@ -157,7 +157,7 @@ namespace BansheeGz.BGDatabase.Editor
                         using (BGUsingEditor.DisableGUI(true))
                         {
                             groupOrder.StateChanged = null;
-                            groupOrder.Current = (int) BGSettingsEditorModel.ViewModeEnum.ListAsIs;
+                            groupOrder.Current = (int) BGSettingsEditorModel.ViewModeEnum.List;
                             groupOrder.Gui();
                         }
                     });
@@ -179,7 +179,7 @@ namespace BansheeGz.BGDatabase.Editor
             }
 
 
-            if (active == null || active.ViewMode == BGSettingsEditorModel.ViewModeEnum.ListAsIs)
+            if (active == null || active.ViewMode == BGSettingsEditorModel.ViewModeEnum.List)
             {
                 listConfig.Gui();
             }

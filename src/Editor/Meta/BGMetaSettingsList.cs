@@ -1,18 +1,18 @@
 using System;
 using UnityEngine;
-using layout=BansheeGz.BGDatabase.BGEditorUtility;
+using layout=BansheeGz.BGDatabase.Editor.BGEditorUtility;
 using Object = UnityEngine.Object;
 
 namespace BansheeGz.BGDatabase.Editor
 {
     public partial class BGMetaSettingsList : BGView
     {
-        private readonly BGListView<BGMetaListModel.LineDescription> listView;
+        private readonly BGMetaListView.MetaTable listView;
         private readonly BGMetaSettingsTreeJsonView jsonView;
         private readonly BGTabbedViewCompact tabbedView;
         private BGMetaListModel model;
 
-        public BGPopup Window {set => listView.Window = value; }
+        public BGPopup Window {set => listView.Popup = value; }
 
         public BGMetaListModel Model
         {
@@ -27,13 +27,13 @@ namespace BansheeGz.BGDatabase.Editor
         public BGMetaSettingsList(Action update, BGMetaListViewModel activeModel)
         {
             var model = new BGMetaListModel(activeModel);
-            listView = new BGListView<BGMetaListModel.LineDescription>(update, model)
+            listView = new BGMetaListView.MetaTable(update, model)
             {
                 //take max possible height minus min height of tabs
                 HeightProvider = () => BGMetaListSettings.width - layout.MinRowHeight * 2
             };
             jsonView = new BGMetaSettingsTreeJsonView(activeModel);
-            tabbedView = new BGTabbedViewCompact(new[] {CommonList, MetaSettingsTreeTabJson}, listView, jsonView)
+            tabbedView = new BGTabbedViewCompact(new[] {CommonList, MetaSettingsTreeTabJson}, new BGView[] {listView, jsonView})
             {
                 ExpandHeight = true,
             };

@@ -1,4 +1,4 @@
-using layout=BansheeGz.BGDatabase.BGEditorUtility;
+using layout=BansheeGz.BGDatabase.Editor.BGEditorUtility;
 using System;
 using System.Collections.Generic;
 using UnityEditor;
@@ -39,7 +39,7 @@ namespace BansheeGz.BGDatabase.Editor
                 BGRepo.I.ForEachView(each => list.Add(each));
             }
 
-            if (BGSettingsEditor.Model.MetasOrder == BGSettingsEditorModel.MetaOrderEnum.NameAZ) list.Sort((x, y) => string.Compare(x.Name, y.Name, StringComparison.Ordinal));
+            if (BGSettingsEditor.Model.MetasOrder == BGSettingsEditorModel.MetaOrderEnum.Alphabetical) list.Sort((x, y) => string.Compare(x.Name, y.Name, StringComparison.Ordinal));
 
             foreach (var entity in list)
             {

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-	public class BGBindersTableField : BGBindersTable<BGDBField>
+	public partial class BGBindersTableField : BGBindersTable<BGDBField>
 	{
 
 		// context popup

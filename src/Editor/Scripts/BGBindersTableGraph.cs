@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-	public class BGBindersTableGraph : BGBindersTable<BGDBGraph>
+	public partial class BGBindersTableGraph : BGBindersTable<BGDBGraph>
 	{
 		private BGDataBinderBatchGo dataBinderBatchGo;
 

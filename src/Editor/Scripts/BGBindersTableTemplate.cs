@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-	public class BGBindersTableTemplate : BGBindersTable<BGDBTemplate>
+	public partial class BGBindersTableTemplate : BGBindersTable<BGDBTemplate>
 	{
 		protected override Type GetValueType(BGDBTemplate binder)
 		{

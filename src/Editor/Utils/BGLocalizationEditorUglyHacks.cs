@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public static class BGLocalizationEditorUglyHacks
+    public static partial class BGLocalizationEditorUglyHacks
     {
         public const string DataBinderLocale = "$locale";
 

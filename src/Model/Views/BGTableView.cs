@@ -479,7 +479,7 @@ namespace BansheeGz.BGDatabase.Editor
 #region classes
 
         //a table column
-        public class Column
+        public partial class Column
         {
             public string Name;
             public Action<T, BGFieldViewContext> Gui;

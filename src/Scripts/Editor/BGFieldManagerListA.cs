@@ -19,7 +19,7 @@ namespace BansheeGz.BGDatabase.Editor
 		{
 			if (field.CustomStringFormatSupported) return BGUtil.ToString(field, entity.Index);
 			var value = ((BGFieldContract<List<T>>) field)[entity.Index];
-			return BGEditorUtility.GetButtonText(value);
+			return BGEditorUtility.GetButtonText(value, item => item?.ToString());
 		}
 
 		protected override bool HasValue(BGField field, BGEntity entity)
@@ -68,7 +68,7 @@ namespace BansheeGz.BGDatabase.Editor
 				this.fieldT = fieldT;
 				this.entity = entity;
 
-				pager = new BGPager<T>(2);
+				pager = new BGPager<T>(Fill);
 
 				column = new BGTableView<ListItemValue>.Column("", "Item value",
 					(value, context) =>

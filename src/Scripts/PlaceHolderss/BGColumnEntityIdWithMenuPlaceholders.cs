@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGColumnEntityIdWithMenu : BGTableView<BGEntity>.ColumnIdWithMenu
+    public partial class BGColumnEntityIdWithMenu : BGTableView<BGEntity>.ColumnIdWithMenu
     {
         private readonly MenuOption[] menuOptions;
         private readonly BGTableEntities table;
@@ -32,7 +32,7 @@ namespace BansheeGz.BGDatabase.Editor
             var entity = Meta[val];
             if (entity == null) return;
 
-            menu.AddItem(new GUIContent("Open in window"), false, o => BGEntityEditWindow.OpenWindow(entity));
+            menu.AddItem(new GUIContent("Open in window"), false, o => BGEntityEditWindow.OpenWindow(entity), null);
             menu.AddSeparator("");
             if (!Meta.IsManagingItsOwnEntities)
             {
@@ -43,7 +43,7 @@ namespace BansheeGz.BGDatabase.Editor
                     table.LastEditRequestEntityId = newEntity.Id;
                     RemoveHotControlRequest = true;
                     FireDataChanged();
-                });
+                }, null);
                 menu.AddItem(new GUIContent("Insert/After"), false, o =>
                 {
                     var newEntity = Meta.NewEntity();
@@ -51,7 +51,7 @@ namespace BansheeGz.BGDatabase.Editor
                     table.LastEditRequestEntityId = newEntity.Id;
                     RemoveHotControlRequest = true;
                     FireDataChanged();
-                });
+                }, null);
             }
 
             menu.AddSeparator("");
@@ -62,7 +62,7 @@ namespace BansheeGz.BGDatabase.Editor
                     Meta.SwapEntities(entity.Index, entity.Index - 1);
                     RemoveHotControlRequest = true;
                     FireDataChanged();
-                });
+                }, null);
             }
             else menu.AddDisabledItem(new GUIContent("Move/Up"));
 
@@ -73,17 +73,17 @@ namespace BansheeGz.BGDatabase.Editor
                     Meta.SwapEntities(entity.Index, entity.Index + 1);
                     RemoveHotControlRequest = true;
                     FireDataChanged();
-                });
+                }, null);
             }
             else menu.AddDisabledItem(new GUIContent("Move/Down"));
 
-            menu.AddItem(new GUIContent("Move/To index.."), false, o => ShowMovePopup(entity, mousePos));
-            menu.AddItem(new GUIContent("Move/Swap with.."), false, o => ShowSwapPopup(entity, mousePos));
+            menu.AddItem(new GUIContent("Move/To index.."), false, o => ShowMovePopup(entity, mousePos), null);
+            menu.AddItem(new GUIContent("Move/Swap with.."), false, o => ShowSwapPopup(entity, mousePos), null);
 
             if (supportDuplication)
             {
                 menu.AddSeparator("");
-                menu.AddItem(new GUIContent("Copy"), false, o => copiedEntityId = val);
+                menu.AddItem(new GUIContent("Copy"), false, o => copiedEntityId = val, null);
                 menu.AddItem(new GUIContent("Paste"), false, o =>
                 {
                     BGEditorUtility.ExitIf(copiedEntityId.IsEmpty, "Nothing to paste, copy an entity first");
@@ -94,7 +94,7 @@ namespace BansheeGz.BGDatabase.Editor
                     if (targetIndex < Meta.CountEntities - 1) Meta.MoveEntities(newEntity.Index, targetIndex, 1);
                     RemoveHotControlRequest = true;
                     FireDataChanged();
-                });
+                }, null);
                 menu.AddItem(new GUIContent("Duplicate"), false, o =>
                 {
                     var newEntity = entity.Duplicate();
@@ -102,7 +102,7 @@ namespace BansheeGz.BGDatabase.Editor
                     table.LastEditRequestEntityId = newEntity.Id;
                     RemoveHotControlRequest = true;
                     FireDataChanged();
-                });
+                }, null);
             }
 
             menu.AddSeparator("");
@@ -151,7 +151,7 @@ namespace BansheeGz.BGDatabase.Editor
                 menu.AddSeparator("");
                 foreach (var option in menuOptions)
                 {
-                    menu.AddItem(option.Content, false, o => option.Action(val));
+                    menu.AddItem(option.Content, false, o => option.Action(val), null);
                 }
             }
 
@@ -213,7 +213,7 @@ namespace BansheeGz.BGDatabase.Editor
                 Object[] objects = gameObjects.ToArray();
                 Undo.RecordObjects(objects, "Attach component");
                 BGTableEntities.ForEachSelectedObject(action);
-            });
+            }, null);
         }
 
         private void FireDataChanged()
@@ -283,7 +283,7 @@ namespace BansheeGz.BGDatabase.Editor
         }
     }
 
-    public class BGColumnField : BGTableView<BGEntity>.Column, BGFieldColumnI, BGEntitiesColumnI
+    public partial class BGColumnField : BGTableView<BGEntity>.Column, BGFieldColumnI, BGEntitiesColumnI
     {
         protected readonly BGField field;
         protected readonly BGDataProtectionUI protectionUi;

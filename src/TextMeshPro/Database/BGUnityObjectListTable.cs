@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-	public class BGUnityObjectListTable : BGTableView<BGEntity>
+	public partial class BGUnityObjectListTable : BGTableView<BGEntity>
 	{
 		private float _buttonWidth;
 		private readonly BGFieldUnityObjectList _field;

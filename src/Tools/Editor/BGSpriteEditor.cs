@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-	public abstract class BGSpriteEditor
+	public abstract partial class BGSpriteEditor
 	{
 		public class BGSpriteWithAttributes
 		{

@@ -13,7 +13,7 @@ namespace BansheeGz.BGDatabase.Editor {
 	/// <summary>
 	///     I represent database table which lists entities
 	/// </summary>
-	public abstract class BGTableEntities : BGView,
+	public abstract partial class BGTableEntities : BGView,
 		BGRepoGuiState.Statable, BGEntityViewContext.ViewSource, BGTableFocusController.FocusOwner {
 
 		#region Keys

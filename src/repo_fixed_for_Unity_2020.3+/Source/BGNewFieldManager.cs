@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGNewFieldManager : EditorWindow
+    public partial class BGNewFieldManager : EditorWindow
     {
         public class FolderWithFieldsDescription
         {
@@ -429,8 +429,8 @@ namespace BansheeGz.BGDatabase.Editor
             var checkUniqueNameset = new HashSet<string>();
             BGField.FieldTypes.ForEach(type =>
             {
-                if (!type.HasAttribute<BGField.FieldDescriptor>()) return;
-                var attribute = type.GetAttribute<BGField.FieldDescriptor>()!;
+                if (!BGUtil.HasAttribute<BGField.FieldDescriptor>(type)) return;
+                var attribute = BGEditorUtility.GetAttribute<BGField.FieldDescriptor>(type)!;
                 if (string.IsNullOrEmpty(attribute.Name)) return;
                 if (!string.IsNullOrEmpty(attribute.DeprecatedNote)) return; //deprecated
                 if (filter != null && !filter(type)) return;

@@ -36,7 +36,7 @@ namespace UnityEditor
         public static Rect PrefixLabel(Rect totalPosition, GUIContent label)
         {
             var width = EditorGUIUtility.labelWidth;
-            Imgui.Record("Label", label == null ? null : label.text, null, new Rect(totalPosition.x, totalPosition.y, width, totalPosition.height));
+            Imgui.Record("Label", Imgui.TextOf(label), null, new Rect(totalPosition.x, totalPosition.y, width, totalPosition.height));
             return new Rect(totalPosition.x + width, totalPosition.y, totalPosition.width - width, totalPosition.height);
         }
 
@@ -62,7 +62,7 @@ namespace UnityEditor
 
         public static Color ColorField(Rect position, GUIContent label, Color value, bool showEyedropper, bool showAlpha, bool hdr)
         {
-            return Imgui.Field("ColorField", label == null ? null : label.text, value, position);
+            return Imgui.Field("ColorField", Imgui.TextOf(label), value, position);
         }
 
         public static AnimationCurve CurveField(Rect position, AnimationCurve value)
@@ -73,7 +73,7 @@ namespace UnityEditor
 
         public static Gradient GradientField(Rect position, GUIContent label, Gradient gradient, bool hdr)
         {
-            Imgui.Record("GradientField", label == null ? null : label.text, null, position);
+            Imgui.Record("GradientField", Imgui.TextOf(label), null, position);
             return gradient;
         }
 

@@ -95,7 +95,7 @@ namespace UnityEditor
         {
             var extra = label2 == null ? 0 : EditorGUIUtility.labelWidth;
             var rect = Imgui.Place(label2 ?? label, style, extra, options);
-            Imgui.Record("Label", Text(label), label2 == null ? null : label2.text, rect);
+            Imgui.Record("Label", Imgui.TextOf(label), Imgui.TextOf(label2), rect);
         }
 
         public static void SelectableLabel(string text, GUIStyle style, params GUILayoutOption[] options)
@@ -130,7 +130,7 @@ namespace UnityEditor
 
         public static string TextField(GUIContent label, string text, GUIStyle style, params GUILayoutOption[] options)
         {
-            return Field("TextField", Text(label), text, style, options);
+            return Field("TextField", Imgui.TextOf(label), text, style, options);
         }
 
         public static string DelayedTextField(string text, GUIStyle style, params GUILayoutOption[] options)
@@ -145,12 +145,7 @@ namespace UnityEditor
 
         public static string DelayedTextField(GUIContent label, string text, GUIStyle style, params GUILayoutOption[] options)
         {
-            return Field("TextField", Text(label), text, style, options);
-        }
-
-        public static string TextArea(string text, params GUILayoutOption[] options)
-        {
-            return TextArea(text, null, options);
+            return Field("TextField", Imgui.TextOf(label), text, style, options);
         }
 
         public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options)
@@ -163,11 +158,6 @@ namespace UnityEditor
             return Field("IntField", null, value, style, options);
         }
 
-        public static int IntField(string label, int value, params GUILayoutOption[] options)
-        {
-            return Field("IntField", label, value, null, options);
-        }
-
         public static int IntField(string label, int value, GUIStyle style, params GUILayoutOption[] options)
         {
             return Field("IntField", label, value, style, options);
@@ -175,7 +165,7 @@ namespace UnityEditor
 
         public static int IntField(GUIContent label, int value, GUIStyle style, params GUILayoutOption[] options)
         {
-            return Field("IntField", Text(label), value, style, options);
+            return Field("IntField", Imgui.TextOf(label), value, style, options);
         }
 
         public static int DelayedIntField(int value, GUIStyle style, params GUILayoutOption[] options)
@@ -210,7 +200,7 @@ namespace UnityEditor
 
         public static float DelayedFloatField(GUIContent label, float value, GUIStyle style, params GUILayoutOption[] options)
         {
-            return Field("FloatField", Text(label), value, style, options);
+            return Field("FloatField", Imgui.TextOf(label), value, style, options);
         }
 
         public static double DoubleField(double value, GUIStyle style, params GUILayoutOption[] options)
@@ -240,7 +230,7 @@ namespace UnityEditor
 
         public static bool Toggle(GUIContent label, bool value, GUIStyle style, params GUILayoutOption[] options)
         {
-            return Toggle(Text(label), value, style, options);
+            return Toggle(Imgui.TextOf(label), value, style, options);
         }
 
         public static int Popup(int selectedIndex, string[] displayedOptions, GUIStyle style, params GUILayoutOption[] options)
@@ -256,7 +246,7 @@ namespace UnityEditor
         public static int Popup(GUIContent label, int selectedIndex, GUIContent[] displayedOptions, GUIStyle style, params GUILayoutOption[] options)
         {
             var names = Array.ConvertAll(displayedOptions, option => option.text);
-            return Imgui.Choice("Popup", Text(label), selectedIndex, names, FieldRect(Text(label), style, options));
+            return Imgui.Choice("Popup", Imgui.TextOf(label), selectedIndex, names, FieldRect(Imgui.TextOf(label), style, options));
         }
 
         public static int IntPopup(int selectedValue, string[] displayedOptions, int[] optionValues, GUIStyle style, params GUILayoutOption[] options)
@@ -277,7 +267,7 @@ namespace UnityEditor
 
         public static Enum EnumPopup(GUIContent label, Enum selected, GUIStyle style, params GUILayoutOption[] options)
         {
-            return Field("EnumPopup", Text(label), selected, style, options);
+            return Field("EnumPopup", Imgui.TextOf(label), selected, style, options);
         }
 
         public static Color ColorField(Color value, params GUILayoutOption[] options)
@@ -287,7 +277,7 @@ namespace UnityEditor
 
         public static Color ColorField(GUIContent label, Color value, params GUILayoutOption[] options)
         {
-            return Field("ColorField", Text(label), value, null, options);
+            return Field("ColorField", Imgui.TextOf(label), value, null, options);
         }
 
         public static Vector2 Vector2Field(string label, Vector2 value, params GUILayoutOption[] options)
@@ -302,7 +292,7 @@ namespace UnityEditor
 
         public static Vector3 Vector3Field(GUIContent label, Vector3 value, params GUILayoutOption[] options)
         {
-            return Field("Vector3Field", Text(label), value, null, options);
+            return Field("Vector3Field", Imgui.TextOf(label), value, null, options);
         }
 
         public static Vector4 Vector4Field(string label, Vector4 value, params GUILayoutOption[] options)
@@ -335,11 +325,6 @@ namespace UnityEditor
         {
             var width = (string.IsNullOrEmpty(label) ? 0 : EditorGUIUtility.labelWidth) + FieldWidth;
             return Imgui.Place(width, Imgui.LineHeight, style, options);
-        }
-
-        private static string Text(GUIContent label)
-        {
-            return label == null ? null : label.text;
         }
     }
 }

@@ -47,17 +47,12 @@ namespace UnityEngine
 
         public static void Label(Rect position, GUIContent content, GUIStyle style)
         {
-            Imgui.Record("Label", content == null ? null : content.text, null, position);
+            Imgui.Record("Label", Imgui.TextOf(content), null, position);
         }
 
         public static void Box(Rect position, string text, GUIStyle style)
         {
-            Box(position, new GUIContent(text), style);
-        }
-
-        public static void Box(Rect position, GUIContent content, GUIStyle style)
-        {
-            Imgui.Record("Box", content == null ? null : content.text, null, position);
+            Imgui.Record("Box", text, null, position);
         }
 
         public static bool Button(Rect position, string text, GUIStyle style)

@@ -68,7 +68,7 @@ namespace UnityEngine
 
         public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
         {
-            Imgui.Record("Label", content.text, null, Imgui.Place(content, style, 0, options));
+            Imgui.Record("Label", Imgui.TextOf(content), null, Imgui.Place(content, style, 0, options));
         }
 
         public static bool Button(string text, params GUILayoutOption[] options)
@@ -103,7 +103,7 @@ namespace UnityEngine
 
         public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options)
         {
-            return Imgui.Toggle("Toggle", content.text, value, Imgui.Place(content, style, Imgui.LineHeight, options));
+            return Imgui.Toggle("Toggle", Imgui.TextOf(content), value, Imgui.Place(content, style, Imgui.LineHeight, options));
         }
 
         public static int Toolbar(int selected, GUIContent[] contents, GUIStyle style)
@@ -118,11 +118,6 @@ namespace UnityEngine
                 }
             }
             return selected;
-        }
-
-        public static string TextField(string text, params GUILayoutOption[] options)
-        {
-            return TextField(text, null, options);
         }
 
         public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)

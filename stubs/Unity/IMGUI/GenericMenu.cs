@@ -16,12 +16,12 @@ namespace UnityEditor
 
         public void AddItem(GUIContent content, bool on, MenuFunction func)
         {
-            items.Add(new Item { Text = content.text, On = on, Enabled = true, Func = func });
+            items.Add(new Item { Text = Imgui.TextOf(content), On = on, Enabled = true, Func = func });
         }
 
         public void AddItem(GUIContent content, bool on, MenuFunction2 func, object userData)
         {
-            items.Add(new Item { Text = content.text, On = on, Enabled = true, Func2 = func, UserData = userData });
+            items.Add(new Item { Text = Imgui.TextOf(content), On = on, Enabled = true, Func2 = func, UserData = userData });
         }
 
         public void AddDisabledItem(GUIContent content)
@@ -31,7 +31,7 @@ namespace UnityEditor
 
         public void AddDisabledItem(GUIContent content, bool on)
         {
-            items.Add(new Item { Text = content.text, On = on });
+            items.Add(new Item { Text = Imgui.TextOf(content), On = on });
         }
 
         public void AddSeparator(string path)

@@ -136,6 +136,11 @@ namespace UnityStandIn
             return control;
         }
 
+        internal static string TextOf(GUIContent content)
+        {
+            return content == null ? null : content.text;
+        }
+
         internal static bool Pressed(Control control)
         {
             var current = Event.current;
@@ -154,7 +159,7 @@ namespace UnityStandIn
 
         internal static bool Button(string kind, GUIContent content, Rect rect)
         {
-            return Pressed(Record(kind, content == null ? null : content.text, null, rect));
+            return Pressed(Record(kind, TextOf(content), null, rect));
         }
 
         internal static T Field<T>(string kind, string label, T value, Rect rect)

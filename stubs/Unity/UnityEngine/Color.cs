@@ -42,50 +42,9 @@ namespace UnityEngine
             get { return new Color(0f, 0f, 0f, 0f); }
         }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return r;
-                    case 1: return g;
-                    case 2: return b;
-                    case 3: return a;
-                    default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: r = value; break;
-                    case 1: g = value; break;
-                    case 2: b = value; break;
-                    case 3: a = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-                }
-            }
-        }
-
-        public static Color operator *(Color c, float d)
-        {
-            return new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-        }
-
         public static Color operator *(Color a, Color b)
         {
             return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-        }
-
-        public static Color operator +(Color a, Color b)
-        {
-            return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
-        }
-
-        public static Color operator -(Color a, Color b)
-        {
-            return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
         }
 
         public static bool operator ==(Color a, Color b)
@@ -96,16 +55,6 @@ namespace UnityEngine
         public static bool operator !=(Color a, Color b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator Vector4(Color c)
-        {
-            return new Vector4(c.r, c.g, c.b, c.a);
-        }
-
-        public static implicit operator Color(Vector4 v)
-        {
-            return new Color(v.x, v.y, v.z, v.w);
         }
 
         public bool Equals(Color other)

@@ -1,16 +1,9 @@
 // Stand-in for Unity's API: UnityEngine.Component, a part attached to a GameObject.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
 
         internal override string GetName()
         {
@@ -34,19 +27,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObject.GetComponents<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
         internal override void OnDestroyed()

@@ -10,17 +10,7 @@ namespace UnityEngine
             Write("Log", message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write("Log", message);
-        }
-
         public static void LogWarning(object message)
-        {
-            Write("Warning", message);
-        }
-
-        public static void LogWarning(object message, Object context)
         {
             Write("Warning", message);
         }
@@ -30,17 +20,7 @@ namespace UnityEngine
             Write("Error", message);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            Write("Error", message);
-        }
-
         public static void LogException(Exception exception)
-        {
-            Write("Exception", exception);
-        }
-
-        public static void LogException(Exception exception, Object context)
         {
             Write("Exception", exception);
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's API: UnityEngine.GameObject, a named object that keeps its components (a Transform first).
+// Stand-in for Unity's API: UnityEngine.GameObject, a named object that keeps its components (a Transform first; no child objects).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,21 +9,15 @@ namespace UnityEngine
     {
         private readonly List<Component> components = new List<Component>();
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            transform = (Transform)AddComponent(typeof(Transform));
+            AddComponent(typeof(Transform));
             foreach (var type in components)
             {
                 AddComponent(type);
             }
         }
-
-        public Transform transform { get; }
 
         public T AddComponent<T>() where T : Component
         {
@@ -60,12 +54,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            var result = new List<T>(GetComponents<T>());
-            foreach (Transform child in transform)
-            {
-                result.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
-            }
-            return result.ToArray();
+            return GetComponents<T>();
         }
 
         internal void RemoveComponent(Component component)
@@ -79,11 +68,6 @@ namespace UnityEngine
             {
                 DestroyImmediate(component);
             }
-            foreach (Transform child in transform.Cast<Transform>().ToArray())
-            {
-                DestroyImmediate(child.gameObject);
-            }
-            transform.SetParent(null);
         }
     }
 }

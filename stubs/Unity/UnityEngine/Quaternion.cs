@@ -23,24 +23,14 @@ namespace UnityEngine
             get { return new Quaternion(0f, 0f, 0f, 1f); }
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
-        }
-
         public bool Equals(Quaternion other)
         {
-            return this == other;
+            return x == other.x && y == other.y && z == other.z && w == other.w;
         }
 
         public override bool Equals(object obj)
         {
-            return obj is Quaternion other && this == other;
+            return obj is Quaternion other && Equals(other);
         }
 
         public override int GetHashCode()

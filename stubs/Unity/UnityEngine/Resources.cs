@@ -14,12 +14,7 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
-        public static Object Load(string path, Type systemTypeInstance)
+        private static Object Load(string path, Type systemTypeInstance)
         {
             var assets = Application.dataPath;
             if (!Directory.Exists(assets))

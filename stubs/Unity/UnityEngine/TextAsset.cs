@@ -8,11 +8,6 @@ namespace UnityEngine
     {
         private readonly byte[] content;
 
-        public TextAsset(string text)
-        {
-            content = Encoding.UTF8.GetBytes(text);
-        }
-
         private TextAsset(byte[] content)
         {
             this.content = content;

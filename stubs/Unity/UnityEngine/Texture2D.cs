@@ -11,6 +11,7 @@ namespace UnityEngine
         private readonly Color[] pixels;
         private readonly int textureWidth;
         private readonly int textureHeight;
+        private readonly TextureFormat format;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
@@ -34,14 +35,12 @@ namespace UnityEngine
             get { return black ?? (black = Filled(Color.black)); }
         }
 
-        public TextureFormat format { get; }
-
-        public override int width
+        public int width
         {
             get { return textureWidth; }
         }
 
-        public override int height
+        public int height
         {
             get { return textureHeight; }
         }

@@ -28,11 +28,6 @@ namespace UnityEngine
             get { return (float)Math.Sqrt(x * x + y * y + z * z + w * w); }
         }
 
-        public static implicit operator Vector4(Vector3 v)
-        {
-            return new Vector4(v.x, v.y, v.z, 0f);
-        }
-
         public static implicit operator Vector3(Vector4 v)
         {
             return new Vector3(v.x, v.y, v.z);
@@ -43,24 +38,14 @@ namespace UnityEngine
             return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
         }
 
-        public static bool operator ==(Vector4 a, Vector4 b)
-        {
-            return a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w;
-        }
-
-        public static bool operator !=(Vector4 a, Vector4 b)
-        {
-            return !(a == b);
-        }
-
         public bool Equals(Vector4 other)
         {
-            return this == other;
+            return x == other.x && y == other.y && z == other.z && w == other.w;
         }
 
         public override bool Equals(object obj)
         {
-            return obj is Vector4 other && this == other;
+            return obj is Vector4 other && Equals(other);
         }
 
         public override int GetHashCode()

@@ -106,9 +106,14 @@ namespace BGDatabase.Tests.Calc
             literal.ResultPort.Connect(ResultInput(graph));
             Assert.Equal(DayOfWeek.Friday, Run<DayOfWeek>(graph));
 
+            var calcField = new BGFieldCalcInt(meta, "calc") { Graph = BGCalcGraph.NewGraph(BGCalcTypeCodeRegistry.Int) };
+            var get = Add(calcField.Graph, new BGCalcUnitDbGet(), unit => unit.Init(meta.Id));
+            Add(calcField.Graph, new BGCalcUnitGetCurrentEntity()).OutValues[0].Connect(get.EntityInput);
+            get.FindPort(field.Id.ToString()).Connect(ResultInput(calcField.Graph));
+
             graph = BGCalcGraph.NewGraph(BGCalcTypeCodeRegistry.Int);
             var call = Add(graph, new BGCalcUnitCallCalculated(), unit => unit.Init());
-            SetVar(call, 0, new BGCalcCell(field, meta[0]));
+            SetVar(call, 0, new BGCalcCell(calcField, meta[0]));
             call.OutValues[0].Connect(ResultInput(graph));
             Assert.Equal(10, Run<int>(graph));
             Add(graph, new BGCalcUnitGetCurrentEntity()).OutValues[0].Connect(call.InValues[0]);

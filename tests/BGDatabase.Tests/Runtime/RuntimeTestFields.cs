@@ -5,7 +5,7 @@ using BansheeGz.BGDatabase;
 namespace BGDatabase.Tests.Runtime
 {
     /// <summary>A plain int field, as a concrete field type builds on BGField&lt;T&gt;</summary>
-    public class TestIntField : BGField<int>
+    internal class TestIntField : BGField<int>
     {
         public TestIntField(BGMetaEntity meta, string name) : base(meta, name)
         {
@@ -27,7 +27,7 @@ namespace BGDatabase.Tests.Runtime
     }
 
     /// <summary>A relation to one row of another table (its settings: the related table's id); it clears references to deleted rows</summary>
-    public class TestRelationField : BGField<BGEntity>, BGRelationI
+    internal class TestRelationField : BGField<BGEntity>, BGRelationI
     {
         private BGId relatedMetaId;
 

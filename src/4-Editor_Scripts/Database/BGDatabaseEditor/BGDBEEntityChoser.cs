@@ -123,7 +123,7 @@ namespace BansheeGz.BGDatabase.Editor
             }
             sortAlphabetically = BGEditorPrefs.SortNamesAlphabetical;
 
-            entityList = new BGEntityList(meta) {ExitGuiOnSelect = false, CustomNameProvider = _nameProvider};
+            entityList = new BGEntityList(meta, null) {ExitGuiOnSelect = false, CustomNameProvider = _nameProvider};
             pager = new BGPager<BGEntity>(() => meta.CountEntities);
             entityByNameFilter = new BGEntityByNameFilter(meta);
 

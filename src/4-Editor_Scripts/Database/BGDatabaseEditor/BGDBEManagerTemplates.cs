@@ -206,7 +206,7 @@ namespace BansheeGz.BGDatabase.Editor
 
         // Constructor
         /// <summary>constructor </summary>
-        public BGFieldViewContext(float width, float height, int columnIndex, int columnsCount)
+        public BGFieldViewContext(float width, float height, int columnIndex = 0, int columnsCount = 0)
         {
             Set(width, height);
             ColumnIndex = columnIndex;

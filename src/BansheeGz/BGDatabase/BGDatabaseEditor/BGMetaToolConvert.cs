@@ -10,7 +10,7 @@ namespace BansheeGz.BGDatabase.Editor
     /// Abstract convert tool
     /// </summary>
     [UsedImplicitly(ImplicitUseTargetFlags.WithMembers), PublicAPI]
-    public abstract class BGMetaToolConvertA : BGMetaToolPopupA
+    public abstract partial class BGMetaToolConvertA : BGMetaToolPopupA
     {
         protected abstract string Description { get; }
 

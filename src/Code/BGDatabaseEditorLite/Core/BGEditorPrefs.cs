@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public static class BGEditorPrefs
+    public static partial class BGEditorPrefs
     {
         public const  int         minSpritePreview = 64,
                                   maxSpritePreview = 148;
@@ -477,7 +477,7 @@ namespace BansheeGz.BGDatabase.Editor
 
 
         [Serializable]
-        public class KeyConfig
+        public partial class KeyConfig
         {
             public bool e;
             public KeyCode k;

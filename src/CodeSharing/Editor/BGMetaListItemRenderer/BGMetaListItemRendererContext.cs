@@ -26,7 +26,7 @@ namespace BansheeGz.BGDatabase.Editor
         public Rect RenderDefault()
         {
             var defStyle = IsCurrent ? BGStyle.CellSelected : (Meta.Index & 1) == 0 ? BGStyle.Cell : BGStyle.Cell2;
-            listView.RenderItem(Meta, defStyle, IsCurrent);
+            listView.ItemUi(Meta, defStyle, IsCurrent);
             return GUILayoutUtility.GetLastRect();
         }
     }

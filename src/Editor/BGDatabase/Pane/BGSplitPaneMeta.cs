@@ -313,7 +313,7 @@ namespace BansheeGz.BGDatabase.Editor
 
             if (entityView != null)
             {
-                (RightView.Delegate as BGPaneEntityMeta)?.ResetOnlyRights(entityView);
+                (RightView.Delegate as BGPaneEntityMeta)?.RefreshTables(entityView);
             }
             
         }

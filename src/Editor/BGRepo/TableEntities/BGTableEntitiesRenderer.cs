@@ -40,7 +40,7 @@ namespace BansheeGz.BGDatabase.Editor
 			heightResizer.CheckCancellation();
 
 			var size = ViewportSize;
-			var data = table.GetEntitiesFunction.Invoke();
+			var data = table.GetEntities.Invoke();
 
 			viewPort.Reset(GetRowHeight(table.Meta.Id), size.x, size.y, columns, pinnedColumns, data.Count);
 
@@ -250,7 +250,7 @@ namespace BansheeGz.BGDatabase.Editor
         private void RenderColumns(List<BGEntity> data, List<BGTableEntitiesColumn> columns, bool additionalSpace = false)
         {
 	        if (viewPort.spaceTop > 0) RenderBlank(viewPort.totalWidth, viewPort.spaceTop);
-	        if (table.EmptyCells)
+	        if (table.translateFieldNames)
 	        {
 		        BGEditorUtility.Horizontal(() =>
 		        {
@@ -494,7 +494,7 @@ namespace BansheeGz.BGDatabase.Editor
 	        if (width > 0)
 	        {
 		        GUILayout.Label(
-			        new GUIContent(BGTableView<BGEntity>.Limit(column.Name, width), column.Tooltip?.Invoke()),
+			        new GUIContent(BGTableView<BGEntity>.CutName(column.Name, width), column.Tooltip?.Invoke()),
 			        GetHeaderStyle(index), BGEditorUtility.GetOptions(width, HeaderHeight));
 		        var rect = GUILayoutUtility.GetLastRect();
 

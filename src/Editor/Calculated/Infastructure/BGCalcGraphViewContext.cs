@@ -16,7 +16,7 @@ namespace BansheeGz.BGDatabase.Editor
 		private readonly Func<BGCalcGraph> graphProvider;
 		public BGCalcGraph Graph => graph ?? graphProvider.Invoke();
 
-		public BGCalcGraphViewContext(BGCalcGraph graph, BGCalcTypeCode resultCode, BGCalcGraphTypeEnum contextType)
+		public BGCalcGraphViewContext(BGCalcGraph graph, BGCalcTypeCode resultCode, BGCalcGraphTypeEnum contextType = BGCalcGraphTypeEnum.Normal)
 		{
 			this.graph = graph;
 			ResultCode = resultCode;

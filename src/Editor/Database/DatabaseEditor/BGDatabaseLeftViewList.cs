@@ -44,7 +44,7 @@ namespace BansheeGz.BGDatabase.Editor
                 if (Equals(metaToSelect, selectedMeta?.Meta) && (object) currentMetaProvider() == selectedMeta?.Meta)
                     BGEntityNavigation.IgnoreNavigation = true;
 
-                listViewMeta.Select(metaToSelect);
+                listViewMeta.Navigate(metaToSelect);
             }
             catch (ExitGUIException)
             {

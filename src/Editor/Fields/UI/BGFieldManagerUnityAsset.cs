@@ -109,7 +109,7 @@ namespace BansheeGz.BGDatabase.Editor
             }
 
             //Drag and drop files
-            BGEditorUtility.DragArea(rect, o => LoadAndCheck(loaderManager, control.AssetLoader, AssetDatabase.GetAssetPath(o)));
+            BGEditorUtility.DragArea<Object>(rect, o => LoadAndCheck(loaderManager, control.AssetLoader, AssetDatabase.GetAssetPath(o)));
 
             if (!mouseDown) return;
 

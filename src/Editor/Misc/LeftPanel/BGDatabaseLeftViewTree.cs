@@ -252,7 +252,7 @@ namespace BansheeGz.BGDatabase.Editor
 
             public TreeGui(Action update, Func<BGMetaListViewModel> viewModelProvider, Action<BGTreeViewDbNodeA, GUIStyle, bool> display) : base(update,
                 //trees
-                () => BGSettingsEditor.Model.MetaListViewModelActiveModel.Tree, () => BGRepo.I.FindMetas(null, c => !(c is BGMetaNestedContract)), null, display, new BGListViewMeta(update, viewModelProvider).Draw)
+                () => BGSettingsEditor.Model.MetaListViewModelActiveModel.Tree, () => BGRepo.I.FindMetas(null, c => !(c is BGMetaNestedContract)), null, display, () => BGListViewMeta.Header(update, viewModelProvider))
             {
             }
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGListView<T> : BGView
+    public partial class BGListView<T> : BGView
     {
         private Action selectionChanged;
         public Func<List<T>> Provider;

@@ -155,7 +155,7 @@ namespace BansheeGz.BGDatabase.Editor
                                     if (GUILayout.Button(BGStrings.Instance.Ok()))
                                     {
                                         if (combo < 0 || combo >= totalSize)
-                                            BGEditorUtility.Alert(BGStrings.Instance._Tex_Ar_shouldBe_and_, 0,
+                                            BGEditorUtility.ShowInfo(BGStrings.Instance._Tex_Ar_shouldBe_and_, 0,
                                                 totalSize - 1);
                                         else
                                         {

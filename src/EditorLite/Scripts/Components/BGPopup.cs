@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGPopup : EditorWindow
+    public partial class BGPopup : EditorWindow
     {
         public Action<BGPopup> Action;
         private bool closeRequested;
@@ -26,8 +26,8 @@ namespace BansheeGz.BGDatabase.Editor
         }
 
 
-        public static BGPopup GetPopup(string titleName, Action<BGPopup> guiAction, Action<BGPopup> initAction,
-            Action<EditorWindow> onClose)
+        public static BGPopup GetPopup(string titleName, Action<BGPopup> guiAction, Action<BGPopup> initAction = null,
+            Action<EditorWindow> onClose = null)
         {
             var window = GetWindow(typeof(BGPopup),true, titleName, true) as BGPopup;
             window.Action = guiAction;

@@ -202,7 +202,7 @@ namespace BansheeGz.BGDatabase.Editor
             if (!GUILayout.Button(hasMeta ? meta.Name : "null", hasMeta ? BGStyle.Button : BGStyle.ButtonError))
                 return;
             if (BGEntityNavigation.OnNavigationButtonPressed(meta, BGEntityNavigation.EffectOrigin.Inspector)) return;
-            var metaList = new BGListViewMeta(meta, null);
+            var metaList = new BGPopupMetaChoser(meta, null);
             metaList.OnSelect = config =>
             {
                 Undo.RecordObject(binder, "any");

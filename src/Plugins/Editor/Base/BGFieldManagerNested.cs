@@ -11,7 +11,7 @@ namespace BansheeGz.BGDatabase.Editor
     /// <summary>
     /// field manager for nested field
     /// </summary>
-    public class BGFieldManagerNested : BGFieldManagerA, BGFieldManagerWithButtonI
+    public partial class BGFieldManagerNested : BGFieldManagerA, BGFieldManagerWithButtonI
     {
         internal static readonly Vector2 nestedPopupSize = new Vector2(900, 400);
 

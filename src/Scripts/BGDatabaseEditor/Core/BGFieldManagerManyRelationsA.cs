@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public abstract class BGFieldManagerManyRelationsA : BGFieldManagerA, BGFieldManagerA.PopupEditorI, BGFieldManagerWithButtonI
+    public abstract partial class BGFieldManagerManyRelationsA : BGFieldManagerA, BGFieldManagerA.PopupEditorI, BGFieldManagerWithButtonI
     {
         private BGButtonTextProviderI buttonTextProvider;
 
@@ -93,7 +93,7 @@ namespace BansheeGz.BGDatabase.Editor
                 if (popupTable.OnClose == null) popupTable.OnClose = popup.Close;
                 EditSettingsGui(field);
 
-                BGFieldManagerRelationA.AddRefreshButton(field);
+                BGFieldManagerRelationA.DrawRelationSettings(field);
 
                 //popup gui here
                 popupTable.Gui();

@@ -63,7 +63,7 @@ namespace BansheeGz.BGDatabase.Editor
         /// </code>
         /// In the example above all inspector controls will be disabled
         /// </example>
-        public static IDisposable DisableGUI(bool condition)
+        public static IDisposable DisableGUI(bool condition = true)
         {
             return new GuiEnabledScope(condition);
         }

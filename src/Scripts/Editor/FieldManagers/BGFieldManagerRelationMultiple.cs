@@ -29,10 +29,10 @@ namespace BansheeGz.BGDatabase.Editor{
             var buttonNotEmpty = !BGUtil.IsEmpty(entities);
 
             string buttonText;
-            if (!GetTextFromTextProvider(ButtonTextProvider, field, entity, out buttonText)){
+            if (!BGFieldManagerWithButtonA.GetTextFromTextProvider(ButtonTextProvider, field, entity, out buttonText)){
                 buttonText = BGEditorUtility.GetButtonText(entities, BGEditorUtility.GetEntityName);
             }
-            var rClicked = GUILayout.Button(new GUIContent(buttonText, buttonText), GetButtonStyle(fieldContext.Last, buttonNotEmpty), fieldContext.Options);
+            var rClicked = GUILayout.Button(new GUIContent(buttonText, buttonText), BGFieldManagerWithButtonA.GetButtonStyle(fieldContext.Last, buttonNotEmpty), fieldContext.Options);
             if(!rClicked) return;
             
             context.SetLastEditRequestEntityId(entity.Id, field.Id);
@@ -115,7 +115,7 @@ namespace BansheeGz.BGDatabase.Editor{
                 
                 BGPopup.Popup(Res.Ok, 500, 200, p=> {
                     
-                    GetMaster(field);
+                    DrawRelationSettings((BGAbstractRelationI) field);
                     var rCurrentValue = GUILayout.Toggle(field.AllowDuplicates, Res.AllowDuplicates, BGStyle.Editor_toggle);
                     if (rCurrentValue != field.AllowDuplicates){
                         if (rCurrentValue){

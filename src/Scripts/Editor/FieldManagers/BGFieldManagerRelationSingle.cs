@@ -52,7 +52,7 @@ namespace BansheeGz.BGDatabase.Editor{
             var value = newf[entity.Index];
             
             string buttonText;
-            if (!GetTextFromTextProvider(ButtonTextProvider, field, entity, out buttonText)){
+            if (!BGFieldManagerWithButtonA.GetTextFromTextProvider(ButtonTextProvider, field, entity, out buttonText)){
                 buttonText = Res.NotDefined;
                 if (value != null){
                     buttonText = nameField == null ? Res.UseFieldGetValueTo : nameField[value.Index];
@@ -67,10 +67,10 @@ namespace BansheeGz.BGDatabase.Editor{
             var preview = BGSpriteEditor.GetSprite(spriteField, value, spriteManager);
             if (preview != null && preview.sprite != null){
                 Rect r1;
-                BGEditorUtility.ButtonWithPreview(fieldContext, out r1, ()=> r = GUILayout.Button(buttonText, GetButtonStyle(fieldContext.Last, value != null), fieldContext.Options), p=> BGSpriteEditor.ShowValueWithAspectRatio(p, preview.sprite, true, (int)fieldContext.Height, true, false, preview.editor.GetFilterMode(preview.sprite, preview.parentObject)));
+                BGEditorUtility.ButtonWithPreview(fieldContext, out r1, ()=> r = GUILayout.Button(buttonText, BGFieldManagerWithButtonA.GetButtonStyle(fieldContext.Last, value != null), fieldContext.Options), p=> BGSpriteEditor.ShowValueWithAspectRatio(p, preview.sprite, true, (int)fieldContext.Height, true, false, preview.editor.GetFilterMode(preview.sprite, preview.parentObject)));
             }
             else{
-                r = GUILayout.Button(buttonText, GetButtonStyle(fieldContext.Last, value != null), fieldContext.Options);
+                r = GUILayout.Button(buttonText, BGFieldManagerWithButtonA.GetButtonStyle(fieldContext.Last, value != null), fieldContext.Options);
             }
             if (!r) return;
 
@@ -79,7 +79,7 @@ namespace BansheeGz.BGDatabase.Editor{
             context.SetLastEditRequestEntityId(entity.Id, field.Id);
             BGEditorUtility.ResetKeyboardControl();
             
-            var origin = context.Mode == BGEntityViewContext.ViewMode.Inspector ? BGEntityNavigation.EffectOrigin.Inspector : BGEntityNavigation.EffectOrigin.Window;
+            var origin = context.Mode == BGEntityViewContext.ModeEnum.Editor ? BGEntityNavigation.EffectOrigin.Inspector : BGEntityNavigation.EffectOrigin.TableRelation;
             if (BGEntityNavigation.OnNavigationButtonPressed(value, origin)) return;
             
             

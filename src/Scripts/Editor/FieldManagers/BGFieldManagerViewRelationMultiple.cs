@@ -15,7 +15,7 @@ namespace BansheeGz.BGDatabase.Editor{
                 var field = (BGFieldViewRelationMultiple) f;
                 
                 BGPopup.Popup(Res.SaveSettings_message, 400, 80, p=> {
-                    GetMaster(field);
+                    BGFieldManagerRelationA.DrawRelationSettings((BGAbstractRelationI) field);
                 }, null, null, null);
             };
         }

@@ -10,9 +10,9 @@ namespace BansheeGz.BGDatabase.Editor
 	///  <para>see also <seealso cref="BGStyleLight"/></para>
 	///  <para>see also <seealso cref="BGStyleDark"/></para>
 	/// </summary>
-	public class BGStyle
+	public partial class BGStyle
 	{
-		public static BGGuiSkin GuiSkin = BGEditorPrefs.GuiSkin;
+		public static BGGuiSkin GuiSkin = (BGGuiSkin) BGEditorPrefs.GuiSkin;
 
 		public static GUIStyle Editor_label
 		{

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGEnumTable : BGTableView<Enum>
+    public partial class BGEnumTable : BGTableView<Enum>
     {
         private float buttonWidth;
         private const float ButtonSpace = 40;

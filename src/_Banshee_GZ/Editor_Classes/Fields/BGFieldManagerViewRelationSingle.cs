@@ -6,14 +6,14 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-	public class BGFieldManagerViewRelationSingle : BGFieldManagerManyRelationsSingle
+	public partial class BGFieldManagerViewRelationSingle : BGFieldManagerManyRelationsSingle
 	{
 
 	    public override Action<BGField> GetEditSettings() =>
 	        field =>
 	        {
 	            var fieldConcrete = ((BGFieldViewRelationSingleContract)field);
-	            BGPopup.Popup("Upadte field settings", 400, 80, popup => BGFieldManagerRelationA.ShowSettingsEditor(fieldConcrete));
+	            BGPopup.Popup("Upadte field settings", 400, 80, popup => BGFieldManagerRelationA.DrawRelationSettings((BGAbstractRelationI)fieldConcrete));
 	        };
 
 	    public override string SettingsToString(BGField field) =>

@@ -38,7 +38,7 @@ namespace BansheeGz.BGDatabase.Editor
 
             if (GUI.Button(pos, entity == null ? BGDatabaseLocalization.NotActive : BGEditorUtility.GetEntityName(entity), entity == null ? BGStyle.ButtonError : BGStyle.Button))
             {
-                BGMetaManagerA.GetManager(meta.GetType()).ChoseObject(meta, entity => BGEntityReferenceDrawer.SetValue(field, entity));
+                BGMetaManagerA.GetManager(meta.GetType()).ChoseObject(meta, entity => BGEntityReferenceDrawer.SetReference(field, entity));
             }
 
             var enabled = GUI.enabled;
@@ -65,7 +65,7 @@ namespace BansheeGz.BGDatabase.Editor
                     return;
                 }
 
-                BGEntityReferenceDrawer.SetValue(field, dropped);
+                BGEntityReferenceDrawer.SetReference(field, dropped);
             });
 
             const int i = 3;

@@ -3,11 +3,6 @@ namespace UnityEngine.Assertions
 {
     public static class Assert
     {
-        public static void IsTrue(bool condition)
-        {
-            IsTrue(condition, null);
-        }
-
         public static void IsTrue(bool condition, string message)
         {
             if (!condition)

@@ -1,6 +1,4 @@
-// Stand-in for Unity's API: UnityEngine.SceneManagement.Scene, the one open scene (its roots are the parentless GameObjects).
-using System.Linq;
-
+// Stand-in for Unity's API: UnityEngine.SceneManagement.Scene, the one open scene (every live GameObject is a root).
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
@@ -12,7 +10,7 @@ namespace UnityEngine.SceneManagement
 
         public GameObject[] GetRootGameObjects()
         {
-            return Object.FindObjectsOfType<GameObject>().Where(gameObject => gameObject.transform.parent is null).ToArray();
+            return Object.FindObjectsOfType<GameObject>();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace BansheeGz.BGDatabase.Editor
 		{
 			UseScrollView = true;
 
-			Add(new BGView.DefaultView("",
+			Add(new BGView.DefaultView(
 									   () =>
 									   {
 										   BGEditorUtility.Horizontal(BGStyle.Pane, () =>

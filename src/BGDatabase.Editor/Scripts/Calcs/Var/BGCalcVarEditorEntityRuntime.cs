@@ -10,7 +10,7 @@ namespace BansheeGz.BGDatabase.Editor
     {
         public override int TypeCode => 8;
 
-        public override VarAddHandlerI VarAddHandler => new VarAddHandler();
+        public override VarAddHandlerI VarAddHandler => new VarAddHandlerImpl();
 
         /// <summary>
         /// Displays an edit field for an item.
@@ -36,12 +36,12 @@ namespace BansheeGz.BGDatabase.Editor
         }
 
 
-        private class VarAddHandler : VarAddHandlerI
+        private class VarAddHandlerImpl : VarAddHandlerI
         {
             private string[] metaNames;
             private int popupIndex;
 
-            public VarAddHandler()
+            public VarAddHandlerImpl()
             {
                 var list = BGRepo.I.FindMetas<BGMetaEntity>().ConvertAll(m => m.Name);
                 list.Insert(0, BGEditorI18N.BGNotSet);

@@ -12,7 +12,7 @@ namespace BansheeGz.BGDatabase.Editor
         public override int TypeCode => 7;
         public override bool CustomAddHandler => true;
 
-        public override VarAddHandlerI VarAddHandler => new VarAddHandler();
+        public override VarAddHandlerI VarAddHandler => new VarAddHandlerImpl();
 
         /// <summary>
         /// Displays an edit field for an item.
@@ -25,7 +25,7 @@ namespace BansheeGz.BGDatabase.Editor
         }
 
 
-        private class VarAddHandler : VarAddHandlerI
+        private class VarAddHandlerImpl : VarAddHandlerI
         {
             private string typeName;
 

@@ -69,7 +69,7 @@ namespace BansheeGz.BGDatabase.Editor
 		                                                         }
 
 		                                                         if (BGEditorUtility.Button(va.apa.MS(), 0))
-			                                                         BGRepoWindow.Instance.f();
+			                                                         BGRepoWindow.Instance.Reload();
 		                                                         GUILayout.FlexibleSpace();
 	                                                         });
 	            mappingTable.Gui();

@@ -12,7 +12,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
         }
 
-        private class MetaTable : BGTableView<BGMetaListModel.MetaListItemModel>
+        internal class MetaTable : BGTableView<BGMetaListModel.MetaListItemModel>
         {
             private BGPopup popup;
 

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGReverseRelationColumn : BGTableView<BGEntity>.Column, BGEntitiesColumnI
+    public partial class BGReverseRelationColumn : BGTableView<BGEntity>.Column, BGEntitiesColumnI
     {
         private readonly BGTableEntityRowHighlighter rowHighlighter;
 
@@ -27,7 +27,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
             var list = relation.GetRelatedIn(entity.Id);
             var empty = list == null || list.Count == 0;
-            var guiContent = BGFieldManagerNested.GetContent(list);
+            var guiContent = BGFieldManagerNested.GetButtonText(list);
 
             // "button" 
             if (GUILayout.Button(guiContent, BGFieldManagerWithButtonA.GetButtonStyle(fieldContext.Last, !empty), fieldContext.Options))

@@ -27,11 +27,11 @@ namespace BansheeGz.BGDatabase.Editor
 				return;
 
 			var modelEntity = BGColoringSettings.Model.GetEntitySetting(meta.Id);
-			if (modelEntity == null || modelEntity.Mode == BGColoringModelMode.Inherit) return;
+			if (modelEntity == null || modelEntity.Mode == BGColoringModelEntity.BGColoringModeEnum.NoColor) return;
 
 			//mark the table which has its own coloring settings
 			var texture = BGEditorUtility.Texture1X1(ref clr, () => Color.black * new Color(1, 1, 1, 0.2f));
-			BGColoringFieldTree.RectDraw(texture, "Color is showing");
+			BGColoringFieldTree.Ui(texture, "Color is showing");
 		}
 	}
 }

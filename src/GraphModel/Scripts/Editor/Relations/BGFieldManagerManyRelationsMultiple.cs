@@ -72,12 +72,12 @@ namespace BansheeGz.BGDatabase.Editor
             var notEmpty = !BGUtil.IsEmpty<BGEntity>(list);
 
             string text;
-            if (!GetTextFromTextProvider(ButtonTextProvider, field, entity, out text))
+            if (!BGFieldManagerWithButtonA.GetTextFromTextProvider(ButtonTextProvider, field, entity, out text))
             {
                 text = BGEditorUtility.GetButtonText<BGEntity>(list, BGEditorUtility.GetEntityName);
             }
 
-            if (!GUILayout.Button(new GUIContent(text, text), GetButtonStyle(fieldContext.Last, notEmpty), fieldContext.Options)) return;
+            if (!GUILayout.Button(new GUIContent(text, text), BGFieldManagerWithButtonA.GetButtonStyle(fieldContext.Last, notEmpty), fieldContext.Options)) return;
 
             context.SetLastEditRequestEntityId(entity.Id, field.Id);
             BGEditorUtility.ResetKeyboardControl();

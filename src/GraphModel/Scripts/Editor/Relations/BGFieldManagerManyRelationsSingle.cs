@@ -57,7 +57,7 @@ namespace BansheeGz.BGDatabase.Editor
                 
                 
                 string buttonText;
-                if (!GetTextFromTextProvider(ButtonTextProvider, field, entity, out buttonText))
+                if (!BGFieldManagerWithButtonA.GetTextFromTextProvider(ButtonTextProvider, field, entity, out buttonText))
                 {
                     var name = nameField?[related.Index];
                     if (string.IsNullOrEmpty(name)) name = $"Name#{related.Index}";
@@ -73,20 +73,20 @@ namespace BansheeGz.BGDatabase.Editor
 
             if (sprite != null && sprite.sprite != null)
             {
-                void buttonGui() => isTrue = GUILayout.Button(text, GetButtonStyle(fieldContext.Last, true), fieldContext.Options);
+                void buttonGui() => isTrue = GUILayout.Button(text, BGFieldManagerWithButtonA.GetButtonStyle(fieldContext.Last, true), fieldContext.Options);
 
                 void preview(Rect rect) => BGSpriteEditor.ShowValueWithAspectRatio(rect, sprite.sprite, true, (int) fieldContext.Height, true, false, sprite.editor.GetFilterMode(sprite.sprite, sprite.parentObject));
 
                 BGEditorUtility.ButtonWithPreview(fieldContext, out var buttonRect, buttonGui, preview);
             }
-            else isTrue = GUILayout.Button(text, GetButtonStyle(fieldContext.Last, related != null), fieldContext.Options);
+            else isTrue = GUILayout.Button(text, BGFieldManagerWithButtonA.GetButtonStyle(fieldContext.Last, related != null), fieldContext.Options);
 
             if (!isTrue) return;
 
             context.SetLastEditRequestEntityId(entity.Id, field.Id);
             BGEditorUtility.ResetKeyboardControl();
             
-            if (BGEntityNavigation.OnNavigationButtonPressed(related, context.Mode == BGEntityViewContext.EditMode.Inspector ? BGEntityNavigation.EffectOrigin.InspectorFromButtonEntityButton : BGEntityNavigation.EffectOrigin.InspectorFromButtonEntityContractionButton)) return;
+            if (BGEntityNavigation.OnNavigationButtonPressed(related, context.Mode == BGEntityViewContext.ModeEnum.Editor ? BGEntityNavigation.EffectOrigin.Inspector : BGEntityNavigation.EffectOrigin.TableRelation)) return;
             
             BGMetaManagerA.SelectEntity(value => relation[entity.Index] = value, it=>relation.RelatedMetas.Contains(it), related?.Meta, related);
         }

@@ -200,7 +200,7 @@ namespace BansheeGz.BGDatabase.Editor
             SpriteAtlas atlas = null;
             if (location.Location == BGFieldUnitySprite.LocationEnum.SpriteAtlas &&
                 !string.IsNullOrEmpty(location.AssetPath))
-                if (!Cache.TryGet(location.FullPath,loader,out var pair))
+                if (!Cache.TryGetValue(location.FullPath,loader,out var pair))
                 {
                     //loading sprite asset
                     atlas = loaderManager.TryToLoad<SpriteAtlas>(location.AssetPath,loader);
@@ -210,8 +210,8 @@ namespace BansheeGz.BGDatabase.Editor
                 }
                 else
                 {
-                    sprite = pair.loadedSprite;
-                    atlas = pair.loadedObject as SpriteAtlas;
+                    sprite = pair.Sprite;
+                    atlas = pair.Parent as SpriteAtlas;
                 }
 
             return new BGSpriteWithAttributes(sprite, this, atlas, location);

@@ -105,14 +105,14 @@ namespace BansheeGz.BGDatabase.Editor
 
         private void OnHeader()
         {
-            if (Button("Edit in " + (BGFieldManagerHashtable.WindowMode ? "popup" : "window") + " mode",
+            if (Button("Edit in " + (BGFieldManagerHashtable.RegularWindow ? "popup" : "window") + " mode",
                     "Switch between editing the values in a popup and in a separate window", 160))
             {
-                BGFieldManagerHashtable.WindowMode = !BGFieldManagerHashtable.WindowMode;
-                manager.ReopenEditor(field, entity);
+                BGFieldManagerHashtable.RegularWindow = !BGFieldManagerHashtable.RegularWindow;
+                manager.ChangeMode(field, entity);
             }
 
-            if (BGFieldManagerHashtable.WindowMode)
+            if (BGFieldManagerHashtable.RegularWindow)
             {
                 if (Button("Cancel", null, 50)) manager.CloseWindowRevert();
                 if (Button("Save & Close", null, 80)) manager.CloseWindowSave();
@@ -138,7 +138,7 @@ namespace BansheeGz.BGDatabase.Editor
                 return;    
             }
             
-            if (BGFieldManagerHashtable.WindowMode)
+            if (BGFieldManagerHashtable.RegularWindow)
                 BGEditorUtility.Horizontal(()=>
                 {
                     BGEditorUtility.Label("Editing field value: " + field.FullName + " Record: " + BGEditorUtility.GetEntityName(entity));

@@ -11,7 +11,7 @@ namespace BansheeGz.BGDatabase.Editor
 
         public BGTableViewResizer()
         {
-            resizer = new BGResizer(horizontal: true, vertical: false);
+            resizer = new BGResizer(true, false);
         }
 
 

@@ -182,11 +182,10 @@ namespace BansheeGz.BGDatabase.Editor
                     if (node is BGTreeViewDbNodeModel<T> second)
                     {
                         var dbObject = second.DbObject;
-                        fService.DB.RemoveChild(dbObject);
-                        dbObject.Delete();
+                        ((object) dbObject as BGObject)?.Delete();
                     }
                     
-                    Select(BGId.Empty());
+                    Select(BGId.Empty);
                 }
                 else
                 {

@@ -3,7 +3,7 @@ namespace BansheeGz.BGDatabase.Editor
     /// <summary>
     /// I am called to render meta list item.
     /// </summary>
-    public interface BGMetaListItemRendererI
+    public partial interface BGMetaListItemRendererI
     {
         /// <summary>
         /// I am called to render meta list item title

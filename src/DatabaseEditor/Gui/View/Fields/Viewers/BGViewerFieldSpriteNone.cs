@@ -1,6 +1,6 @@
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGSpriteEditorNoProtocol : BGSpriteEditor
+    public partial class BGSpriteEditorNoProtocol : BGSpriteEditor
     {
     }
 }

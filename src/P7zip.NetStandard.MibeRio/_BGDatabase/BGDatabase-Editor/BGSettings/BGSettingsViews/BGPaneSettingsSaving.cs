@@ -595,7 +595,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
             repaintWindowInPlayMode = obj;
             BGEditorPrefs.RepaintWindowInPlayMode = obj;
-            BGRepoWindow.Instance.ResetPlayModeRepaint();
+            BGRepoWindow.Instance.ReadRepaintSetting();
         }
 
         private class HotKeyView : BGListView<KeyCode>

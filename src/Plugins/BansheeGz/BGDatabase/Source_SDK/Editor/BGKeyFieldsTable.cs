@@ -9,7 +9,7 @@ namespace BansheeGz.BGDatabase.Editor {
 	/// <summary>
 	/// Table with key fields, in order
 	/// </summary>
-	public class BGKeyFieldsTable: BGTableView<BGField> {
+	public partial class BGKeyFieldsTable: BGTableView<BGField> {
 		private readonly List<BGField> fields;
 		public List<BGField> Fields => fields;
 
@@ -25,7 +25,7 @@ namespace BansheeGz.BGDatabase.Editor {
 
 		}
 
-		private class FieldSelectList: BGListView<BGField>{
+		private partial class FieldSelectList: BGListView<BGField>{
 		}
 	}
 }

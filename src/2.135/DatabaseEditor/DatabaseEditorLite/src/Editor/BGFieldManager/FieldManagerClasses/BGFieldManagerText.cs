@@ -6,7 +6,7 @@ using static BansheeGz.BGDatabase.Editor.BGStyle;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGFieldManagerText : BGFieldManagerWithButtonA
+    public partial class BGFieldManagerText : BGFieldManagerWithButtonA
     {
 		#region private
 

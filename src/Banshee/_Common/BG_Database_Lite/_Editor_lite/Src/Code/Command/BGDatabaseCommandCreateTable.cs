@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace BansheeGz.BGDatabase.Editor
 {
-    public class BGDatabaseCommandCreateTable : BGDatabaseCommandA
+    public partial class BGDatabaseCommandCreateTable : BGDatabaseCommandA
     {
         private static readonly Dictionary<string, Func<BGMetaEntity, FieldProto, BGField>> Factories;
         

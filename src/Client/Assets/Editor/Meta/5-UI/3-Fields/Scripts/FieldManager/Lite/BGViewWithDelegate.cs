@@ -16,7 +16,7 @@ namespace BansheeGz.BGDatabase.Editor
             this.mode = mode;
         }
 
-        public BGEntityViewContext(ModeEnum mode, BGHistoryManager historyManager, BGViewWithDelegate parentView)
+        public BGEntityViewContext(ModeEnum mode, BGHistoryManager historyManager = null, BGViewWithDelegate parentView = null)
         {
             this.mode = mode;
             this.parentView = parentView;

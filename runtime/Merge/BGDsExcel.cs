@@ -1,0 +1,7 @@
+namespace BansheeGz.BGDatabase
+{
+    /// <summary>An Excel file</summary>
+    public class BGDsExcel : BGDsFileBased
+    {
+    }
+}

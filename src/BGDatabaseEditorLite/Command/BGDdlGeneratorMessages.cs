@@ -1,0 +1,8 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    /// <summary>Templates of the DDL export</summary>
+    public static class BGDdlGeneratorMessages
+    {
+        public static string CreateTable() => "CREATE TABLE {0}";
+    }
+}

@@ -1,0 +1,9 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+	public partial class BGBindersTableField
+	{
+		public BGBindersTableField(BGDataBinderBatchGo binder) : base("Field binders", binder, binder.EnsureFieldBinders)
+		{
+		}
+	}
+}

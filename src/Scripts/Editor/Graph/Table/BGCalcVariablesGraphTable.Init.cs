@@ -1,0 +1,9 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    public partial class BGCalcVariablesGraphTable
+    {
+        public BGCalcVariablesGraphTable(BGCalcGraph graph) : base(graph)
+        {
+        }
+    }
+}

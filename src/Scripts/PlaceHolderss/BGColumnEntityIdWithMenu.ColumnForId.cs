@@ -1,0 +1,6 @@
+namespace BansheeGz.BGDatabase.Editor
+{
+    public partial class BGColumnEntityIdWithMenu : BGColumnForId
+    {
+    }
+}
