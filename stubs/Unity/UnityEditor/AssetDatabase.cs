@@ -1,4 +1,5 @@
-// Stand-in for Unity's API: UnityEditor.AssetDatabase over the real files under Assets/ in the current folder; a GUID is a hash of the path.
+// Stand-in for Unity's API: UnityEditor.AssetDatabase over the real files under Assets/ in the current folder; a GUID is the one
+// in the asset's .meta file (guid: ...), as in Unity, or else a hash of the path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,9 +79,11 @@ namespace UnityEditor
             {
                 return "";
             }
+            var meta = normalized + ".meta";
+            var metaGuid = File.Exists(meta) ? File.ReadAllLines(meta).FirstOrDefault(line => line.StartsWith("guid: ", StringComparison.Ordinal)) : null;
             using (var md5 = MD5.Create())
             {
-                var guid = string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(normalized)).Select(b => b.ToString("x2")));
+                var guid = metaGuid != null ? metaGuid.Substring(6).Trim() : string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(normalized)).Select(b => b.ToString("x2")));
                 guids[guid] = normalized;
                 return guid;
             }
