@@ -27,8 +27,6 @@ namespace BansheeGz.BGDatabase
 
         public int Index { get; internal set; }
 
-        public bool IsDeleted { get; internal set; }
-
         public string Name
         {
             get { return Meta.NameField?[Index]; }

@@ -325,6 +325,15 @@ namespace BansheeGz.BGDatabase
             return id2Entity.TryGetValue(id, out var entity) ? entity : null;
         }
 
+        public BGEntity GetEntity(string name)
+        {
+            foreach (var entity in entities)
+            {
+                if (string.Equals(entity.Name, name)) return entity;
+            }
+            return null;
+        }
+
         public bool HasEntity(BGId id)
         {
             return id2Entity.ContainsKey(id);

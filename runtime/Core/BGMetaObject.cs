@@ -48,8 +48,6 @@ namespace BansheeGz.BGDatabase
 
         public bool System { get; set; }
 
-        public bool IsDeleted { get; private set; }
-
         public override void Delete()
         {
             if (IsDeleted) return;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace BansheeGz.BGDatabase
 {
-    /// <summary>The default database (BGRepo.I): loaded from the database asset, through a custom model if one is set, else from Resources</summary>
+    /// <summary>The default database (BGRepo.I): loaded from the database asset, through a custom model if one is set, else from Resources or StreamingAssets</summary>
     public partial class BGRepo
     {
         /// <summary>DefaultRepoErrorOnLoad when there is no database asset</summary>
@@ -35,6 +35,12 @@ namespace BansheeGz.BGDatabase
         }
 
         public static BGRepoCustomLoaderModel DefaultRepoCustomLoaderModel { get; private set; }
+
+        /// <summary>Asset id of the database file the custom content came from (null without custom content)</summary>
+        public static string DefaultRepoAssetId
+        {
+            get { return DefaultRepoCustomLoaderModel?.Database?.AssetId; }
+        }
 
         /// <summary>Where the default database was loaded from</summary>
         public static BGLoaderForRepoA DefaultRepoLoader { get; private set; }
@@ -86,6 +92,12 @@ namespace BansheeGz.BGDatabase
                 try
                 {
                     var content = loader.Load();
+                    if (content == null && DefaultRepoCustomLoaderModel == null)
+                    {
+                        var streamingAssetsLoader = new BGLoaderForRepoStreamingAssets();
+                        content = streamingAssetsLoader.Load();
+                        if (content != null) loader = streamingAssetsLoader;
+                    }
                     if (content == null) error = NotFoundError;
                     else repo.Load(content);
                 }

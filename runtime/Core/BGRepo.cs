@@ -199,9 +199,12 @@ namespace BansheeGz.BGDatabase
             return views.Find(view => view.Name == name);
         }
 
-        public void ForEachView(Action<BGMetaView> action)
+        public void ForEachView(Action<BGMetaView> action, Predicate<BGMetaView> filter = null)
         {
-            foreach (var view in views.ToArray()) action(view);
+            foreach (var view in views.ToArray())
+            {
+                if (filter == null || filter(view)) action(view);
+            }
         }
 
         public List<BGMetaView> FindViews()

@@ -28,9 +28,20 @@ namespace BansheeGz.BGDatabase
         {
             get
             {
-                if (type == null && !string.IsNullOrEmpty(name)) type = BGUtil.GetType(name);
+                if (type == null && !string.IsNullOrEmpty(name)) type = BGUtil.GetType(name) ?? MappedType(name);
                 return type;
             }
+        }
+
+        /// <summary>The type a renamed enum type has now, as a BGEnumTypeNameMapper knows it</summary>
+        private static Type MappedType(string oldName)
+        {
+            foreach (var mapperType in BGUtil.GetAllImplementations(typeof(BGEnumTypeNameMapper)))
+            {
+                var newName = BGUtil.Create<BGEnumTypeNameMapper>(mapperType).Map(oldName);
+                if (!string.IsNullOrEmpty(newName)) return BGUtil.GetType(newName);
+            }
+            return null;
         }
 
         public Type Type

@@ -42,6 +42,16 @@ namespace BansheeGz.BGDatabase
             return OwnerRelation?[entity.Index];
         }
 
+        /// <summary>Adds a row that belongs to the owner row</summary>
+        public BGEntity NewEntity(BGEntity owner)
+        {
+            return NewEntity(new NewEntityContext(entity =>
+            {
+                var relation = OwnerRelation;
+                if (relation != null) relation[entity.Index] = owner;
+            }));
+        }
+
         /// <summary>The rows of this table that belong to the owner row</summary>
         public List<BGEntity> GetNested(BGEntity owner)
         {

@@ -90,7 +90,7 @@ namespace BansheeGz.BGDatabase.Editor
                 File.WriteAllText(file, ToJson);
             }
 
-            BGDispatcher.Dispatch();
+            BGMetaListItemRendererLoader.Init();
         }
 
 
@@ -101,7 +101,7 @@ namespace BansheeGz.BGDatabase.Editor
             var file = FileSettings;
             if (file != null && File.Exists(file)) File.Delete(file);
 
-            BGDispatcher.Dispatch();
+            BGMetaListItemRendererLoader.Init();
         }
 
         public static void MarkDirty()

@@ -24,7 +24,7 @@ namespace BansheeGz.BGDatabase.Editor
                     stretchWidth = true, 
                     alignment = TextAnchor.MiddleCenter, 
                     fontSize = 11,
-                    normal = {textColor = BGStyle.GuiSkin == BGRepo.GuiSkinEnum.Standard ? new Color(0.38f, 0.38f, 0.38f) : new Color(0.68f, 0.68f, 0.68f)}
+                    normal = {textColor = BGStyle.GuiSkin == BGGuiSkin.Light ? new Color(0.38f, 0.38f, 0.38f) : new Color(0.68f, 0.68f, 0.68f)}
                 };
                 return _savedStyle;
             }
@@ -167,7 +167,7 @@ namespace BansheeGz.BGDatabase.Editor
 
         public static void InitProviders()
         {
-            BGDispatcher.Dispatch();
+            BGMetaListItemRendererLoader.Init();
 
             //reinit entity providers
             BGEntityCellRendererProvider.Init();

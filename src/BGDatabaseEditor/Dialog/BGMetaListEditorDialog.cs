@@ -55,7 +55,7 @@ namespace BansheeGz.BGDatabase.Editor
 		}
 
 		public BgTableViewMeta(Action wasChanged, BGMetaListModel meta) :
-			base(new BGTableViewSettings() { Resizable        = true, TooltipInHeader = false, MultilineHeader = false, Saveable       = true, ColumnPickable  = true},
+			base((string) null,
 				null)
 		{
 			_selectedmetaListModel = meta;

@@ -1,4 +1,4 @@
-namespace BansheeGz.BGDatabase.Editor
+namespace BansheeGz.BGDatabase.Ddl
 {
     /// <summary>Templates of the DDL export</summary>
     public static class BGDdlGeneratorMessages

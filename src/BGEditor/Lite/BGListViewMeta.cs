@@ -84,7 +84,7 @@ namespace BansheeGz.BGDatabase.Editor {
                 return;
             }
 
-            var rendererProvider = BGMetaListItemRendererProvider.Get();
+            var rendererProvider = BGMetaListItemRendererLoader.Get();
             if (rendererProvider == null)
                 ItemUi(meta.Meta, guiStyle, isCurrent);
             else {

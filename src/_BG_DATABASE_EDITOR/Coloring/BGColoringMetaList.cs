@@ -17,7 +17,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
             base.ItemUi(item, guiStyle, isCurrent);
             if (!BGEditorUtility.EventIsRepaint) return;
-            var metaListItemColoringDecorator = Injector.ColoringDecorator as BGMetaListItemColoringDecorator;
+            var metaListItemColoringDecorator = BGMetaListItemRendererLoader.Get() as BGMetaListItemColoringDecorator;
             if (metaListItemColoringDecorator==null) return;
             var texture2D = metaListItemColoringDecorator.GetTexture(item.Index, item.Id, false);
             if (texture2D==null) return;

@@ -22,6 +22,8 @@ namespace UnityEditor
 
         public bool wantsMouseMove { get; set; }
 
+        public bool wantsMouseEnterLeaveWindow { get; set; }
+
         public VisualElement rootVisualElement
         {
             get { return root ?? (root = new VisualElement()); }

@@ -145,7 +145,7 @@ namespace BansheeGz.BGDatabase.Editor
                             GUIUtility.ExitGUI();
                         };
 
-                        PopupQueue(BGPL.ChooseEntityTable, 400, 500, popup);
+                        BGPopup.Popup(BGPL.ChooseEntityTable, 400, 500, popup.OnGui);
                     }
                 });
 

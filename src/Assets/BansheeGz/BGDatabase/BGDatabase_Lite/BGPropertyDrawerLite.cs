@@ -211,7 +211,7 @@ namespace BansheeGz.BGDatabase.Editor
 
             BGEditorUtility.DragArea<GameObject>(GUILayoutUtility.GetLastRect(), o =>
             {
-                BGEditorUtility.ExitIf(BGUtil.IsPrefab(o),
+                BGEditorUtility.ExitIf(AssetDatabase.GetAssetPath(o).Length != 0,
                     "Prefab assets aren't allowed as sources");
 
                 Undo.RecordObject(batchBinder, "Set source object");
@@ -375,7 +375,7 @@ namespace BansheeGz.BGDatabase.Editor
 
             BGEditorUtility.DragArea<GameObject>(boxRect, o =>
             {
-                BGEditorUtility.ExitIf(BGUtil.IsPrefab(o),
+                BGEditorUtility.ExitIf(AssetDatabase.GetAssetPath(o).Length != 0,
                     "Prefab assets aren't allowed as sources");
 
                 Undo.RecordObject(batchBinder, "Add new item");

@@ -6,5 +6,7 @@ namespace BansheeGz.BGDatabase.Editor
         private const string CreateMetaTableIdentifier = "table";
         private const string EnumTypeName = "enumType";
         private const string RowName = "table";
+        private const string LoaderName = "loader";
+        private const string AssetBundleName = "assetbundle";
     }
 }

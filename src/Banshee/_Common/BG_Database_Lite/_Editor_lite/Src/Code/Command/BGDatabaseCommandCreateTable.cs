@@ -114,14 +114,14 @@ namespace BansheeGz.BGDatabase.Editor
                 var value = split[1];
                 switch (name.ToLower())
                 {
-                    case BGAssetLoaderA.Name:
+                    case LoaderName:
                         loaderName = value;
                         break;
-                    case BGAssetLoaderAssetBundle.AssetBundle:
+                    case AssetBundleName:
                         assetBundle = value;
                         break;
                     default:
-                        throw new BGException("Failed to parse paremeter {0}. line:{1}. '{2}' is not valid loader arguments. Allowed (case i)= " + BGAssetLoaderA.Name + " or " + BGAssetLoaderAssetBundle.AssetBundle, parameter, proto.Line, name);
+                        throw new BGException("Failed to parse paremeter {0}. line:{1}. '{2}' is not valid loader arguments. Allowed (case i)= " + LoaderName + " or " + AssetBundleName, parameter, proto.Line, name);
                 }
 
             }
