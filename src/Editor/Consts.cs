@@ -29,7 +29,7 @@ namespace BansheeGz.BGDatabase.Editor
         public const string lbl_WrongEnum_taken = "Wrong enum value is taken: ";
         public const string _1946618874 = "Database error";
         public const string _70029628 = "Settings error";
-        public const string Error_CodeGen_Settings_Class_NotFound = "Code generation settings class is not found";
+        public const string Error_CodeGen_Settings_Class_NotFound = "Database asset is not found";
         public const string Msg_Unsaved_changes_do_you_want_to_save = "There are unsaved changes. Do you want to save them?";
         public const string Failed_to_access_repo_Check_code_generation_tab = "Failed to access the database, check the code generation settings: {0}";
         public const string Failed_to_access_settings = "Failed to access the settings: {0}";

@@ -16,6 +16,9 @@ namespace UnityStandIn
         public static List<Control> Controls = new List<Control>();
         public static GenericMenu Menu;
 
+        /// <summary>what the last frame threw, logged as Unity logs an exception thrown in OnGUI</summary>
+        public static Exception Error;
+
         private static readonly Stack<LayoutGroup> groups = new Stack<LayoutGroup>();
         private static List<Control> drawn = new List<Control>();
         private static int pendingClick = -1;
@@ -60,6 +63,8 @@ namespace UnityStandIn
 
         public static void Frame(Action onGui, Rect area)
         {
+            Clock.NextFrame();
+            Error = null;
             var shown = Controls;
             var click = pendingClick;
             var set = pendingSet;
@@ -117,6 +122,11 @@ namespace UnityStandIn
             }
             catch (ExitGUIException)
             {
+            }
+            catch (Exception e)
+            {
+                Error = e;
+                Debug.LogException(e);
             }
             finally
             {

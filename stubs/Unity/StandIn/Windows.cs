@@ -26,7 +26,16 @@ namespace UnityStandIn
         public static void Draw(EditorWindow window)
         {
             var onGui = Message(window, "OnGUI");
-            Imgui.Frame(() => onGui?.Invoke(), window.position);
+            // as Unity does, a window that asks for a repaint while drawing gets another frame (a few at most)
+            for (var frame = 0; frame < 4; frame++)
+            {
+                window.RepaintRequested = false;
+                Imgui.Frame(() => onGui?.Invoke(), window.position);
+                if (!window.RepaintRequested)
+                {
+                    break;
+                }
+            }
         }
 
         public static void Tick()

@@ -9,7 +9,6 @@ namespace UnityEditor
     {
         public delegate void CallbackFunction();
 
-        private static readonly Stopwatch clock = Stopwatch.StartNew();
 
         public static CallbackFunction update;
 
@@ -26,7 +25,7 @@ namespace UnityEditor
 
         public static double timeSinceStartup
         {
-            get { return clock.Elapsed.TotalSeconds; }
+            get { return UnityStandIn.Clock.Seconds; }
         }
 
         public static void RepaintHierarchyWindow()

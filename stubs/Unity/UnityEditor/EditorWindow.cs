@@ -95,8 +95,11 @@ namespace UnityEditor
             SendMessage(this, "OnFocus");
         }
 
+        internal bool RepaintRequested { get; set; }
+
         public void Repaint()
         {
+            RepaintRequested = true;
         }
 
         public void Close()

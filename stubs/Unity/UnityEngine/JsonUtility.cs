@@ -35,7 +35,8 @@ namespace UnityEngine
 
         public static object FromJson(string json, Type type)
         {
-            if (string.IsNullOrEmpty(json))
+            // a text that holds no JSON object gives nothing, as an empty one does
+            if (string.IsNullOrEmpty(json) || !json.TrimStart().StartsWith("{", StringComparison.Ordinal))
             {
                 return null;
             }

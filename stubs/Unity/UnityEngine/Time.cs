@@ -1,15 +1,11 @@
-// Stand-in for Unity's API: UnityEngine.Time, clocks measured from the start of the process.
-using System.Diagnostics;
-
+// Stand-in for Unity's API: UnityEngine.Time, the stand-in's clock (UnityStandIn.Clock).
 namespace UnityEngine
 {
     public static class Time
     {
-        private static readonly Stopwatch clock = Stopwatch.StartNew();
-
         public static float realtimeSinceStartup
         {
-            get { return (float)clock.Elapsed.TotalSeconds; }
+            get { return (float)UnityStandIn.Clock.Seconds; }
         }
     }
 }
