@@ -90,7 +90,7 @@ namespace BansheeGz.BGDatabase.Editor
         private static void removeColumn(BGTableMetaFields view, string columnName)
         {
             var column = view.FindColumn(column1 => columnName.Equals(column1.Name));
-            view.Delete(column);
+            if (column != null) view.Delete(column);
         }
 
         private static string getName(string text, int count)

@@ -8,7 +8,9 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEditor;
+using UnityEditor.Experimental.GraphView;
 using UnityEngine;
+using UnityEngine.UIElements;
 using UnityStandIn;
 
 namespace EditorHost
@@ -18,6 +20,7 @@ namespace EditorHost
         public readonly Assembly EditorAssembly;
         public readonly Dictionary<string, MethodInfo> Menu = new Dictionary<string, MethodInfo>();
         private UnityEditor.Editor inspector;
+        private int windowsBelowInspector;
 
         public Host()
         {
@@ -64,7 +67,10 @@ namespace EditorHost
                     Show(output);
                     return true;
                 case "key":
-                    Imgui.Key((KeyCode) Enum.Parse(typeof(KeyCode), argument, true));
+                    // key [ctrl+]KEYCODE [N]: with Ctrl held, the mouse over control N
+                    var keyParts = argument.Split(' ');
+                    var ctrl = keyParts[0].StartsWith("ctrl+", StringComparison.OrdinalIgnoreCase);
+                    Imgui.Key((KeyCode) Enum.Parse(typeof(KeyCode), ctrl ? keyParts[0].Substring(5) : keyParts[0], true), ctrl, keyParts.Length > 1 ? int.Parse(keyParts[1]) : -1);
                     Show(output);
                     return true;
                 case "choose":
@@ -80,7 +86,7 @@ namespace EditorHost
                     Show(output);
                     return true;
                 case "close":
-                    if (inspector != null) inspector = null;
+                    if (inspector != null && !InspectorCovered) inspector = null;
                     else if (Windows.Top != null) Windows.Top.Close();
                     Show(output);
                     return true;
@@ -90,8 +96,20 @@ namespace EditorHost
                     else
                     {
                         inspector = Windows.Inspect(componentType);
+                        windowsBelowInspector = Windows.Open.Count;
                         Show(output);
                     }
+                    return true;
+                case "elements":
+                case "press":
+                case "put":
+                case "search":
+                case "entry":
+                case "connect":
+                case "delete":
+                case "copy":
+                case "paste":
+                    RunOnElements(parts[0], argument, output);
                     return true;
                 default:
                     output.WriteLine("unknown command: " + parts[0]);
@@ -99,18 +117,70 @@ namespace EditorHost
             }
         }
 
+        /// <summary>acts on the top window's element tree (numbered as `elements` lists it), then lists it again</summary>
+        private static void RunOnElements(string command, string argument, TextWriter output)
+        {
+            var root = Windows.Top?.rootVisualElement;
+            if (root == null)
+            {
+                output.WriteLine("no window");
+                return;
+            }
+            var numbers = argument == null ? new string[0] : argument.Split(' ');
+            var view = root.Query<GraphView>().ToList().FirstOrDefault();
+            VisualElement Element(int i) => Elements.Find(root, int.Parse(numbers[i]));
+            switch (command)
+            {
+                case "press":
+                    Elements.Click(Element(0));
+                    break;
+                case "put":
+                    Elements.Set(Element(0), argument.Split(new[] { ' ' }, 2).ElementAtOrDefault(1) ?? "");
+                    break;
+                case "search":
+                    Elements.RequestNode(view, Windows.Top.position.center);
+                    output.Write(Elements.DescribeSearch());
+                    return;
+                case "entry":
+                    Elements.ChooseSearchEntry(int.Parse(argument));
+                    break;
+                case "connect":
+                    if (!Elements.Connect(view, (Port) Element(0), (Port) Element(1))) output.WriteLine("ports do not fit");
+                    break;
+                case "delete":
+                    Elements.Delete(view, numbers.Select((_, i) => (GraphElement) Element(i)).ToArray());
+                    break;
+                case "copy":
+                    Elements.Copy(view, numbers.Select((_, i) => (GraphElement) Element(i)).ToArray());
+                    break;
+                case "paste":
+                    Elements.Paste(view);
+                    break;
+            }
+            Windows.Tick();
+            output.Write(Elements.Describe(root));
+        }
+
+        /// <summary>a window (a popup) opened over the inspector</summary>
+        private bool InspectorCovered
+        {
+            get { return Windows.Open.Count > windowsBelowInspector; }
+        }
+
         /// <summary>one frame of the inspector or the top window, printed as numbered controls</summary>
         public void Show(TextWriter output)
         {
             Windows.Tick();
-            if (inspector != null) Imgui.Frame(inspector.OnInspectorGUI, new Rect(0, 0, 400, 800));
-            else if (Windows.Top != null) Windows.Draw(Windows.Top);
+            var shown = inspector != null && !InspectorCovered ? inspector : null;
+            var window = shown == null ? Windows.Top : null;
+            if (shown != null) Imgui.Frame(shown.OnInspectorGUI, new Rect(0, 0, 400, 800));
+            else if (window != null) Windows.Draw(window);
             else
             {
                 output.WriteLine("no window");
                 return;
             }
-            output.WriteLine("== " + (inspector != null ? inspector.GetType().Name : Windows.Top.titleContent?.text ?? Windows.Top.GetType().Name));
+            output.WriteLine("== " + (shown != null ? shown.GetType().Name : window.titleContent?.text ?? window.GetType().Name));
             foreach (var control in Imgui.Controls) output.WriteLine(control.Index + " " + control.Kind + (string.IsNullOrEmpty(control.Label) ? "" : " [" + control.Label + "]") + (control.Value == null ? "" : " = " + control.Value));
             if (Imgui.Menu != null) output.WriteLine("menu: " + Imgui.DescribeMenu());
         }

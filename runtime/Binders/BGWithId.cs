@@ -6,13 +6,7 @@ namespace BansheeGz.BGDatabase
     /// <summary>Gives a GameObject an id, so that database fields can refer to it</summary>
     public class BGWithId : MonoBehaviour
     {
-        [SerializeField] private string id;
-
-        public BGId Id
-        {
-            get { return BGId.TryParse(id, out var value) ? value : BGId.Empty; }
-            set { id = value.ToString(); }
-        }
+        public BGId Id;
 
         /// <summary>The components in the loaded scenes with this id</summary>
         public static List<BGWithId> GetAll(BGId id)

@@ -52,9 +52,11 @@ namespace BansheeGz.BGDatabase
             lowKey = low;
         }
 
+        /// <summary>The id, or Empty if the string is not one (the editor parses unset and pasted strings)</summary>
         public static BGId Parse(string value)
         {
-            return new BGId(value);
+            TryParse(value, out var id);
+            return id;
         }
 
         public static bool TryParse(string value, out BGId id)

@@ -68,10 +68,10 @@ namespace BansheeGz.BGDatabase
             FireStructureChange();
         }
 
-        /// <summary>Field names, comma-separated</summary>
+        /// <summary>The key's settings, as the keys list shows them</summary>
         public virtual string ConfigToString()
         {
-            return string.Join(",", fields.Select(field => field.Name));
+            return "Unique: " + isUnique;
         }
 
         /// <summary>Values of the key's fields were changed without events; keys keep no cached lookup here, so there is nothing to refresh</summary>

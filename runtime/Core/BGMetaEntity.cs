@@ -88,10 +88,10 @@ namespace BansheeGz.BGDatabase
             get { return repo.IndexOf(this); }
         }
 
-        /// <summary>Whether rows are created and deleted only through the table itself (not through an owner)</summary>
+        /// <summary>Whether the table manages its rows by itself (the editor can not add or delete them)</summary>
         public virtual bool IsManagingItsOwnEntities
         {
-            get { return true; }
+            get { return false; }
         }
 
         public bool UniqueName

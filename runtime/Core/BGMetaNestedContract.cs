@@ -10,10 +10,5 @@ namespace BansheeGz.BGDatabase
         protected BGMetaNestedContract(BGRepo repo, BGId id, string name) : base(repo, id, name)
         {
         }
-
-        public override bool IsManagingItsOwnEntities
-        {
-            get { return false; }
-        }
     }
 }

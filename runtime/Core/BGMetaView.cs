@@ -150,10 +150,34 @@ namespace BansheeGz.BGDatabase
             repo.RemoveView(this);
         }
 
+        /// <summary>A view and the table of its fields stand for the same thing (the editor selects one for the other)</summary>
+        public override bool Equals(object obj)
+        {
+            return ReferenceEquals(this, obj) || ReferenceEquals(DelegateMeta, obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode();
+        }
+
         private sealed class BGMetaViewFields : BGMetaEntity
         {
+            private readonly BGMetaView view;
+
             internal BGMetaViewFields(BGMetaView view) : base(view.repo, view.Id, view.Name, false)
             {
+                this.view = view;
+            }
+
+            public override bool Equals(object obj)
+            {
+                return ReferenceEquals(this, obj) || ReferenceEquals(view, obj);
+            }
+
+            public override int GetHashCode()
+            {
+                return Id.GetHashCode();
             }
         }
     }

@@ -65,7 +65,12 @@ namespace BansheeGz.BGDatabase
 
         public static bool Ok
         {
-            get { return I != null && DefaultRepoErrorOnLoad == null; }
+            get
+            {
+                // an error set while unloaded (e.g. between play modes) stands until the next load
+                if (!DefaultRepoLoaded && DefaultRepoErrorOnLoad != null) return false;
+                return I != null && DefaultRepoErrorOnLoad == null;
+            }
         }
 
         /// <summary>The database content to load instead of the Resources asset (null: use Resources)</summary>

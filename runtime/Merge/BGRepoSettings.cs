@@ -8,7 +8,7 @@ namespace BansheeGz.BGDatabase
         /// <summary>The page sizes a pager offers</summary>
         public static List<int> bgPageSizes()
         {
-            return new List<int> { 10, 20, 50, 100, 200, 500, 1000 };
+            return new List<int> { 10, 20, 30, 40, 50, 100, 200, 500, 1000 };
         }
     }
 }

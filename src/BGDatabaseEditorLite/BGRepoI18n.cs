@@ -18,11 +18,11 @@ namespace BansheeGz.BGDatabase.Editor
         public const string not_filtered = ", displayed: ";
         public const string EntitySelection_tab_display = "Add";
         public const string EntitySelection_tab_others = "Remove";
-        public const string EntitySelection_Select_displayed = "Displayed on the page (";
-        public const string EntitySelection_Select_displayed_all = "All displayed (";
+        public const string EntitySelection_Select_displayed = "All (";
+        public const string EntitySelection_Select_displayed_all = "Displayed on the page (";
         public const string EntitySelection_Select_displayed_by_text = "Filtered by text (";
         public const string EntitySelection_Remove_Displayed_by_selection = "All (";
-        public const string EntitySelection_RemoveSelection_Displayed_by_filter = "All displayed (";
+        public const string EntitySelection_RemoveSelection_Displayed_by_filter = "Displayed on the page (";
         public const string EntitySelection_RemoveSelection_Displayed_by_text = "Filtered by text (";
         public const string over = "), add ";
         public const string from_selection = "), remove ";

@@ -16,6 +16,7 @@ namespace BansheeGz.BGDatabase.Editor
 			new BGDatabaseCommandCreateTable(),
 			new BGDatabaseCommandDropTable(),
 			new BGDatabaseCommandAlterTable(),
+			new BGDatabaseCommandExportDdl(),
 		};
 
 		public static void Run(string commands, Action<string> logger = null)

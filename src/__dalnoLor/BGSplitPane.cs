@@ -67,7 +67,7 @@ namespace BansheeGz.BGDatabase.Editor
                 });
 
                 //right pane
-                BGEditorUtility.Vertical(right, RightView.Gui, GUILayout.ExpandWidth(true), GUILayout.Height(height));
+                if (RightView != null) BGEditorUtility.Vertical(right, RightView.Gui, GUILayout.ExpandWidth(true), GUILayout.Height(height));
             });
         }
 

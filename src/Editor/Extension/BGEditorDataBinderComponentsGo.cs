@@ -123,8 +123,8 @@ namespace BansheeGz.BGDatabase.Editor
                     new[]
                     {
                         new GUIContent("Entity", "Take the value from an entity field"),
-                        new GUIContent("Graph", "Build the value from a text template"),
-                        new GUIContent("Database", "Take the value from a graph result")
+                        new GUIContent("Template", "Build the value from a text template"),
+                        new GUIContent("Graph", "Take the value from a graph result")
                     },
                     new[] {70, 70, 70},
                     OnSourceTypeChanged

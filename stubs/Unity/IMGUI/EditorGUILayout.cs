@@ -312,7 +312,14 @@ namespace UnityEditor
 
         public static bool PropertyField(SerializedProperty property, params GUILayoutOption[] options)
         {
-            Imgui.Record("PropertyField", null, null, FieldRect(null, null, options));
+            var drawer = property == null ? null : Drawers.For(property.ValueType);
+            if (drawer == null)
+            {
+                Imgui.Record("PropertyField", null, null, FieldRect(null, null, options));
+                return false;
+            }
+            var label = new GUIContent(property.propertyPath.Substring(property.propertyPath.LastIndexOf('.') + 1));
+            drawer.OnGUI(Imgui.Place(Imgui.ViewWidth, drawer.GetPropertyHeight(property, label), null, options), property, label);
             return false;
         }
 

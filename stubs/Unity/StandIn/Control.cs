@@ -10,6 +10,7 @@ namespace UnityStandIn
         public string Label;
         public string Value;
         public Rect Rect;
+        internal int Twin;
 
         public override string ToString()
         {

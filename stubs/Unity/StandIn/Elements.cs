@@ -112,6 +112,18 @@ namespace UnityStandIn
             view.RaiseChanged(new GraphViewChange { movedElements = new List<GraphElement> { element } });
         }
 
+        public static void Copy(GraphView view, params GraphElement[] elements)
+        {
+            view.ClearSelection();
+            foreach (var element in elements) view.AddToSelection(element);
+            UnityEditor.EditorGUIUtility.systemCopyBuffer = view.serializeGraphElements?.Invoke(elements);
+        }
+
+        public static void Paste(GraphView view)
+        {
+            view.unserializeAndPaste?.Invoke("Paste", UnityEditor.EditorGUIUtility.systemCopyBuffer);
+        }
+
         private static void AddOnce(List<GraphElement> list, GraphElement element)
         {
             if (!list.Contains(element)) list.Add(element);

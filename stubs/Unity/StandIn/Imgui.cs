@@ -25,8 +25,11 @@ namespace UnityStandIn
         private static int pendingSet = -1;
         private static string pendingValue;
         private static KeyCode pendingKey;
-        private static int clickIndex = -1;
-        private static int setIndex = -1;
+        private static bool pendingControl;
+        private static int pendingOver = -1;
+        private static bool controlHeld;
+        private static Control clickTarget;
+        private static Control setTarget;
         private static string setValue;
         private static Vector2 origin;
 
@@ -38,15 +41,23 @@ namespace UnityStandIn
             pendingClick = index;
         }
 
+        internal static bool ClickPending
+        {
+            get { return pendingClick >= 0; }
+        }
+
         public static void Set(int index, string value)
         {
             pendingSet = index;
             pendingValue = value;
         }
 
-        public static void Key(KeyCode key)
+        /// <summary>a key press, with Ctrl held or not, the mouse over control `over` (or nowhere)</summary>
+        public static void Key(KeyCode key, bool control = false, int over = -1)
         {
             pendingKey = key;
+            pendingControl = control;
+            pendingOver = over;
         }
 
         public static void Choose(int index)
@@ -79,19 +90,20 @@ namespace UnityStandIn
                 if (click >= 0 && click < shown.Count)
                 {
                     var centre = shown[click].Rect.center;
-                    clickIndex = click;
+                    clickTarget = shown[click];
                     Pass(onGui, area, EventType.MouseDown, centre, KeyCode.None);
                     Pass(onGui, area, EventType.MouseUp, centre, KeyCode.None);
                 }
                 else if (set >= 0)
                 {
-                    setIndex = set;
+                    setTarget = set < shown.Count ? shown[set] : null;
                     setValue = pendingValue;
                     Pass(onGui, area, EventType.KeyDown, Nowhere, KeyCode.None);
                 }
                 else if (key != KeyCode.None)
                 {
-                    Pass(onGui, area, EventType.KeyDown, Nowhere, key);
+                    controlHeld = pendingControl;
+                    Pass(onGui, area, EventType.KeyDown, pendingOver >= 0 && pendingOver < shown.Count ? shown[pendingOver].Rect.center : Nowhere, key);
                 }
                 else
                 {
@@ -101,7 +113,9 @@ namespace UnityStandIn
             }
             finally
             {
-                clickIndex = setIndex = -1;
+                clickTarget = setTarget = null;
+                controlHeld = pendingControl = false;
+                pendingOver = -1;
             }
             Pass(onGui, area, EventType.Layout, Nowhere, KeyCode.None);
             Pass(onGui, area, EventType.Repaint, Nowhere, KeyCode.None);
@@ -109,7 +123,7 @@ namespace UnityStandIn
 
         private static void Pass(Action onGui, Rect area, EventType type, Vector2 mouse, KeyCode key)
         {
-            Event.current = new Event { type = type, mousePosition = mouse, keyCode = key };
+            Event.current = new Event { type = type, mousePosition = mouse, keyCode = key, control = controlHeld };
             groups.Clear();
             groups.Push(new LayoutGroup(false, 0, 0, area.width, 0, 0));
             drawn = new List<Control>();
@@ -142,6 +156,7 @@ namespace UnityStandIn
         internal static Control Record(string kind, string label, string value, Rect rect)
         {
             var control = new Control { Index = drawn.Count, Kind = kind, Label = label, Value = value, Rect = rect };
+            control.Twin = drawn.Count(c => c.Kind == kind && c.Rect == rect);
             drawn.Add(control);
             return control;
         }
@@ -154,7 +169,7 @@ namespace UnityStandIn
         internal static bool Pressed(Control control)
         {
             var current = Event.current;
-            if (control.Index != clickIndex || !GUI.enabled || (current.type != EventType.MouseDown && current.type != EventType.MouseUp))
+            if (!IsTarget(control, clickTarget) || !GUI.enabled || (current.type != EventType.MouseDown && current.type != EventType.MouseUp))
             {
                 return false;
             }
@@ -165,6 +180,12 @@ namespace UnityStandIn
                 GUI.changed = true;
             }
             return released;
+        }
+
+        /// <summary>the control drawn where the shown one was (a control drawn only in some passes shifts the indexes)</summary>
+        private static bool IsTarget(Control control, Control target)
+        {
+            return target != null && control.Kind == target.Kind && control.Rect == target.Rect && control.Twin == target.Twin;
         }
 
         internal static bool Button(string kind, GUIContent content, Rect rect)
@@ -226,7 +247,7 @@ namespace UnityStandIn
         private static bool Takes(Control control, out string text)
         {
             text = setValue;
-            if (control.Index != setIndex || !GUI.enabled || Event.current.type != EventType.KeyDown)
+            if (!IsTarget(control, setTarget) || !GUI.enabled || Event.current.type != EventType.KeyDown)
             {
                 return false;
             }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEditor;
 using UnityEngine;
+using UnityEngine.UIElements;
 
 namespace UnityStandIn
 {
@@ -26,12 +27,24 @@ namespace UnityStandIn
         public static void Draw(EditorWindow window)
         {
             var onGui = Message(window, "OnGUI");
+            // as in Unity, a click in a window focuses it
+            if (Imgui.ClickPending)
+            {
+                window.Focus();
+            }
             // as Unity does, a window that asks for a repaint while drawing gets another frame (a few at most)
             for (var frame = 0; frame < 4; frame++)
             {
                 window.RepaintRequested = false;
-                Imgui.Frame(() => onGui?.Invoke(), window.position);
-                if (!window.RepaintRequested)
+                // as in Unity, the IMGUI containers of the window's element tree draw in the same frame
+                Imgui.Frame(() =>
+                {
+                    // as in Unity, a window closed while drawing gets no more events
+                    if (!Open.Contains(window)) return;
+                    onGui?.Invoke();
+                    foreach (var container in window.rootVisualElement.Query<IMGUIContainer>().ToList()) container.onGUIHandler?.Invoke();
+                }, window.position);
+                if (!window.RepaintRequested || !Open.Contains(window))
                 {
                     break;
                 }

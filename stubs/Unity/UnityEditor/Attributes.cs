@@ -42,9 +42,14 @@ namespace UnityEditor
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class CustomPropertyDrawer : Attribute
     {
+        internal readonly Type type;
+        internal readonly bool useForChildren;
+
         public CustomPropertyDrawer(Type type) : this(type, false) { }
         public CustomPropertyDrawer(Type type, bool useForChildren)
         {
+            this.type = type;
+            this.useForChildren = useForChildren;
         }
     }
 }

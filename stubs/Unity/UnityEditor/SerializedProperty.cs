@@ -35,10 +35,32 @@ namespace UnityEditor
             get { return valueType.Name; }
         }
 
+        internal Type ValueType
+        {
+            get { return GetValue()?.GetType() ?? valueType; }
+        }
+
+        /// <summary>as in Unity, a property that is not a string logs an error and reads as null</summary>
         public string stringValue
         {
-            get { return (string)GetValue(); }
-            set { SetValue(value); }
+            get { return valueType == typeof(string) ? (string)GetValue() : NotString(); }
+            set
+            {
+                if (valueType == typeof(string))
+                {
+                    SetValue(value);
+                }
+                else
+                {
+                    NotString();
+                }
+            }
+        }
+
+        private static string NotString()
+        {
+            Debug.LogError("type is not a supported string value");
+            return null;
         }
 
         public bool boolValue

@@ -25,7 +25,8 @@ namespace BGDatabase.Tests.Editor
                 else File.Delete(entry);
             }
             BGRepo.Load();
-            host = host ?? new Host();
+            if (host == null) host = new Host();
+            else host.Run("close", TextWriter.Null);
         }
 
         /// <summary>runs a host command, returns what it printed</summary>
@@ -65,7 +66,7 @@ namespace BGDatabase.Tests.Editor
         {
             Directory.CreateDirectory(Path.Combine(Application.dataPath, "Db", "Resources"));
             Run("menu Window/BGDatabase");
-            Click("Create project");
+            if (Has("Create project")) Click("Create project");
             Set("Folder path", "Assets/Db/Resources");
             Click("Import example");
             Assert.True(BGRepo.Ok);

@@ -2,7 +2,7 @@ namespace BansheeGz.BGDatabase.Editor
 {
     public partial class BGSplitPaneMeta
     {
-        private static string GetDefaultClassName() => "Row";
+        private static string GetDefaultClassName() => "row";
         private static string GetViewsListName() => "View";
         private static string GetSystemDeletingProhibited() => "System tables can not be deleted";
         private static string GetAddonDeletingProhibited() => "The table belongs to the addon {0} and can not be deleted";

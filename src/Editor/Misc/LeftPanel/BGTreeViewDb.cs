@@ -35,6 +35,7 @@ namespace BansheeGz.BGDatabase.Editor
             UseScrollView = useScrollView;
             CustomHeader = header;
             OnCollapse = SaveCollapsed;
+            BGSettingsEditor.OnChange += Reset;
         }
 
         public override void Gui()

@@ -337,7 +337,7 @@ namespace BansheeGz.BGDatabase.Editor
                 model?.BeforeSave();
                 localizationModel?.BeforeSave();
                 
-                return GetContent(model, localizationModel);
+                return GetContent(Model, localizationModel);
             }
         }
 

@@ -7,7 +7,7 @@ namespace BansheeGz.BGDatabase.Editor
         public const string Editor_duplicateMeta = "Duplicate";
         public const string Editor_duplicateMeta_popup = "Duplicate table";
         public const string Editor_duplicateMeta_popup_name = "Name";
-        public const string Editor_duplicateMeta_popup_custom = "Custom name";
+        public const string Editor_duplicateMeta_popup_custom = "Custom data";
         public const string Editor_metaMenu_moveUp = "Move up";
         public const string Editor_metaMenu_moveDown = "Move down";
         public const string Editor_reorder_popup_table_metasMoveUp_problem = "The table is already the first one";

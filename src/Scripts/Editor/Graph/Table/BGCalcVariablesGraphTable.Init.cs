@@ -4,6 +4,7 @@ namespace BansheeGz.BGDatabase.Editor
     {
         public BGCalcVariablesGraphTable(BGCalcGraph graph) : base(graph)
         {
+            OnAdd = OnAddVar;
         }
     }
 }
