@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using BansheeGz.BGDatabase;
 using UnityStandIn;
 using Xunit;
@@ -8,32 +7,6 @@ namespace BGDatabase.Tests.Editor
 {
     public class DatabaseTabTests
     {
-        private static string AllTypes(BGMetaEntity items)
-        {
-            var all = new BGMetaRow(BGRepo.I, "all");
-            var log = "";
-            foreach (var type in typeof(BGField).Assembly.GetTypes())
-            {
-                if (type.IsAbstract || !typeof(BGField).IsAssignableFrom(type) || type.Name.StartsWith("BGFieldCalc")) continue;
-                try
-                {
-                    var name = "f" + type.Name.Substring(7);
-                    if (type.Name.StartsWith("BGFieldEnum")) Activator.CreateInstance(type, all, name, typeof(UnityEngine.KeyCode));
-                    else if (type.Name.StartsWith("BGFieldRelation")) Activator.CreateInstance(type, all, name, items);
-                    else if (type.Name.StartsWith("BGFieldManyRelations")) Activator.CreateInstance(type, all, name, new System.Collections.Generic.List<BGMetaEntity> { items });
-                    else if (type == typeof(BGFieldHashtable)) new BGFieldHashtable(all, name, new BGFieldString(items, "k"), new BGFieldInt(items, "v"));
-                    else if (type.GetConstructor(new[] { typeof(BGMetaEntity), typeof(string) }) != null) Activator.CreateInstance(type, all, name);
-                    else log += "skipped " + type.Name + "\n";
-                }
-                catch (Exception e)
-                {
-                    log += "failed " + type.Name + " " + e.InnerException?.Message + "\n";
-                }
-            }
-            all.NewEntity();
-            return log;
-        }
-
         /// <summary>a fresh database with the tables items (rows first, second) and weapons, shown on the Database tab</summary>
         private static EditorSession OpenDatabaseTab(out BGMetaEntity items)
         {
@@ -60,7 +33,7 @@ namespace BGDatabase.Tests.Editor
         [Fact]
         public void TableListPicksTablesHidesThemAndShowsFolders()
         {
-            var session = OpenDatabaseTab(out _);
+            var session = OpenDatabaseTab(out var items);
             session.Run("click " + (session.Index("Tables") + 1));
             session.Run("choose 0");
             session.Click("New view");
@@ -72,6 +45,8 @@ namespace BGDatabase.Tests.Editor
 
             session.Run("click " + (session.Index("Tables") + 1));
             session.Run("choose 0");
+            session.Click("JSON");
+            Assert.Contains("\"Hidden\": [\n    \"" + items.Id + "\"", Imgui.Controls.Find(c => c.Kind == "TextArea").Value);
             session.Click("Tree");
             session.Run("click " + (session.Index("Tables") - 1));
             session.Run("show");
@@ -166,10 +141,12 @@ namespace BGDatabase.Tests.Editor
             session.Run("show");
             Assert.Equal(5, first.Index);
 
-            UnityEditor.Selection.activeGameObject = new UnityEngine.GameObject("hero");
+            var hero = new UnityEngine.GameObject("hero");
+            UnityEditor.Selection.activeGameObject = hero;
             RowMenu(session, first, "Selected GameObjects (1)/Attach BGEntityGo");
-            Assert.Equal(first, UnityEditor.Selection.activeGameObject.GetComponent<BGEntityGo>().Entity);
+            Assert.Equal(first, hero.GetComponent<BGEntityGo>().Entity);
             UnityEditor.Selection.activeGameObject = null;
+            UnityEngine.Object.DestroyImmediate(hero);
 
             var shown = RowMenu(session, first, "Open in window");
             Assert.Contains("first", shown);
@@ -213,73 +190,95 @@ namespace BGDatabase.Tests.Editor
             Assert.Equal(items.GetEntity("second"), parts.OwnerRelation[1]);
         }
 
-        [Fact]
-        public void Explore()
+        public enum ByteKind : byte { Small, Big }
+
+        public enum ShortKind : short { Small, Big }
+
+        /// <summary>a field of every type the runtime has (the calculated ones have their own tests)</summary>
+        private static BGMetaEntity TableWithEveryFieldType(BGMetaEntity items)
         {
-            if (!File.Exists("/tmp/j9.cmds")) return;
-            File.WriteAllText("/tmp/j9.settings", "" + BansheeGz.BGDatabase.Editor.BGSettingsEditor.Model.MetaListViewModelActiveModel?.ViewMode);
-            var session = new EditorSession();
-            session.OpenWithNewDatabase();
-            var meta = new BGMetaRow(BGRepo.I, "items");
-            new BGFieldInt(meta, "count");
-            new BGFieldString(meta, "text");
-            new BGFieldNested(meta, "parts");
-            meta.NewEntity().Name = "first";
-            meta.NewEntity().Name = "second";
-            var weapons = new BGMetaRow(BGRepo.I, "weapons");
-            var owner = new BGFieldRelationSingle(weapons, "owner", meta);
-            weapons.NewEntity().Set(owner, meta.GetEntity("first"));
-            var log = "";
-            if (File.Exists("/tmp/j9.setup")) log += AllTypes(meta);
-            if (File.Exists("/tmp/j9.edit"))
+            var all = new BGMetaRow(BGRepo.I, "all");
+            var view = new BGMetaView(BGRepo.I, "view");
+            view.Mappings.Add(items.Id);
+            foreach (var type in typeof(BGField).Assembly.GetTypes())
             {
-                var edit = new BGMetaRow(BGRepo.I, "edit");
-                new BGFieldRelationSingle(edit, "rel", meta);
-                new BGFieldListInt(edit, "list");
-                new BGFieldMetaReference(edit, "table");
-                new BGFieldIntNullable(edit, "maybe");
-                new BGFieldEnum(edit, "key", typeof(UnityEngine.KeyCode));
-                edit.NewEntity().Set(edit.GetField("list"), new System.Collections.Generic.List<int> { 1, 2 });
+                if (type.IsAbstract || !typeof(BGField).IsAssignableFrom(type) || type.Name.StartsWith("BGFieldCalc") || type == typeof(BGFieldEntityName)) continue;
+                var name = type.Name.Substring(7);
+                if (type == typeof(BGFieldEnumByte)) new BGFieldEnumByte(all, name, typeof(ByteKind));
+                else if (type == typeof(BGFieldEnumShort)) new BGFieldEnumShort(all, name, typeof(ShortKind));
+                else if (type.Name.StartsWith("BGFieldEnum")) Activator.CreateInstance(type, all, name, typeof(UnityEngine.KeyCode));
+                else if (type.Name.StartsWith("BGFieldCoded")) Activator.CreateInstance(type, all, name, null);
+                else if (type.Name.StartsWith("BGFieldRelation")) Activator.CreateInstance(type, all, name, items);
+                else if (type.Name.StartsWith("BGFieldViewRelation")) Activator.CreateInstance(type, all, name, view);
+                else if (type.Name.StartsWith("BGFieldManyRelations")) Activator.CreateInstance(type, all, name, new System.Collections.Generic.List<BGMetaEntity> { items });
+                else if (type == typeof(BGFieldHashtable)) new BGFieldHashtable(all, name, new BGFieldString(items, "key"), new BGFieldInt(items, "value"));
+                else Activator.CreateInstance(type, all, name);
             }
-            foreach (var line in File.ReadAllLines("/tmp/j9.cmds"))
+            all.NewEntity();
+            return all;
+        }
+
+        [Fact]
+        public void CellsOfEveryFieldTypeAreDrawnAndEdited()
+        {
+            var session = OpenDatabaseTab(out var items);
+            var all = TableWithEveryFieldType(items);
+            var edit = new BGMetaRow(BGRepo.I, "edit");
+            new BGFieldRelationSingle(edit, "rel", items);
+            new BGFieldListInt(edit, "list");
+            new BGFieldMetaReference(edit, "table");
+            new BGFieldIntNullable(edit, "maybe");
+            new BGFieldEnum(edit, "key", typeof(UnityEngine.KeyCode));
+            new BGFieldFloat(edit, "weight");
+            var row = edit.NewEntity();
+            row.Set(edit.GetField("list"), new System.Collections.Generic.List<int> { 1, 2 });
+            session.Click("Configuration");
+            session.Click("Database");
+            Windows.Top.position = new UnityEngine.Rect(0, 0, 40000, 600);
+
+            session.Click("all");
+            all.ForEachField(field => Assert.True(session.Has(field.Name) || session.Has(field.Name.Substring(0, 14)), field.Name));
+            // each popup editor of the row opens and draws
+            var main = Windows.Top;
+            var cells = Imgui.Controls.FindAll(c => c.Kind == "Button" && c.Index > session.Index(all.GetEntity(0).Id.ToString())).ConvertAll(c => c.Index);
+            Assert.True(cells.Count > 50, cells.Count + " cells");
+            foreach (var cell in cells)
             {
-                log += "\n>>> " + line + "\n";
-                try
-                {
-                    var parts = line.Split(new[] { ' ' }, 3);
-                    if (parts[0] == "L") log += session.Click(line.Substring(2));
-                    else if (parts[0] == "S") log += session.Set(parts[1], parts[2]);
-                    else if (parts[0] == "C") BGRepo.I.GetMeta("items").ForEachEntity(e => log += e.Name + " | " + e.Get<int>("count") + " | " + e.Get<string>("text") + "\n");
-                    else if (parts[0] == "K")
-                    {
-                        var host = new System.Text.StringBuilder();
-                        var main = Windows.Top;
-                        var label = Imgui.Controls[int.Parse(parts[1])].ToString();
-                        try
-                        {
-                            var output = session.Run("click " + parts[1]);
-                            if (Windows.Top != main) output = session.Run("show");
-                            log += "CLICK " + label + " -> " + (Windows.Top != main ? Windows.Top?.GetType().Name + " " + output : "") + (Imgui.Menu != null ? "menu: " + Imgui.DescribeMenu() : "") + "\n";
-                        }
-                        catch (Exception e)
-                        {
-                            log += "CLICK " + label + " ERROR " + Imgui.Error + "\n" + e.Message + "\n";
-                        }
-                        Imgui.Menu = null;
-                        while (Windows.Top != main && Windows.Top != null) Windows.Top.Close();
-                        session.Run("show");
-                    }
-                    else if (parts[0] == "W") Windows.Top.position = new UnityEngine.Rect(0, 0, int.Parse(parts[1]), 600);
-                    else if (parts[0] == "R") log += string.Join("\n", Imgui.Controls.ConvertAll(c => c.Index + " " + c.Kind + " " + c.Label + " " + c.Rect));
-                    else log += session.Run(line);
-                }
-                catch (Exception e)
-                {
-                    log += "ERROR " + e + "\n" + Imgui.Error;
-                    break;
-                }
+                session.Run("click " + cell);
+                session.Run("show");
+                Imgui.Menu = null;
+                while (Windows.Top != main) Windows.Top.Close();
+                session.Run("show");
+                session.Click("all");
             }
-            File.WriteAllText("/tmp/j9.out", log);
+
+            session.Click("edit");
+            session.Click("Not defined");
+            session.Run("show");
+            session.Click("first");
+            session.Run("show");
+            Assert.Equal(items.GetEntity("first"), row.Get<BGEntity>("rel"));
+
+            session.Click("{2 Selected} 1, 2");
+            session.Run("show");
+            session.Set("2", "7");
+            session.Run("click " + (session.Index("1") - 1));
+            Assert.Equal(new System.Collections.Generic.List<int> { 7 }, row.Get<System.Collections.Generic.List<int>>("list"));
+            session.Run("close");
+
+            session.Click("Not set");
+            session.Run("show");
+            session.Click("weapons");
+            session.Run("show");
+            Assert.Equal("weapons", row.Get<BGMetaEntity>("table").Name);
+
+            session.Run("click " + Imgui.Controls.FindLast(c => c.Kind == "Button" && c.Label == "+").Index);
+            session.Run("set " + Imgui.Controls.Find(c => c.Kind == "IntField").Index + " 3");
+            session.Run("set " + Imgui.Controls.Find(c => c.Kind == "EnumPopup").Index + " Space");
+            session.Run("set " + Imgui.Controls.Find(c => c.Kind == "FloatField").Index + " 1.5");
+            Assert.Equal(3, row.Get<int?>("maybe"));
+            Assert.Equal(UnityEngine.KeyCode.Space, row.Get<Enum>("key"));
+            Assert.Equal(1.5f, row.Get<float>("weight"));
         }
     }
 }

@@ -219,32 +219,5 @@ namespace BGDatabase.Tests.Editor
             session.Run("stop");
             Assert.All(targets, target => Assert.Equal("Count: 12", target.title));
         }
-
-        [Fact]
-        public void Scratch()
-        {
-            var cmds = "/tmp/j13/cmds.txt";
-            if (!System.IO.File.Exists(cmds)) return;
-            var session = new EditorSession();
-            session.OpenWithNewDatabase();
-            Items();
-            var log = new System.IO.StringWriter();
-            foreach (var line in System.IO.File.ReadAllLines(cmds))
-            {
-                log.WriteLine("> " + line);
-                try
-                {
-                    if (line == "ADD") log.WriteLine(AddTarget<Component>(session));
-                    else if (line.StartsWith("CLICK ")) log.WriteLine(session.Click(line.Substring(6)));
-                    else log.WriteLine(session.Run(line));
-                }
-                catch (Exception ex)
-                {
-                    log.WriteLine("EXC " + ex);
-                    break;
-                }
-            }
-            System.IO.File.WriteAllText("/tmp/j13/out.txt", log.ToString());
-        }
     }
 }

@@ -288,7 +288,6 @@ namespace BGDatabase.Tests.Editor
             session.Click("Extra");
             session.Click("≡");
             Assert.Contains("IntField = 0", session.Run("show"));
-            Assert.Equal("X", BGEntityCellRendererProvider.GetRenderer("Extra.count")?.GetType().Name + "|" + BGEntityCellRendererProvider.GetRenderer("Extra.name")?.GetType().Name);
 
             session.Click("Settings");
             session.Click("Editor");
