@@ -17,6 +17,7 @@ namespace BGDatabase.Tests.Editor
         public EditorSession()
         {
             foreach (var window in Windows.Open.ToArray()) window.Close();
+            foreach (var gameObject in UnityEngine.Object.FindObjectsOfType<GameObject>()) UnityEngine.Object.DestroyImmediate(gameObject);
             Imgui.Menu = null;
             Windows.DialogAnswer = true;
             foreach (var entry in Directory.GetFileSystemEntries(Application.dataPath).Where(e => Path.GetFileName(e) != "BansheeGz"))
