@@ -73,6 +73,22 @@ namespace EditorHost
                     Imgui.Key((KeyCode) Enum.Parse(typeof(KeyCode), ctrl ? keyParts[0].Substring(5) : keyParts[0], true), ctrl, keyParts.Length > 1 ? int.Parse(keyParts[1]) : -1);
                     Show(output);
                     return true;
+                case "drag":
+                    // drag N[r|b] [M]: press on control N (its right or bottom edge) and move; released over control M (or later by `drop M`)
+                    var dragParts = argument.Split(' ');
+                    var edge = dragParts[0].Last();
+                    var grip = edge == 'r' ? new Vector2(1, 0.5f) : edge == 'b' ? new Vector2(0.5f, 1) : (Vector2?) null;
+                    Imgui.Drag(int.Parse(dragParts[0].TrimEnd('r', 'b')), dragParts.Length > 1 ? int.Parse(dragParts[1]) : -1, grip);
+                    Show(output);
+                    return true;
+                case "drop":
+                    // drop [OBJECTNAME] M: releases the drag over control M, or drops the scene GameObject of that name there
+                    var target = int.Parse(argument.Substring(argument.LastIndexOf(' ') + 1));
+                    var objectName = argument.LastIndexOf(' ') < 0 ? null : argument.Substring(0, argument.LastIndexOf(' '));
+                    if (objectName == null) Imgui.Drag(-1, target);
+                    else Imgui.Drop(UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.name == objectName).Take(1).ToArray(), target);
+                    Show(output);
+                    return true;
                 case "choose":
                     Imgui.Choose(int.Parse(argument));
                     Show(output);

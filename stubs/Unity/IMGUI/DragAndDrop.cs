@@ -1,4 +1,4 @@
-// Stand-in for Unity's API: UnityEditor.DragAndDrop, the data of a drag; the host starts no drags, so it only holds what the code puts in.
+// Stand-in for Unity's API: UnityEditor.DragAndDrop, the data of a drag, kept from StartDrag until UnityStandIn.Imgui drops it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +12,8 @@ namespace UnityEditor
 
         public static Object[] objectReferences { get; set; } = new Object[0];
 
+        internal static bool Started;
+
         public static void PrepareStartDrag()
         {
             genericData.Clear();
@@ -20,6 +22,7 @@ namespace UnityEditor
 
         public static void StartDrag(string title)
         {
+            Started = true;
         }
 
         public static void AcceptDrag()

@@ -27,6 +27,9 @@ namespace UnityStandIn
         private static KeyCode pendingKey;
         private static bool pendingControl;
         private static int pendingOver = -1;
+        private static int pendingPress = -1;
+        private static int pendingRelease = -1;
+        private static Vector2 pendingGrip;
         private static bool controlHeld;
         private static Control clickTarget;
         private static Control setTarget;
@@ -60,6 +63,24 @@ namespace UnityStandIn
             pendingOver = over;
         }
 
+        /// <summary>a mouse drag: pressed on control `from` at `grip` (a point of its rect, 0..1 each way; its centre by default) and moved
+        /// there (a drag may start), released over control `to` (-1: not yet)</summary>
+        public static void Drag(int from, int to, Vector2? grip = null)
+        {
+            pendingPress = from;
+            pendingRelease = to;
+            pendingGrip = grip ?? new Vector2(0.5f, 0.5f);
+        }
+
+        /// <summary>objects dragged in from outside the window and dropped on control `to`</summary>
+        public static void Drop(UnityEngine.Object[] objects, int to)
+        {
+            DragAndDrop.PrepareStartDrag();
+            DragAndDrop.objectReferences = objects;
+            DragAndDrop.StartDrag("");
+            Drag(-1, to);
+        }
+
         public static void Choose(int index)
         {
             var menu = Menu;
@@ -80,14 +101,38 @@ namespace UnityStandIn
             var click = pendingClick;
             var set = pendingSet;
             var key = pendingKey;
-            pendingClick = pendingSet = -1;
+            var press = pendingPress;
+            var release = pendingRelease;
+            pendingClick = pendingSet = pendingPress = pendingRelease = -1;
             pendingKey = KeyCode.None;
             origin = area.position;
             ViewWidth = area.width;
             Pass(onGui, area, EventType.Layout, Nowhere, KeyCode.None);
             try
             {
-                if (click >= 0 && click < shown.Count)
+                if (press >= 0 || release >= 0)
+                {
+                    if (press >= 0 && press < shown.Count)
+                    {
+                        var pressed = shown[press].Rect;
+                        var start = new Vector2(pressed.x + pressed.width * pendingGrip.x, pressed.y + pressed.height * pendingGrip.y);
+                        Pass(onGui, area, EventType.MouseDown, start, KeyCode.None);
+                        Pass(onGui, area, EventType.MouseDrag, start, KeyCode.None);
+                    }
+                    if (release >= 0 && release < shown.Count)
+                    {
+                        var end = shown[release].Rect.center;
+                        var dropping = DragAndDrop.Started;
+                        DragAndDrop.Started = false;
+                        Pass(onGui, area, dropping ? EventType.DragUpdated : EventType.MouseDrag, end, KeyCode.None);
+                        Pass(onGui, area, dropping ? EventType.DragPerform : EventType.MouseUp, end, KeyCode.None);
+                        if (dropping)
+                        {
+                            Pass(onGui, area, EventType.DragExited, end, KeyCode.None);
+                        }
+                    }
+                }
+                else if (click >= 0 && click < shown.Count)
                 {
                     var centre = shown[click].Rect.center;
                     clickTarget = shown[click];

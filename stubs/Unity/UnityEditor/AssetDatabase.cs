@@ -125,6 +125,14 @@ namespace UnityEditor
                 .Select(AssetPathToGUID).ToArray();
         }
 
+        public static void CreateAsset(Object asset, string path)
+        {
+            var normalized = Normalize(path);
+            File.WriteAllText(normalized, asset.GetType().FullName + "\n" + JsonUtility.ToJson(asset));
+            loaded[normalized] = new Loaded { Written = File.GetLastWriteTimeUtc(normalized), Assets = new[] { asset } };
+            paths[asset] = normalized;
+        }
+
         public static void ImportAsset(string path)
         {
             ImportAsset(path, ImportAssetOptions.Default);
@@ -202,7 +210,7 @@ namespace UnityEditor
 
         private static Object[] Load(string path)
         {
-            var main = Path.GetExtension(path) == ".unity" ? new SceneAsset { name = Path.GetFileNameWithoutExtension(path) } : Resources.LoadFile(path);
+            var main = Path.GetExtension(path) == ".unity" ? new SceneAsset { name = Path.GetFileNameWithoutExtension(path) } : LoadScriptableObject(path) ?? Resources.LoadFile(path);
             var importer = AssetImporter.GetAtPath(path) as TextureImporter;
             if (!(main is Texture2D texture) || importer == null || importer.textureType != TextureImporterType.Sprite)
             {
@@ -211,6 +219,25 @@ namespace UnityEditor
             var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             sprite.name = main.name;
             return new[] { main, sprite };
+        }
+
+        // a .asset file written by CreateAsset: the type name on the first line, then the JsonUtility text
+        private static Object LoadScriptableObject(string path)
+        {
+            if (Path.GetExtension(path) != ".asset")
+            {
+                return null;
+            }
+            var lines = File.ReadAllText(path).Split(new[] { '\n' }, 2);
+            var type = Windows.LoadedTypes().FirstOrDefault(t => t.FullName == lines[0] && t.IsSubclassOf(typeof(ScriptableObject)));
+            if (type == null || lines.Length < 2)
+            {
+                return null;
+            }
+            var asset = ScriptableObject.CreateInstance(type);
+            JsonUtility.FromJsonOverwrite(lines[1], asset);
+            asset.name = Path.GetFileNameWithoutExtension(path);
+            return asset;
         }
 
         private class Loaded

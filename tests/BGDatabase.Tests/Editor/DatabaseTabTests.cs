@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BansheeGz.BGDatabase;
 using UnityStandIn;
 using Xunit;
@@ -188,6 +189,18 @@ namespace BGDatabase.Tests.Editor
             session.Click("≡");
             Assert.Equal(2, parts.NestedMeta.CountEntities);
             Assert.Equal(items.GetEntity("second"), parts.OwnerRelation[1]);
+        }
+
+        [Fact]
+        public void RowDraggedFromIdCellSetsReferenceField()
+        {
+            var session = OpenDatabaseTab(out var items);
+            session.Click("items");
+            session.Run("drag " + session.Index(items.GetEntity("second").Id.ToString()));
+            session.Run("inspect InspectorTestReferences");
+            session.Run("drop " + (session.Index("entityReference") + 3));
+            var target = UnityEngine.Object.FindObjectsOfType<InspectorTests.InspectorTestReferences>().Last();
+            Assert.Equal("second", target.entityReference.Entity.Name);
         }
 
         public enum ByteKind : byte { Small, Big }

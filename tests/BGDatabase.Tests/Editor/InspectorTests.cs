@@ -118,6 +118,33 @@ namespace BGDatabase.Tests.Editor
         }
 
         [Fact]
+        public void EntityGoTakesRowDraggedFromTable()
+        {
+            var session = new EditorSession();
+            session.OpenWithNewDatabase();
+            var items = Items();
+            session.Click("Configuration");
+            session.Click("Database");
+            session.Click("items");
+            session.Run("drag " + session.Index(items.GetEntity(1).Id.ToString()));
+            session.Run("inspect BGEntityGo");
+            Pick(session, session.Index("Table") + 1, "items");
+            session.Run("drop " + (session.Index("Entity", 1) + 1));
+            Assert.Equal("row1", UnityEngine.Object.FindObjectsOfType<BGEntityGo>().Last().Entity.Name);
+        }
+
+        [Fact]
+        public void BatchBinderAddsRowForDroppedSceneObject()
+        {
+            var session = new EditorSession();
+            var hero = new GameObject("hero");
+            session.Run("inspect BGDataBinderBatchGo");
+            session.Run("drop hero " + Imgui.Controls.First(c => c.Kind == "Box").Index);
+            var batch = UnityEngine.Object.FindObjectsOfType<BGDataBinderBatchGo>().Last();
+            Assert.Same(hero, batch.FieldBinders.Single().TargetGameObject);
+        }
+
+        [Fact]
         public void WithIdGeneratesCopiesClearsAndPastesItsId()
         {
             var session = new EditorSession();
@@ -183,6 +210,32 @@ namespace BGDatabase.Tests.Editor
             session.Run("set " + (session.Index("Live update") + 1) + " Count: {items.count.row1}");
             session.Click("Bind");
             Assert.Equal("Count: 11", target.title);
+        }
+
+        [Fact]
+        public void GraphBinderBindsGraphResultToComponentMember()
+        {
+            var session = new EditorSession();
+            session.OpenWithNewDatabase();
+            session.Run("inspect BGDataBinderGraphGo");
+            var target = AddTarget<BGDataBinderGraphGo>(session);
+            session.Run("click " + (session.Index("Bindings") + 1));
+            session.Run("choose 1");
+            session.Click("Open");
+            var shown = session.Run("entry " + GraphElement(session.Run("search"), "string literal"));
+            session.Run("press " + GraphElement(shown, "Button \"\"", 1));
+            session.Run("put 1 hello");
+            session.Run("close");
+            session.Run("connect " + GraphElement(shown, "Value [string]") + " " + GraphElement(shown, "Result [string]"));
+            session.Run("close");
+            session.Click("Bind");
+            Assert.Equal("hello", target.title);
+        }
+
+        /// <summary>the number of the (skip+1)-th listed graph element whose line has this text</summary>
+        private static int GraphElement(string shown, string text, int skip = 0)
+        {
+            return int.Parse(shown.Split('\n').Where(line => line.Contains(text)).Skip(skip).First().Split(':')[0]);
         }
 
         [Fact]

@@ -262,6 +262,71 @@ namespace BGDatabase.Tests.Editor
         }
 
         [Fact]
+        public void DataBindingInjectsTheDatabaseIntoScriptableObjects()
+        {
+            var session = OpenSettings("Command line");
+            session.Run("set " + Nth("TextArea") + " create table Hero\nlevel int");
+            session.Click("Run");
+            session.Click("Database");
+            session.Click("Hero");
+            session.Click("≡");
+            session.Run("set " + Nth("IntField") + " 7");
+            var stats = ScriptableObject.CreateInstance<HeroStats>();
+            stats.bgId = BGRepo.I.GetMeta("Hero").GetEntity(0).Id.ToString();
+            UnityEditor.AssetDatabase.CreateAsset(stats, "Assets/HeroStats.asset");
+
+            session.Click("Settings");
+            session.Click("Data binding");
+            session.Click("ScriptableObject injection");
+            session.Click("Inject");
+            Assert.Equal(7, UnityEditor.AssetDatabase.LoadAssetAtPath<HeroStats>("Assets/HeroStats.asset").level);
+        }
+
+        [Fact]
+        public void CustomLocationDatabaseIsLoadedAndSavedThere()
+        {
+            var session = new EditorSession();
+            var folder = Path.Combine(Application.dataPath, "MyDb");
+            // the database file BGRepoCustomLocation names by its GUID, kept in its .meta as Unity keeps it
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "bansheegz_database.bytes.meta"), "fileFormatVersion: 2\nguid: 1c2141ca15ee5465ab41fd842ef2ae0e\n");
+            try
+            {
+                session.Run("menu Window/BGDatabase");
+                if (session.Has("Create project")) session.Click("Create project");
+                session.Set("Plugin's default location", "2");
+                session.Set("Folder path", "Assets/MyDb");
+                session.Click("Import example");
+                Assert.Equal("Custom location", BGRepo.DefaultRepoLoader.Name);
+
+                session.Click("Settings");
+                session.Click("Main");
+                Assert.Equal("Assets/MyDb/bansheegz_database.bytes", Imgui.Controls[session.Index("Database repository location: Custom location. Full path")].Value);
+                session.Click("Command line");
+                session.Run("set " + Nth("TextArea") + " create table Custom");
+                session.Click("Run");
+                session.Click("Save repo");
+                Frames(session);
+                Assert.Contains("Custom", File.ReadAllText(Path.Combine(folder, "bansheegz_database.bytes")));
+                session.Click("Reload");
+                Frames(session);
+                Assert.NotNull(BGRepo.I.GetMeta("Custom"));
+                Assert.Equal("Custom location", BGRepo.DefaultRepoLoader.Name);
+
+                // without the file the landing page comes back: its location back to Resources for the tests that follow
+                Directory.Delete(folder, true);
+                session.Click("Reload");
+                Frames(session);
+                session.Set("Plugin's default location", "0");
+            }
+            finally
+            {
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                BGRepoCustomLocation.ClearDatabaseFromCustomLocation();
+            }
+        }
+
+        [Fact]
         public void ColoringRulesAreSavedAndTheRowsTableDrawsWithThem()
         {
             var session = OpenSettings("Command line");
@@ -298,6 +363,13 @@ namespace BGDatabase.Tests.Editor
 
     /// <summary>a component of the user's scene that holds a row id</summary>
     public class HeroView : MonoBehaviour
+    {
+        public string bgId;
+        public int level;
+    }
+
+    /// <summary>a ScriptableObject asset of the user's project that holds a row id</summary>
+    public class HeroStats : ScriptableObject
     {
         public string bgId;
         public int level;

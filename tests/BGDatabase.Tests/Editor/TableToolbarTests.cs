@@ -225,6 +225,20 @@ namespace BGDatabase.Tests.Editor
         }
 
         [Fact]
+        public void ColumnEdgeAndHeaderBottomDragResizeColumnAndRows()
+        {
+            OpenTable(2);
+            var header = Imgui.Controls[session.Index("count")].Rect;
+            var cell = Imgui.Controls.First(c => c.Kind == "IntField").Rect;
+            session.Run("drag " + session.Index("count") + "r " + session.Index("title"));
+            session.Run("show");
+            Assert.True(Imgui.Controls[session.Index("count")].Rect.width > header.width);
+            session.Run("drag " + session.Index("count") + "b " + Imgui.Controls.Last(c => c.Kind == "IntField").Index);
+            session.Run("show");
+            Assert.True(Imgui.Controls.First(c => c.Kind == "IntField").Rect.height > cell.height);
+        }
+
+        [Fact]
         public void ToolsCopyRowsToAnotherTableAndClearFieldValues()
         {
             OpenTable(3);

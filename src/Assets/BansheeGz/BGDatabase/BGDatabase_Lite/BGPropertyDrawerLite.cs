@@ -350,6 +350,7 @@ namespace BansheeGz.BGDatabase.Editor
                         ShowResult(item, width);
                 }
             }
+            AddItemDragNDrop();
         }
 
 
