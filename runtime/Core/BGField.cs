@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace BansheeGz.BGDatabase
 {
@@ -78,23 +77,13 @@ namespace BansheeGz.BGDatabase
         public string DefaultValue
         {
             get { return defaultValue; }
-            set
-            {
-                if (string.Equals(defaultValue, value)) return;
-                defaultValue = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref defaultValue, value); }
         }
 
         public bool Required
         {
             get { return required; }
-            set
-            {
-                if (required == value) return;
-                required = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref required, value); }
         }
 
         /// <summary>Whether the field computes its values itself, so they can not be set</summary>
@@ -106,12 +95,7 @@ namespace BansheeGz.BGDatabase
         public bool UserDefinedReadonly
         {
             get { return userDefinedReadonly; }
-            set
-            {
-                if (userDefinedReadonly == value) return;
-                userDefinedReadonly = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref userDefinedReadonly, value); }
         }
 
         public bool ReadonlyFinal
@@ -162,13 +146,12 @@ namespace BansheeGz.BGDatabase
 
         public virtual byte[] ToBytes(int entityIndex)
         {
-            var text = ToString(entityIndex);
-            return text == null ? null : Encoding.UTF8.GetBytes(text);
+            return BGUtf8.ToBytes(ToString(entityIndex));
         }
 
         public virtual void FromBytes(int entityIndex, ArraySegment<byte> bytes)
         {
-            FromString(entityIndex, bytes.Array == null || bytes.Count == 0 ? null : Encoding.UTF8.GetString(bytes.Array, bytes.Offset, bytes.Count));
+            FromString(entityIndex, BGUtf8.ToText(bytes));
         }
 
         public void CopyValue(BGField fromField, int fromEntityIndex, int toEntityIndex)
@@ -231,13 +214,12 @@ namespace BansheeGz.BGDatabase
 
         public byte[] ConfigToBytes()
         {
-            var config = ConfigToString();
-            return config == null ? null : Encoding.UTF8.GetBytes(config);
+            return BGUtf8.ToBytes(ConfigToString());
         }
 
         public void ConfigFromBytes(ArraySegment<byte> config)
         {
-            ConfigFromString(config.Array == null || config.Count == 0 ? null : Encoding.UTF8.GetString(config.Array, config.Offset, config.Count));
+            ConfigFromString(BGUtf8.ToText(config));
         }
 
         /// <summary>Creates a field of the given type (class name) with its settings: for loading and cloning</summary>
@@ -258,8 +240,7 @@ namespace BansheeGz.BGDatabase
         public static BGField Create(BGMetaEntity meta, string typeName, BGId id, string name, ArraySegment<byte> config, bool system = false, string addon = null,
             string defaultValue = null, bool required = false)
         {
-            var text = config.Array == null || config.Count == 0 ? null : Encoding.UTF8.GetString(config.Array, config.Offset, config.Count);
-            return Create(meta, typeName, id, name, text, system, addon, defaultValue, required);
+            return Create(meta, typeName, id, name, BGUtf8.ToText(config), system, addon, defaultValue, required);
         }
 
         /// <summary>Copies this field (same id and settings) to another table; values go to the rows with the same ids</summary>

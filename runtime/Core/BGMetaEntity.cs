@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 
 namespace BansheeGz.BGDatabase
 {
@@ -121,23 +120,13 @@ namespace BansheeGz.BGDatabase
         public bool EmptyName
         {
             get { return emptyName; }
-            set
-            {
-                if (emptyName == value) return;
-                emptyName = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref emptyName, value); }
         }
 
         public bool UserDefinedReadonly
         {
             get { return userDefinedReadonly; }
-            set
-            {
-                if (userDefinedReadonly == value) return;
-                userDefinedReadonly = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref userDefinedReadonly, value); }
         }
 
         /// <summary>Class name of the runtime model for this table's rows (used by code generation)</summary>
@@ -629,14 +618,13 @@ namespace BansheeGz.BGDatabase
 
         public byte[] ConfigToBytes()
         {
-            var config = ConfigToString();
-            return config == null ? null : Encoding.UTF8.GetBytes(config);
+            return BGUtf8.ToBytes(ConfigToString());
         }
 
         public void ConfigFromBytes(ArraySegment<byte> config)
         {
-            if (config.Array == null || config.Count == 0) return;
-            ConfigFromString(Encoding.UTF8.GetString(config.Array, config.Offset, config.Count));
+            var text = BGUtf8.ToText(config);
+            if (text != null) ConfigFromString(text);
         }
 
         /// <summary>Creates a table of the given kind (class name) with a bare structure: for loading and cloning</summary>
@@ -658,8 +646,7 @@ namespace BansheeGz.BGDatabase
         public static BGMetaEntity Create(BGRepo repo, string typeName, BGId id, string name, ArraySegment<byte> config, bool system = false, string addon = null,
             bool uniqueName = false, bool singleton = false, bool emptyName = false)
         {
-            var text = config.Array == null || config.Count == 0 ? null : Encoding.UTF8.GetString(config.Array, config.Offset, config.Count);
-            return Create(repo, typeName, id, name, text, system, addon, uniqueName, singleton, emptyName);
+            return Create(repo, typeName, id, name, BGUtf8.ToText(config), system, addon, uniqueName, singleton, emptyName);
         }
 
         /// <summary>Copies this table to another repo (same ids): structure, and the rows if withData</summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace BansheeGz.BGDatabase
 {
     /// <summary>Base of named structure objects (tables, views, fields, keys): name rules, flags and deletion</summary>
@@ -36,12 +38,7 @@ namespace BansheeGz.BGDatabase
         public string Comment
         {
             get { return comment; }
-            set
-            {
-                if (string.Equals(comment, value)) return;
-                comment = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref comment, value); }
         }
 
         public string Addon { get; set; }
@@ -84,6 +81,14 @@ namespace BansheeGz.BGDatabase
         protected void FireStructureChange()
         {
             Repo?.Events.FireStructureChange(this as BGMetaEntity ?? (this as BGField)?.Meta ?? (this as BGKey)?.Meta);
+        }
+
+        /// <summary>Changes a setting, telling the listeners if it changed</summary>
+        protected void ChangeSetting<T>(ref T setting, T value)
+        {
+            if (EqualityComparer<T>.Default.Equals(setting, value)) return;
+            setting = value;
+            FireStructureChange();
         }
     }
 }

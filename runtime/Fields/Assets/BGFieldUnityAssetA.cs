@@ -4,26 +4,14 @@ using Object = UnityEngine.Object;
 namespace BansheeGz.BGDatabase
 {
     /// <summary>A field of Unity assets: it stores the asset's path and loads the asset through its asset loader</summary>
-    public abstract class BGFieldUnityAssetA<T> : BGFieldStoredA<T, string>, BGAssetLoaderA.WithLoaderI, BGFieldUnityAssetI where T : Object
+    public abstract class BGFieldUnityAssetA<T> : BGFieldUnityAssetStoredA<T, string>, BGFieldUnityAssetI where T : Object
     {
-        private BGAssetLoaderA assetLoader = new BGAssetLoaderResources();
-
         protected BGFieldUnityAssetA(BGMetaEntity meta, string name) : base(meta, name)
         {
         }
 
         protected BGFieldUnityAssetA(BGMetaEntity meta, BGId id, string name) : base(meta, id, name)
         {
-        }
-
-        public BGAssetLoaderA AssetLoader
-        {
-            get { return assetLoader; }
-            set
-            {
-                assetLoader = value ?? throw new BGException("Field [{0}] needs an asset loader", FullName);
-                FireStructureChange();
-            }
         }
 
         /// <summary>The type of the assets; field types for any asset type let it be set</summary>
@@ -43,40 +31,15 @@ namespace BansheeGz.BGDatabase
             SetStoredValue(entityIndex, path);
         }
 
-        public override string ConfigToString()
-        {
-            return BGFieldAssetSettings.Write(assetLoader, WriteSettings);
-        }
-
-        public override void ConfigFromString(string config)
-        {
-            ReadSettings(BGFieldAssetSettings.Read(config, out assetLoader));
-        }
-
-        internal virtual void WriteSettings(BGFieldAssetSettings settings)
-        {
-        }
-
-        internal virtual void ReadSettings(BGFieldAssetSettings settings)
-        {
-        }
-
         /// <summary>Loads the asset at the stored path</summary>
         protected virtual T Load(string path)
         {
-            return assetLoader.Load<T>(path);
+            return AssetLoader.Load<T>(path);
         }
 
         protected override T FromStored(string value)
         {
             return string.IsNullOrEmpty(value) ? null : Load(value);
-        }
-
-        /// <summary>An asset's path is known to the editor only: asset values are set by path (SetStoredValue)</summary>
-        protected override string ToStored(T value)
-        {
-            BGException.ThrowIf(value != null, "Field [{0}]: assets are set by their path", FullName);
-            return null;
         }
 
         protected override string StoredToString(string value)

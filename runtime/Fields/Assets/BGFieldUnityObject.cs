@@ -64,23 +64,13 @@ namespace BansheeGz.BGDatabase
         public override Type AssetType
         {
             get { return assetType; }
-            set
-            {
-                if (assetType == value) return;
-                assetType = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref assetType, value); }
         }
 
         public bool AllowSubclasses
         {
             get { return allowSubclasses; }
-            set
-            {
-                if (allowSubclasses == value) return;
-                allowSubclasses = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref allowSubclasses, value); }
         }
 
         /// <summary>Whether the object can be a value of this field (its type fits AssetType)</summary>

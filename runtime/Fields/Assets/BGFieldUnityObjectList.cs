@@ -10,9 +10,8 @@ namespace BansheeGz.BGDatabase
     /// and loads them through its asset loader. AssetType, if set, restricts the assets' type (to subclasses as well with AllowSubclasses).
     /// </summary>
     [FieldDescriptor(Name = "unityObjectList", Folder = "Unity Asset", ManagerType = "BansheeGz.BGDatabase.Editor.BGFieldManagerUnityObjectList")]
-    public class BGFieldUnityObjectList : BGFieldStoredA<List<Object>, List<string>>, BGAssetLoaderA.WithLoaderI
+    public class BGFieldUnityObjectList : BGFieldUnityAssetStoredA<List<Object>, List<string>>
     {
-        private BGAssetLoaderA assetLoader = new BGAssetLoaderResources();
         private Type assetType;
         private bool allowSubclasses;
 
@@ -24,51 +23,27 @@ namespace BansheeGz.BGDatabase
         {
         }
 
-        public BGAssetLoaderA AssetLoader
-        {
-            get { return assetLoader; }
-            set
-            {
-                assetLoader = value ?? throw new BGException("Field [{0}] needs an asset loader", FullName);
-                FireStructureChange();
-            }
-        }
-
         /// <summary>The type of the assets, null for any type</summary>
         public Type AssetType
         {
             get { return assetType; }
-            set
-            {
-                if (assetType == value) return;
-                assetType = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref assetType, value); }
         }
 
         public bool AllowSubclasses
         {
             get { return allowSubclasses; }
-            set
-            {
-                if (allowSubclasses == value) return;
-                allowSubclasses = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref allowSubclasses, value); }
         }
 
-        public override string ConfigToString()
+        internal override void WriteSettings(BGFieldAssetSettings settings)
         {
-            return BGFieldAssetSettings.Write(assetLoader, settings =>
-            {
-                settings.AssetType = BGFieldAssetSettings.TypeName(assetType);
-                settings.AllowSubclasses = allowSubclasses;
-            });
+            settings.AssetType = BGFieldAssetSettings.TypeName(assetType);
+            settings.AllowSubclasses = allowSubclasses;
         }
 
-        public override void ConfigFromString(string config)
+        internal override void ReadSettings(BGFieldAssetSettings settings)
         {
-            var settings = BGFieldAssetSettings.Read(config, out assetLoader);
             assetType = BGFieldAssetSettings.ToType(settings.AssetType);
             allowSubclasses = settings.AllowSubclasses;
         }
@@ -79,16 +54,9 @@ namespace BansheeGz.BGDatabase
             return value?.ConvertAll(path =>
             {
                 if (string.IsNullOrEmpty(path)) return null;
-                var asset = assetType == typeof(Sprite) ? BGFieldUnitySprite.LoadSprite(assetLoader, path) : BGFieldUnityObject.LoadAsset(assetLoader, path);
+                var asset = assetType == typeof(Sprite) ? BGFieldUnitySprite.LoadSprite(AssetLoader, path) : BGFieldUnityObject.LoadAsset(AssetLoader, path);
                 return asset == null || BGFieldUnityObject.IsOfType(asset.GetType(), assetType, allowSubclasses) ? asset : null;
             });
-        }
-
-        /// <summary>An asset's path is known to the editor only: values are set by path (SetStoredValue)</summary>
-        protected override List<string> ToStored(List<Object> value)
-        {
-            BGException.ThrowIf(value != null, "Field [{0}]: assets are set by their path", FullName);
-            return null;
         }
 
         protected override string StoredToString(List<string> value)

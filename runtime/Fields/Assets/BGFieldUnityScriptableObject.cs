@@ -41,12 +41,7 @@ namespace BansheeGz.BGDatabase
         public bool AllowSubclasses
         {
             get { return allowSubclasses; }
-            set
-            {
-                if (allowSubclasses == value) return;
-                allowSubclasses = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref allowSubclasses, value); }
         }
 
         /// <summary>Whether the object can be a value of this field (a ScriptableObject whose type fits ScriptableObjectType)</summary>

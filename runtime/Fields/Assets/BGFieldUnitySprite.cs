@@ -90,12 +90,7 @@ namespace BansheeGz.BGDatabase
         public LocationConstraintEnum LocationConstraint
         {
             get { return locationConstraint; }
-            set
-            {
-                if (locationConstraint == value) return;
-                locationConstraint = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref locationConstraint, value); }
         }
 
         internal override void WriteSettings(BGFieldAssetSettings settings)

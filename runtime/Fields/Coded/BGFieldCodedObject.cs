@@ -19,12 +19,7 @@ namespace BansheeGz.BGDatabase
         public string ObjectType
         {
             get { return objectType; }
-            set
-            {
-                if (string.Equals(objectType, value)) return;
-                objectType = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref objectType, value); }
         }
 
         protected override CodedSettings WriteSettings(CodedSettings settings)

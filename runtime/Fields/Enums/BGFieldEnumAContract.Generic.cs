@@ -3,50 +3,14 @@ using System;
 namespace BansheeGz.BGDatabase
 {
     /// <summary>A field of enum values stored as numbers of type T (the enum's underlying type); the settings hold the enum type's name</summary>
-    public abstract class BGFieldEnumAContract<T> : BGFieldStoredA<Enum, T>, BGFieldEnumAContract where T : struct
+    public abstract class BGFieldEnumAContract<T> : BGFieldEnumStoredA<Enum, T, T> where T : struct
     {
-        private readonly BGFieldEnumType enumType = new BGFieldEnumType(typeof(T));
-
-        protected BGFieldEnumAContract(BGMetaEntity meta, string name, Type enumType) : base(meta, name)
+        protected BGFieldEnumAContract(BGMetaEntity meta, string name, Type enumType) : base(meta, name, enumType)
         {
-            try
-            {
-                this.enumType.Type = enumType;
-            }
-            catch
-            {
-                Delete();
-                throw;
-            }
         }
 
         protected BGFieldEnumAContract(BGMetaEntity meta, BGId id, string name) : base(meta, id, name)
         {
-        }
-
-        public Type EnumType
-        {
-            get { return enumType.Type; }
-            set
-            {
-                enumType.Type = value;
-                FireStructureChange();
-            }
-        }
-
-        public Type EnumTypeNullable
-        {
-            get { return enumType.TypeNullable; }
-        }
-
-        public string EnumTypeName
-        {
-            get { return enumType.Name; }
-        }
-
-        public Type UnderlyingType
-        {
-            get { return typeof(T); }
         }
 
         public override string ConfigToString()

@@ -5,62 +5,22 @@ using UnityEngine;
 namespace BansheeGz.BGDatabase
 {
     /// <summary>A field of lists of enum values stored as numbers of type T; the settings hold the enum type's name and the edit mode</summary>
-    public abstract class BGFieldEnumListA<T> : BGFieldStoredA<List<Enum>, List<T>>, BGFieldEnumAContract where T : struct
+    public abstract class BGFieldEnumListA<T> : BGFieldEnumStoredA<List<Enum>, List<T>, T> where T : struct
     {
-        private readonly BGFieldEnumType enumType = new BGFieldEnumType(typeof(T));
         private BGFieldEnumListModeEnum mode;
 
-        protected BGFieldEnumListA(BGMetaEntity meta, string name, Type enumType) : base(meta, name)
+        protected BGFieldEnumListA(BGMetaEntity meta, string name, Type enumType) : base(meta, name, enumType)
         {
-            try
-            {
-                this.enumType.Type = enumType;
-            }
-            catch
-            {
-                Delete();
-                throw;
-            }
         }
 
         protected BGFieldEnumListA(BGMetaEntity meta, BGId id, string name) : base(meta, id, name)
         {
         }
 
-        public Type EnumType
-        {
-            get { return enumType.Type; }
-            set
-            {
-                enumType.Type = value;
-                FireStructureChange();
-            }
-        }
-
-        public Type EnumTypeNullable
-        {
-            get { return enumType.TypeNullable; }
-        }
-
-        public string EnumTypeName
-        {
-            get { return enumType.Name; }
-        }
-
-        public Type UnderlyingType
-        {
-            get { return typeof(T); }
-        }
-
         public BGFieldEnumListModeEnum Mode
         {
             get { return mode; }
-            set
-            {
-                if (mode == value) return;
-                mode = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref mode, value); }
         }
 
         public override string ConfigToString()

@@ -22,34 +22,19 @@ namespace BansheeGz.BGDatabase
         public int DefaultRows
         {
             get { return settings.DefaultRows; }
-            set
-            {
-                if (settings.DefaultRows == value) return;
-                settings.DefaultRows = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref settings.DefaultRows, value); }
         }
 
         public int DefaultColumns
         {
             get { return settings.DefaultColumns; }
-            set
-            {
-                if (settings.DefaultColumns == value) return;
-                settings.DefaultColumns = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref settings.DefaultColumns, value); }
         }
 
         public bool SwapAxis
         {
             get { return settings.SwapAxis; }
-            set
-            {
-                if (settings.SwapAxis == value) return;
-                settings.SwapAxis = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref settings.SwapAxis, value); }
         }
 
         public override string ConfigToString()

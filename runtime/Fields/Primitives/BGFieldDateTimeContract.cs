@@ -18,12 +18,7 @@ namespace BansheeGz.BGDatabase
         public string CustomFormat
         {
             get { return customFormat; }
-            set
-            {
-                if (string.Equals(customFormat, value)) return;
-                customFormat = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref customFormat, value); }
         }
 
         public override string ConfigToString()

@@ -85,12 +85,5 @@ namespace BansheeGz.BGDatabase
         {
             return value?.FindAll(rowRef => !match(rowRef.EntityId));
         }
-
-        private static List<BGRowRef> Distinct(List<BGRowRef> refs)
-        {
-            if (refs == null) return null;
-            var seen = new HashSet<BGRowRef>();
-            return refs.FindAll(seen.Add);
-        }
     }
 }

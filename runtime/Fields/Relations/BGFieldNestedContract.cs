@@ -49,12 +49,7 @@ namespace BansheeGz.BGDatabase
         public bool IsReversedListOrderIgnored
         {
             get { return isReversedListOrderIgnored; }
-            set
-            {
-                if (isReversedListOrderIgnored == value) return;
-                isReversedListOrderIgnored = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref isReversedListOrderIgnored, value); }
         }
 
         public override bool StoredValueIsTheSameAsValueType

@@ -23,23 +23,13 @@ namespace BansheeGz.BGDatabase
         public BGEntityDeleteRelationMode OnEntityDeleteMode
         {
             get { return onEntityDeleteMode; }
-            set
-            {
-                if (onEntityDeleteMode == value) return;
-                onEntityDeleteMode = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref onEntityDeleteMode, value); }
         }
 
         public bool IsReversedListOrderIgnored
         {
             get { return isReversedListOrderIgnored; }
-            set
-            {
-                if (isReversedListOrderIgnored == value) return;
-                isReversedListOrderIgnored = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref isReversedListOrderIgnored, value); }
         }
 
         /// <summary>Rows of this field's table that point to the given row (an empty list if there are none)</summary>
@@ -58,6 +48,14 @@ namespace BansheeGz.BGDatabase
 
         /// <summary>The stored value without the references to rows whose ids match</summary>
         protected abstract TStored Without(TStored value, Predicate<BGId> match);
+
+        /// <summary>The list without repeats (the first of each stays)</summary>
+        protected static List<TItem> Distinct<TItem>(List<TItem> items)
+        {
+            if (items == null) return null;
+            var seen = new HashSet<TItem>();
+            return items.FindAll(seen.Add);
+        }
 
         protected internal override void OnEntitiesDeleted(BGMetaEntity deletedFrom, List<BGEntity> deleted)
         {

@@ -85,12 +85,5 @@ namespace BansheeGz.BGDatabase
         {
             return value?.FindAll(id => !match(id));
         }
-
-        private static List<BGId> Distinct(List<BGId> ids)
-        {
-            if (ids == null) return null;
-            var seen = new HashSet<BGId>();
-            return ids.FindAll(seen.Add);
-        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace BansheeGz.BGDatabase
 {
@@ -9,5 +10,10 @@ namespace BansheeGz.BGDatabase
         public bool Hdr;
         public bool HideAlpha;
         public bool HideEyedropper;
+
+        internal static BGColorSettings FromConfig(string config)
+        {
+            return string.IsNullOrEmpty(config) ? new BGColorSettings() : JsonUtility.FromJson<BGColorSettings>(config);
+        }
     }
 }

@@ -19,34 +19,19 @@ namespace BansheeGz.BGDatabase
         public bool Hdr
         {
             get { return settings.Hdr; }
-            set
-            {
-                if (settings.Hdr == value) return;
-                settings.Hdr = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref settings.Hdr, value); }
         }
 
         public bool HideAlpha
         {
             get { return settings.HideAlpha; }
-            set
-            {
-                if (settings.HideAlpha == value) return;
-                settings.HideAlpha = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref settings.HideAlpha, value); }
         }
 
         public bool HideEyedropper
         {
             get { return settings.HideEyedropper; }
-            set
-            {
-                if (settings.HideEyedropper == value) return;
-                settings.HideEyedropper = value;
-                FireStructureChange();
-            }
+            set { ChangeSetting(ref settings.HideEyedropper, value); }
         }
 
         public override string ConfigToString()
@@ -56,7 +41,7 @@ namespace BansheeGz.BGDatabase
 
         public override void ConfigFromString(string config)
         {
-            settings = string.IsNullOrEmpty(config) ? new BGColorSettings() : JsonUtility.FromJson<BGColorSettings>(config);
+            settings = BGColorSettings.FromConfig(config);
         }
     }
 }

@@ -7,10 +7,14 @@ namespace UnityEngine
 {
     public sealed class GameObject : Object
     {
+        // the scene holds its objects until they are destroyed, as Unity's does
+        private static readonly List<GameObject> scene = new List<GameObject>();
         private readonly List<Component> components = new List<Component>();
 
         public GameObject(string name, params Type[] components)
         {
+            scene.RemoveAll(gameObject => gameObject == null);
+            scene.Add(this);
             this.name = name;
             AddComponent(typeof(Transform));
             foreach (var type in components)
