@@ -6,6 +6,13 @@ namespace UnityEditor
 {
     public static class EditorGUIUtility
     {
+        private static int s_LastControlID;
+
+        internal static ref int LastControlID
+        {
+            get { return ref s_LastControlID; }
+        }
+
         public static float labelWidth { get; set; } = 150f;
 
         public static float fieldWidth { get; set; } = 50f;

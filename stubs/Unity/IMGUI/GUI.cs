@@ -1,4 +1,5 @@
 // Stand-in for Unity's API: UnityEngine.GUI, rect-based controls; each is recorded by UnityStandIn.Imgui, textures draw nothing.
+using System.Collections.Generic;
 using UnityStandIn;
 
 namespace UnityEngine
@@ -8,6 +9,8 @@ namespace UnityEngine
         private static GUISkin defaultSkin;
         private static GUISkin currentSkin;
         private static string focusedControl = "";
+        internal static readonly Dictionary<string, int> ControlNames = new Dictionary<string, int>();
+        internal static string NextControlName;
 
         public static Color color { get; set; } = Color.white;
 
@@ -84,11 +87,17 @@ namespace UnityEngine
 
         public static void SetNextControlName(string name)
         {
+            NextControlName = name;
         }
 
         public static void FocusControl(string name)
         {
             focusedControl = name ?? "";
+            int id;
+            if (ControlNames.TryGetValue(focusedControl, out id))
+            {
+                GUIUtility.keyboardControl = id;
+            }
         }
 
         public static string GetNameOfFocusedControl()

@@ -5,15 +5,13 @@ namespace UnityEngine
 {
     public static class GUIUtility
     {
-        private static int lastControlId;
-
         public static int keyboardControl { get; set; }
 
         public static int hotControl { get; set; }
 
         public static int GetControlID(FocusType focus)
         {
-            return ++lastControlId;
+            return ++UnityEditor.EditorGUIUtility.LastControlID;
         }
 
         public static Vector2 GUIToScreenPoint(Vector2 guiPoint)

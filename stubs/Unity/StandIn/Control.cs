@@ -6,6 +6,7 @@ namespace UnityStandIn
     public class Control
     {
         public int Index;
+        public int Id;
         public string Kind;
         public string Label;
         public string Value;

@@ -172,6 +172,8 @@ namespace UnityStandIn
             groups.Clear();
             groups.Push(new LayoutGroup(false, 0, 0, area.width, 0, 0));
             drawn = new List<Control>();
+            UnityEditor.EditorGUIUtility.LastControlID = 0;
+            GUI.ControlNames.Clear();
             LastRect = new Rect(0, 0, 1, 1);
             GUI.changed = false;
             GUI.enabled = true;
@@ -200,8 +202,13 @@ namespace UnityStandIn
 
         internal static Control Record(string kind, string label, string value, Rect rect)
         {
-            var control = new Control { Index = drawn.Count, Kind = kind, Label = label, Value = value, Rect = rect };
+            var control = new Control { Index = drawn.Count, Id = kind == "Label" ? 0 : GUIUtility.GetControlID(FocusType.Passive), Kind = kind, Label = label, Value = value, Rect = rect };
             control.Twin = drawn.Count(c => c.Kind == kind && c.Rect == rect);
+            if (GUI.NextControlName != null)
+            {
+                GUI.ControlNames[GUI.NextControlName] = control.Id;
+                GUI.NextControlName = null;
+            }
             drawn.Add(control);
             return control;
         }
@@ -241,6 +248,10 @@ namespace UnityStandIn
         internal static T Field<T>(string kind, string label, T value, Rect rect)
         {
             var control = Record(kind, label, Text(value), rect);
+            if (IsTarget(control, clickTarget) && Event.current.type == EventType.MouseDown)
+            {
+                GUIUtility.keyboardControl = control.Id;
+            }
             string text;
             if (!Takes(control, out text))
             {

@@ -19,6 +19,7 @@ namespace BGDatabase.Tests.Editor
             foreach (var window in Windows.Open.ToArray()) window.Close();
             foreach (var gameObject in UnityEngine.Object.FindObjectsOfType<GameObject>()) UnityEngine.Object.DestroyImmediate(gameObject);
             Imgui.Menu = null;
+            GUIUtility.keyboardControl = 0;
             Windows.DialogAnswer = true;
             foreach (var entry in Directory.GetFileSystemEntries(Application.dataPath).Where(e => Path.GetFileName(e) != "BansheeGz"))
             {

@@ -285,5 +285,21 @@ namespace BGDatabase.Tests.Editor
             session.Click("Apply");
             Assert.Equal("Icons/sword", icon.GetStoredValue(meta.FindEntities(e => e.Name == "sword").Single().Index));
         }
+
+        /// <summary>Ctrl+arrow keys move the keyboard focus from a focused cell to the cell beside it</summary>
+        [Fact]
+        public void CtrlArrowsMoveFocusBetweenCells()
+        {
+            OpenTable(3);
+            session.Run("click " + Imgui.Controls.First(c => c.Kind == "IntField").Index);
+            session.Run("key ctrl+DownArrow");
+            session.Run("show");
+            session.Run("show");
+            Assert.Equal(Imgui.Controls.Where(c => c.Kind == "IntField").ElementAt(1).Id, GUIUtility.keyboardControl);
+            session.Run("key ctrl+RightArrow");
+            session.Run("show");
+            session.Run("show");
+            Assert.Equal(Imgui.Controls.Where(c => c.Kind == "TextField" && c.Value == "t1").First().Id, GUIUtility.keyboardControl);
+        }
     }
 }
