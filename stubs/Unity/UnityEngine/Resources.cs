@@ -36,7 +36,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    var asset = LoadFile(file);
+                    var asset = UnityEditor.AssetDatabase.LoadMainAssetAtPath("Assets" + file.Substring(assets.Length).Replace('\\', '/'));
                     if (systemTypeInstance.IsInstanceOfType(asset))
                     {
                         return asset;
@@ -53,6 +53,10 @@ namespace UnityEngine
 
         internal static Object LoadFile(string file)
         {
+            if (Path.GetExtension(file) == ".prefab")
+            {
+                return new GameObject(Path.GetFileNameWithoutExtension(file));
+            }
             if (!imageExtensions.Contains(Path.GetExtension(file).ToLowerInvariant()))
             {
                 return TextAsset.FromFile(file);

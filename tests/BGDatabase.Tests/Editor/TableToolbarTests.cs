@@ -286,6 +286,65 @@ namespace BGDatabase.Tests.Editor
             Assert.Equal("Icons/sword", icon.GetStoredValue(meta.FindEntities(e => e.Name == "sword").Single().Index));
         }
 
+        /// <summary>a ScriptableObject type the scan tool fills rows from (its bgId field keeps the row's id)</summary>
+        public class Item : ScriptableObject
+        {
+            public string bgId;
+            public int count;
+        }
+
+        /// <summary>the ScriptableObjects scan adds a row per asset of the chosen type, keeps its id in the asset, then updates it</summary>
+        [Fact]
+        public void ToolsScanScriptableObjectsIntoRows()
+        {
+            OpenTable(1);
+            var sword = ScriptableObject.CreateInstance<Item>();
+            sword.name = "sword";
+            sword.count = 7;
+            UnityEditor.AssetDatabase.CreateAsset(sword, "Assets/Db/sword.asset");
+            session.Click("≡", 1);
+            session.Run("choose 11");
+            session.Set("Intersection", "Item");
+            session.Click("Apply");
+            Assert.Equal(new[] { "row0=10", "sword=7" }, meta.Select(e => e.Name + "=" + count[e.Index]));
+            Assert.Equal(meta.FindEntities(e => e.Name == "sword").Single().Id.ToString(), sword.bgId);
+
+            sword.count = 5;
+            session.Click("Delete missing entities");
+            session.Click("Apply");
+            Assert.Equal(new[] { "sword=5" }, meta.Select(e => e.Name + "=" + count[e.Index]));
+        }
+
+        /// <summary>the prefab tools: a component on each row's prefab points at the row; a prefab placed in the scene gets a row</summary>
+        [Fact]
+        public void ToolsAssignComponentToPrefabsAndScanSceneForPrefabs()
+        {
+            OpenTable(1);
+            var prefab = new BGFieldUnityPrefab(meta, "prefab");
+            var folder = Path.Combine(Application.dataPath, "Db", "Resources", "Prefabs");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "hero.prefab"), "");
+            File.WriteAllText(Path.Combine(folder, "sword.prefab"), "");
+            prefab.SetStoredValue(0, "Prefabs/hero");
+            session.Click("≡", 1);
+            session.Run("choose 9");
+            session.Click("Not set");
+            session.Run("show");
+            Pick("prefab");
+            session.Click("Apply");
+            Assert.Equal(meta.GetEntity(0), Resources.Load<GameObject>("Prefabs/hero").GetComponent<BGEntityGo>().Entity);
+            session.Run("close");
+
+            UnityEditor.PrefabUtility.InstantiatePrefab(Resources.Load<GameObject>("Prefabs/sword"));
+            session.Click("≡", 1);
+            session.Run("choose 10");
+            session.Click("Not set");
+            session.Run("show");
+            Pick("prefab");
+            session.Click("Apply");
+            Assert.Equal(new[] { "Prefabs/hero", "Prefabs/sword" }, meta.Select(e => prefab.GetStoredValue(e.Index)));
+        }
+
         /// <summary>Ctrl+arrow keys move the keyboard focus from a focused cell to the cell beside it</summary>
         [Fact]
         public void CtrlArrowsMoveFocusBetweenCells()
