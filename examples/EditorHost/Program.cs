@@ -89,6 +89,11 @@ namespace EditorHost
                     else Imgui.Drop(UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.name == objectName).Take(1).ToArray(), target);
                     Show(output);
                     return true;
+                case "import":
+                    // import PATH: reports, as Unity does, that the asset at PATH was (re)imported
+                    AssetDatabase.ImportAsset(argument);
+                    Show(output);
+                    return true;
                 case "choose":
                     Imgui.Choose(int.Parse(argument));
                     Show(output);

@@ -103,6 +103,17 @@ namespace BGDatabase.Tests.Editor
             session.Run("close");
             session.Run("close");
 
+            // a batch binder's graph row, added by dropping a scene object on its graph table: the graph is saved in the row
+            session.Run("inspect BGDataBinderBatchGo");
+            session.Run("drop BGDataBinderBatchGo " + Imgui.Controls.Last(c => c.Kind == "Box").Index);
+            session.Click("Open");
+            AddNode(session, "string literal");
+            session.Run("close");
+            var graphRow = UnityEngine.Object.FindObjectsOfType<BGDataBinderBatchGo>().Last().GraphBinders.Single();
+            Assert.Equal(3, graphRow.Graph.UnitsCount);
+            Assert.Equal(Convert.ToBase64String(graphRow.Graph.ToBytes()), graphRow.GraphContent);
+            session.Run("close");
+
             // a relation field's cell button text, as a graph: the graph edited is kept in the field's settings
             session.Click("Configuration");
             session.Click("items");

@@ -1,6 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using BansheeGz.BGDatabase;
+using UnityEditor;
+using UnityEditor.U2D;
+using UnityEngine;
+using UnityEngine.U2D;
 using UnityStandIn;
 using Xunit;
 
@@ -292,6 +297,34 @@ namespace BGDatabase.Tests.Editor
             Assert.Equal(3, row.Get<int?>("maybe"));
             Assert.Equal(UnityEngine.KeyCode.Space, row.Get<Enum>("key"));
             Assert.Equal(1.5f, row.Get<float>("weight"));
+        }
+
+        /// <summary>the text of the sprite cell of the row "first"</summary>
+        private static string SpriteCell(EditorSession session)
+        {
+            return Imgui.Controls.First(c => c.Index > session.Index("first") && c.Kind == "Button").Label;
+        }
+
+        /// <summary>a sprite cell keeps the sprite it loaded from a sprite atlas until the host reports the atlas (re)imported</summary>
+        [Fact]
+        public void SpriteAtlasCellReloadsItsSpriteWhenHostReportsAnImport()
+        {
+            var session = OpenDatabaseTab(out var items);
+            Directory.CreateDirectory(Path.Combine(Application.dataPath, "Art"));
+            File.WriteAllBytes(Path.Combine(Application.dataPath, "Art", "coin.png"), new byte[0]);
+            var coin = AssetDatabase.LoadAssetAtPath<Sprite>("Assets/Art/coin.png");
+            var atlas = new SpriteAtlas();
+            atlas.Add(new UnityEngine.Object[] { coin });
+            AssetDatabase.CreateAsset(atlas, "Assets/Db/Resources/ui.spriteatlas");
+            var location = new BGFieldUnitySprite.SpriteLocation(BGFieldUnitySprite.LocationEnum.SpriteAtlas, "ui", "coin");
+            new BGFieldUnitySprite(items, "icon").SetStoredValue(0, location.FullPath);
+            session.Click("items");
+            Assert.Equal("ui#coin", SpriteCell(session));
+            coin.name = "gem"; // renamed in the atlas: a fresh load finds no "coin"
+            session.Run("show");
+            Assert.Equal("ui#coin", SpriteCell(session));
+            session.Run("import Assets/Db/Resources/ui.spriteatlas");
+            Assert.Equal("", SpriteCell(session));
         }
     }
 }

@@ -11,6 +11,11 @@ namespace UnityEditor.U2D
             return spriteAtlas.Packables.ToArray();
         }
 
+        public static void Add(this SpriteAtlas spriteAtlas, Object[] objects)
+        {
+            spriteAtlas.Packables.AddRange(objects);
+        }
+
         public static SpriteAtlasTextureSettings GetTextureSettings(this SpriteAtlas spriteAtlas)
         {
             return new SpriteAtlasTextureSettings { filterMode = FilterMode.Bilinear };
