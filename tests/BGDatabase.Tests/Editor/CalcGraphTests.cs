@@ -91,6 +91,41 @@ namespace BGDatabase.Tests.Editor
         }
 
         [Fact]
+        public void RowSetsThePublicVariablesOfItsFieldGraphAndRevertsThem()
+        {
+            var session = new EditorSession();
+            OpenTable(session, meta => new BGFieldCalcInt(meta, "calc"));
+            session.Click("Configuration");
+            session.Click("items");
+            session.Run("click " + (session.Index("No calculation") - 1));
+            session.Run("show");
+            session.Click("Create");
+            session.Run("show");
+            session.Run("click " + (session.Index("Export") + 1));
+            AddVariable(session, "x");
+            session.Run("set " + (session.Index("x") + 2) + " True");
+            var shown = AddNode(session, "Get x (int)");
+            session.Run("connect " + Element(shown, "Value [int]\" Output") + " " + Element(shown, "Result [int]"));
+            session.Run("close");
+            session.Click("Database");
+            session.Click("items");
+
+            // row0's own value of x: only its cell changes
+            ClickCell(session, "row0");
+            session.Run("set " + (session.Index("x") + 2) + " 7");
+            session.Run("close");
+            Assert.Equal("7", CellAfter("row0").Label);
+            Assert.Equal("0", CellAfter("row1").Label);
+
+            // the encoding column's revert button gives the row the graph's value back
+            ClickCell(session, "row0");
+            session.Run("click " + (session.Index("x") + 4));
+            session.Run("close");
+            Assert.Equal("0", CellAfter("row0").Label);
+            Assert.Null(((BGFieldCalcInt) BGRepo.I["items"].GetField("calc")).GetStoredValue(0));
+        }
+
+        [Fact]
         public void BinderButtonTextAndColoringRuleOpenTheirGraphs()
         {
             var session = new EditorSession();

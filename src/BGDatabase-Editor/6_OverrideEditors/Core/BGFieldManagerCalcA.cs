@@ -245,7 +245,7 @@ namespace BansheeGz.BGDatabase.Editor
                         var newDataValue = field.GetStoredValue(entity.Index);
                         if (newDataValue == null) //re-create
                         {
-                            newDataValue = new BGFieldCalcValue(field, entity) {Graph = BGCalcGraph.NewGraph(field.ResultCode)};
+                            newDataValue = new BGFieldCalcValue(field, entity);
                             //put data
                             field.SetStoredValue(entity.Index, newDataValue);
                         }
