@@ -63,12 +63,7 @@ namespace BGDatabase.Tests.Editor
                 new BGFieldCalcInt(meta, "calc");
                 new BGFieldCalcAction(meta, "act");
             });
-            session.Click("Configuration");
-            session.Click("items");
-            session.Run("click " + (session.Index("No calculation") - 1));
-            session.Run("show");
-            session.Click("Create");
-            session.Run("show");
+            CreateFieldGraph(session);
             var shown = AddNode(session, "Count items.Field ..");
             session.Run("connect " + Element(shown, "Count [int]") + " " + Element(shown, "Result [int]"));
             session.Run("close");
@@ -95,12 +90,7 @@ namespace BGDatabase.Tests.Editor
         {
             var session = new EditorSession();
             OpenTable(session, meta => new BGFieldCalcInt(meta, "calc"));
-            session.Click("Configuration");
-            session.Click("items");
-            session.Run("click " + (session.Index("No calculation") - 1));
-            session.Run("show");
-            session.Click("Create");
-            session.Run("show");
+            CreateFieldGraph(session);
             session.Run("click " + (session.Index("Export") + 1));
             AddVariable(session, "x");
             session.Run("set " + (session.Index("x") + 2) + " True");
@@ -198,6 +188,17 @@ namespace BGDatabase.Tests.Editor
             session.Run("close");
             session.Run("menu Window/BGDatabase");
             session.Click("items");
+        }
+
+        /// <summary>the calc field's settings in the Configuration tab: a new formula, opened in the calc window</summary>
+        private static void CreateFieldGraph(EditorSession session)
+        {
+            session.Click("Configuration");
+            session.Click("items");
+            session.Run("click " + (session.Index("No calculation") - 1));
+            session.Run("show");
+            session.Click("Create");
+            session.Run("show");
         }
 
         /// <summary>clicks the button cell after the row's name</summary>
