@@ -59,7 +59,7 @@ namespace BansheeGz.BGDatabase.Editor
                     ? tableEntities.EntityFilter.Entities
                     : new List<BGEntity>(allEntities);
 
-                tableEntities.TextFilter.Filter(shownEntities);
+                shownEntities = tableEntities.TextFilter.Filter(shownEntities);
                 tableEntities.Filter(shownEntities);
                 tableEntities.EntityDeltaFilter.Filter(shownEntities);
 

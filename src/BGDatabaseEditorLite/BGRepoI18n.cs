@@ -14,7 +14,7 @@ namespace BansheeGz.BGDatabase.Editor
         public const string deselect_all = "Deselect";
         public const string t_Popup_SelectionHandling = "Selection";
         public const string EntitySelection_Info_Overall = "Selected: ";
-        public const string total = ", total: ";
+        public const string total = ", not selected: ";
         public const string not_filtered = ", displayed: ";
         public const string EntitySelection_tab_display = "Add";
         public const string EntitySelection_tab_others = "Remove";

@@ -63,7 +63,7 @@ namespace BansheeGz.BGDatabase.Editor
 
                 if (entities.Count > resultLimit)
                     if (GUILayout.Button(
-                        string.Format("Click to see all {0} matches found", resultLimit, entities.Count),
+                        string.Format("Click to see all {1} matches found", resultLimit, entities.Count),
                         BGStyle.ButtonError)) onSwitchRequest?.Invoke(this);
 
                 GUILayout.FlexibleSpace();

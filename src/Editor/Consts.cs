@@ -27,8 +27,8 @@ namespace BansheeGz.BGDatabase.Editor
         public const string lbl_Fallback_repo_file = "The database is loaded from the fallback file";
         public const string lbl_LiveUpdate_on = "Live update plugin is on";
         public const string lbl_WrongEnum_taken = "Wrong enum value is taken: ";
-        public const string _1946618874 = "Database error";
-        public const string _70029628 = "Settings error";
+        public const string _1946618874 = "Database error: {0}";
+        public const string _70029628 = "Settings error: {0}";
         public const string Error_CodeGen_Settings_Class_NotFound = "Database asset is not found";
         public const string Msg_Unsaved_changes_do_you_want_to_save = "There are unsaved changes. Do you want to save them?";
         public const string Failed_to_access_repo_Check_code_generation_tab = "Failed to access the database, check the code generation settings: {0}";

@@ -44,6 +44,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
             var sb = new StringBuilder();
             if (!defaultMode || defaultMode && entities) GenerateDbStructure(sb);
+            System.IO.File.WriteAllText(path, sb.ToString());
         }
 
 

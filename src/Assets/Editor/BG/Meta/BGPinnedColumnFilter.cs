@@ -135,6 +135,14 @@ namespace BansheeGz.BGDatabase.Editor
                 Initialize(values, columns);
             }
 
+            override protected List<BGEntityColumnReference> GetValues()
+            {
+                var all = parent.allColumns.Unpinned(new List<string>());
+                columns.Clear();
+                foreach (var id in BGSettingsEditor.Model.GetPinnedColumns(meta.Id) ?? new List<string>()) columns.AddRange(all.Where(c => c.ColumnId == id));
+                return columns;
+            }
+
             private void Swap<T>(List<T> pinned, int columnToRemove, int i )
             {
                 var value = pinned[columnToRemove];
@@ -192,9 +200,12 @@ namespace BansheeGz.BGDatabase.Editor
 
             override protected List<BGEntityColumnReference> GetValues()
             {
-                columns.Clear();
+                return Unpinned(BGSettingsEditor.Model.GetPinnedColumns(parent.meta.Id) ?? new List<string>());
+            }
 
-                var pinnedColumns = BGSettingsEditor.Model.GetPinnedColumns(parent.meta.Id) ?? new List<string>();
+            internal List<BGEntityColumnReference> Unpinned(List<string> pinnedColumns)
+            {
+                columns.Clear();
 
                 if (!IsPinned(pinnedColumns, BGEntitiesServiceColumn.Id))
                 {
