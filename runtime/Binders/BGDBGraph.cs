@@ -35,6 +35,7 @@ namespace BansheeGz.BGDatabase
             get
             {
                 if (string.IsNullOrEmpty(GraphContent)) return null;
+                if (graph != null && graphLoadedFrom != GraphContent && GraphContent == Convert.ToBase64String(graph.ToBytes())) graphLoadedFrom = GraphContent;
                 if (graph == null || graphLoadedFrom != GraphContent)
                 {
                     graph = BGCalcGraph.ExistingGraph();

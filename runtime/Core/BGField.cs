@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BansheeGz.BGDatabase
 {
@@ -35,10 +36,14 @@ namespace BansheeGz.BGDatabase
             meta.AddField(this);
         }
 
-        /// <summary>All field types</summary>
+        /// <summary>All field types: those keeping plain values before the calculated ones (calc and coded)</summary>
         public static List<Type> FieldTypes
         {
-            get { return BGUtil.GetAllSubTypes(typeof(BGField), type => type.IsPublic); }
+            get
+            {
+                return BGUtil.GetAllSubTypes(typeof(BGField), type => type.IsPublic)
+                    .OrderBy(type => typeof(BGFieldCalcI).IsAssignableFrom(type) || typeof(BGFieldCodedI).IsAssignableFrom(type)).ToList();
+            }
         }
 
         public BGMetaEntity Meta
@@ -107,10 +112,10 @@ namespace BansheeGz.BGDatabase
 
         public string CustomStringFormatterTypeAsString { get; set; }
 
-        /// <summary>Whether ToString gives a text of the field's own making (rather than the value's ToString)</summary>
+        /// <summary>Whether the field has a string formatter for its values (BGUtil.ToString shows them through it)</summary>
         public virtual bool CustomStringFormatSupported
         {
-            get { return false; }
+            get { return BGUtil.GetStringFormatterType(this) != null; }
         }
 
         /// <summary>Whether the stored value is the value itself (false for fields that store a path, an id...)</summary>

@@ -13,7 +13,7 @@ namespace BansheeGz.BGDatabase.Editor
 
         protected override string GetButtonText(BGField field, BGEntity entity, BGFieldViewContext fieldContext)
         {
-            if (field.CustomStringFormatSupported) return field.ToString(entity.Index);
+            if (field.CustomStringFormatSupported) return BGUtil.ToString(field, entity.Index);
 
             var value = ((BGFieldRect) field)[entity.Index];
             return BGUtil.Format(BGL10n.Get<BGFieldManagerRect>(BGL10n.Keys.c2601), value.x, value.y, value.width,value.height);

@@ -1,7 +1,9 @@
 namespace BansheeGz.BGDatabase
 {
-    /// <summary>Marks a class that formats values of type T for display; a field names one in CustomStringFormatterTypeAsString</summary>
+    /// <summary>Formats values of type T for display; a field names one in CustomStringFormatterTypeAsString</summary>
     public interface BGStringFormatter<T>
     {
+        /// <summary>The value as the text to show</summary>
+        string ToString(T value);
     }
 }

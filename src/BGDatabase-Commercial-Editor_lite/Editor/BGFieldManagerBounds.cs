@@ -14,7 +14,7 @@ namespace BansheeGz.BGDatabase.Editor
 
         protected override string GetButtonText(BGField field, BGEntity entity, BGFieldViewContext fieldContext)
         {
-            if (field.CustomStringFormatSupported) return field.ToString(entity.Index);
+            if (field.CustomStringFormatSupported) return BGUtil.ToString(field, entity.Index);
 
             var value = ((BGFieldBounds) field)[entity.Index];
             var center = value.center;

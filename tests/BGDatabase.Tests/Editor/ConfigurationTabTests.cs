@@ -62,6 +62,7 @@ namespace BGDatabase.Tests.Editor
         /// <summary>a user's string formatter for int values</summary>
         public class CountFormatter : BGStringFormatter<int>
         {
+            public string ToString(int value) => "#" + value;
         }
 
         private static EditorSession OpenConfiguration()

@@ -178,12 +178,15 @@ namespace BansheeGz.BGDatabase.Editor
         }
 
 
-        private void Collect(BGEditorDataBinderTargets.TargetOption to, List<BGDataBinderGoA.PathItem> list)
+        private void Collect(BGEditorDataBinderTargets.TargetOption to, BGDBA item)
         {
-            List<BGDataBinderGoA.PathItem> path = to.Path;
+            List<BGDataBinderGoA.PathItem> path = to?.Path, list = item.Path;
             list.Clear();
             if (path != null)
                 list.AddRange(path);
+            item.TargetComponent = to?.Component;
+            item.TargetFieldName = to?.Field;
+            item.IsTargetProperty = to != null && to.IsProperty;
         }
 
 
@@ -295,7 +298,7 @@ namespace BansheeGz.BGDatabase.Editor
                     notSet ? new GUIContent("<not selected>") : new GUIContent(item.TargetAsString, item.TargetAsString),
                     notSet ? BGStyle.CellButtonInvalidLB : BGStyle.CellButtonLB, options
                 ))
-                    CreateTargetOptions(item).ShowAsDropDownMenu(to => Collect(to, item.Path));
+                    CreateTargetOptions(item).ShowAsDropDownMenu(to => Collect(to, item));
             }
         }
 
