@@ -73,6 +73,12 @@ namespace BansheeGz.BGDatabase
             ReverseBindInternal();
         }
 
+        /// <summary>As the inspector tells, a binder that is not Manual binds by itself when the scene starts</summary>
+        private void Start()
+        {
+            if (SourceMethod != SourceMethodEnum.Manual) Bind();
+        }
+
         protected abstract string FindError();
 
         protected abstract void BindInternal();

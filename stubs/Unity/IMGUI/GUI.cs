@@ -1,4 +1,4 @@
-// Stand-in for Unity's API: UnityEngine.GUI, rect-based controls; each is recorded by UnityStandIn.Imgui, textures draw nothing.
+// Stand-in for Unity's API: UnityEngine.GUI, rect-based controls; each is recorded by UnityStandIn.Imgui, a drawn texture with its colour.
 using System.Collections.Generic;
 using UnityStandIn;
 
@@ -75,14 +75,20 @@ namespace UnityEngine
 
         public static void DrawTexture(Rect position, Texture image)
         {
+            DrawTexture(position, image, ScaleMode.StretchToFill);
         }
 
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
         {
+            // recorded with the colour it is drawn in: GUI.color times the texture's (its first pixel)
+            var texture = image as Texture2D;
+            var tint = texture == null ? Color.white : texture.GetPixel(0, 0);
+            Imgui.Record("Texture", image == null ? null : image.name, (color * tint).ToString(), position);
         }
 
         public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
         {
+            DrawTexture(position, image);
         }
 
         public static void SetNextControlName(string name)

@@ -9,12 +9,15 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
+        UpperLeft,
         UpperCenter,
         UpperRight,
         MiddleLeft,
         MiddleCenter,
         MiddleRight,
-        LowerCenter
+        LowerLeft,
+        LowerCenter,
+        LowerRight
     }
 
     public enum ImagePosition

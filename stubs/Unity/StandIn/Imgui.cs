@@ -202,7 +202,7 @@ namespace UnityStandIn
 
         internal static Control Record(string kind, string label, string value, Rect rect)
         {
-            var control = new Control { Index = drawn.Count, Id = kind == "Label" ? 0 : GUIUtility.GetControlID(FocusType.Passive), Kind = kind, Label = label, Value = value, Rect = rect };
+            var control = new Control { Index = drawn.Count, Id = kind == "Label" || kind == "Texture" ? 0 : GUIUtility.GetControlID(FocusType.Passive), Kind = kind, Label = label, Value = value, Rect = rect };
             control.Twin = drawn.Count(c => c.Kind == kind && c.Rect == rect);
             if (GUI.NextControlName != null)
             {
@@ -257,7 +257,16 @@ namespace UnityStandIn
             {
                 return value;
             }
-            var result = (T)Parse(text, value == null ? typeof(T) : value.GetType(), value);
+            T result;
+            try
+            {
+                result = (T)Parse(text, value == null ? typeof(T) : value.GetType(), value);
+            }
+            catch (FormatException)
+            {
+                // as in Unity, text that is not a number keeps the old value
+                return value;
+            }
             control.Value = Text(result);
             return result;
         }

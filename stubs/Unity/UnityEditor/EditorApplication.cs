@@ -37,7 +37,12 @@ namespace UnityEditor
             isPlayingOrWillChangePlaymode = play;
             playModeStateChanged?.Invoke(play ? PlayModeStateChange.ExitingEditMode : PlayModeStateChange.ExitingPlayMode);
             Application.isPlaying = play;
-            playModeStateChanged?.Invoke(play ? PlayModeStateChange.EnteredPlayMode : PlayModeStateChange.EnteredEditMode);
+            if (play)
+            {
+                GameObject.Play(() => playModeStateChanged?.Invoke(PlayModeStateChange.EnteredPlayMode));
+                return;
+            }
+            playModeStateChanged?.Invoke(PlayModeStateChange.EnteredEditMode);
         }
     }
 

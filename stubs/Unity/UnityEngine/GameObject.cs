@@ -1,7 +1,9 @@
-// Stand-in for Unity's API: UnityEngine.GameObject, a named object that keeps its components (a Transform first; no child objects).
+// Stand-in for Unity's API: UnityEngine.GameObject, a named object that keeps its components (a Transform first; no child objects);
+// in play mode its components get Awake, OnEnable and Start.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -33,7 +35,50 @@ namespace UnityEngine
             var component = (Component)Activator.CreateInstance(componentType, true);
             component.gameObject = this;
             components.Add(component);
+            if (Application.isPlaying)
+            {
+                Wake(new[] { component });
+                Send(component, "Start");
+            }
             return component;
+        }
+
+        /// <summary>as Unity does when play mode starts: Awake and OnEnable on the scene's components, then (after the callback) Start</summary>
+        internal static void Play(Action entered)
+        {
+            var all = scene.Where(gameObject => gameObject != null).SelectMany(gameObject => gameObject.components).ToList();
+            Wake(all);
+            entered();
+            foreach (var component in all)
+            {
+                Send(component, "Start");
+            }
+        }
+
+        private static void Wake(IEnumerable<Component> all)
+        {
+            foreach (var component in all)
+            {
+                Send(component, "Awake");
+                Send(component, "OnEnable");
+            }
+        }
+
+        // a message to a live, enabled component; what it throws is logged, as Unity does
+        private static void Send(Component component, string message)
+        {
+            if (component == null || component is Behaviour behaviour && !behaviour.enabled && message != "Awake")
+            {
+                return;
+            }
+            try
+            {
+                SendMessage(component, message);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
         }
 
         public T GetComponent<T>()

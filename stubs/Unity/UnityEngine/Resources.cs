@@ -36,8 +36,9 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    var asset = UnityEditor.AssetDatabase.LoadMainAssetAtPath("Assets" + file.Substring(assets.Length).Replace('\\', '/'));
-                    if (systemTypeInstance.IsInstanceOfType(asset))
+                    // as in Unity, an image asked for as a sprite gives its sprite
+                    var asset = UnityEditor.AssetDatabase.LoadAssetAtPath("Assets" + file.Substring(assets.Length).Replace('\\', '/'), systemTypeInstance);
+                    if (asset != null)
                     {
                         return asset;
                     }

@@ -86,7 +86,7 @@ namespace BGDatabase.Tests.Editor
             Assert.Equal(5, items.CountEntities);
             Assert.Equal("first", items.GetEntity(2).Name);
 
-            session.Run("click " + (session.Index("first") + 2));
+            session.Run("click " + (session.Index("first") + 3));
             Assert.Equal(4, items.CountEntities);
             Assert.Null(items.GetEntity("first"));
 

@@ -170,7 +170,7 @@ namespace BGDatabase.Tests.Editor
             session.Click("Extra");
             session.Click("≡");
             session.Click("≡");
-            session.Run("click " + (session.Index("Validation") + 1));
+            session.Run("click " + (session.Index("Validation") + 2));
             session.Run("show");
             session.Set("Search", "tra1");
             session.Click("Search", 1);
@@ -352,7 +352,9 @@ namespace BGDatabase.Tests.Editor
             session.Click("Database");
             session.Click("Extra");
             session.Click("≡");
-            Assert.Contains("IntField = 0", session.Run("show"));
+            var shown = session.Run("show");
+            Assert.Contains("IntField = 0", shown);
+            Assert.Contains("Texture = RGBA(1.000, 0.000, 0.000, 0.200)", shown);
 
             session.Click("Settings");
             session.Click("Editor");

@@ -138,7 +138,7 @@ namespace BGDatabase.Tests.Editor
         {
             OpenTable(5);
             session.Run("click " + (session.Index("Id") + 8));
-            session.Run("click " + (session.Index("Id") + 22));
+            session.Run("click " + (session.Index(meta.GetEntity(2).Id.ToString()) + 1));
             session.Click("≡", 1);
             session.Run("choose 2");
             session.Click("Select field");
