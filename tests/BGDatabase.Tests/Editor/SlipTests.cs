@@ -43,7 +43,7 @@ namespace BGDatabase.Tests.Editor
         public void SearchAnywhereCountsAllMatches()
         {
             OpenTable(4);
-            session.Run("click " + (session.Index("Validation") + 1));
+            session.Run("click " + (session.Index("Validation") + 2));
             session.Run("show");
             session.Set("Search", "row");
             session.Click("Search", 1);
