@@ -1,12 +1,14 @@
-// The example host: does Unity's part and no more. It loads the editor assembly, runs its
-// [InitializeOnLoad] static constructors, lists the [MenuItem] paths, then reads commands from standard input
-// and prints what each frame drew. It works in its current folder as the Unity project (Assets/ there).
+// The example host: does Unity's part and no more. It loads the editor assembly, compiles and loads the project's own
+// scripts (Assets/**/*.cs), runs the [InitializeOnLoad] static constructors, lists the [MenuItem] paths, then reads commands
+// from standard input and prints what each frame drew. It works in its current folder as the Unity project (Assets/ there).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using UnityEditor;
 using UnityEditor.Experimental.GraphView;
 using UnityEngine;
@@ -25,7 +27,8 @@ namespace EditorHost
         public Host()
         {
             EditorAssembly = Assembly.Load("BGDatabaseEditor");
-            foreach (var type in EditorAssembly.GetTypes())
+            var scripts = CompileScripts(Console.Out);
+            foreach (var type in EditorAssembly.GetTypes().Concat(scripts?.GetTypes() ?? Type.EmptyTypes))
             {
                 if (type.GetCustomAttribute<InitializeOnLoadAttribute>() != null) RuntimeHelpers.RunClassConstructor(type.TypeHandle);
                 foreach (var method in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -35,8 +38,36 @@ namespace EditorHost
             Windows.Tick();
         }
 
-        /// <summary>runs one command, writing what it shows to output; false on quit</summary>
+        /// <summary>as Unity does, compiles every *.cs under Assets/ against the loaded assemblies and loads the result; prints compile errors</summary>
+        public static Assembly CompileScripts(TextWriter output)
+        {
+            var files = Directory.Exists(Application.dataPath) ? Directory.GetFiles(Application.dataPath, "*.cs", SearchOption.AllDirectories) : new string[0];
+            if (files.Length == 0) return null;
+            var trees = files.Select(file => CSharpSyntaxTree.ParseText(File.ReadAllText(file), new CSharpParseOptions(LanguageVersion.CSharp9), "Assets" + file.Substring(Application.dataPath.Length)));
+            var references = ((string) AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator).Select(file => MetadataReference.CreateFromFile(file));
+            var compilation = CSharpCompilation.Create("Assembly-CSharp", trees, references, new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+            using var image = new MemoryStream();
+            var result = compilation.Emit(image);
+            foreach (var error in result.Diagnostics.Where(d => d.Severity == DiagnosticSeverity.Error)) output.WriteLine(error);
+            return result.Success ? Assembly.Load(image.ToArray()) : null;
+        }
+
+        /// <summary>runs one command, writing what it shows to output; false on quit. As Unity does, an exception is logged and the host goes on</summary>
         public bool Run(string line, TextWriter output)
+        {
+            try
+            {
+                return RunCommand(line, output);
+            }
+            catch (Exception e)
+            {
+                Imgui.Error = e is TargetInvocationException ? e.InnerException : e;
+                output.WriteLine("Exception: " + Imgui.Error);
+                return true;
+            }
+        }
+
+        private bool RunCommand(string line, TextWriter output)
         {
             var parts = line.Trim().Split(new[] { ' ' }, 2);
             var argument = parts.Length > 1 ? parts[1].Trim() : null;
@@ -45,6 +76,8 @@ namespace EditorHost
                 case "":
                     return true;
                 case "quit":
+                    // as Unity does before it closes, the editor's pending updates run (a delayed save)
+                    for (var i = 0; i < 10; i++) Windows.Tick();
                     return false;
                 case "menu":
                     if (argument == null || !Menu.TryGetValue(argument, out var method)) output.WriteLine("no menu item: " + argument);
@@ -58,12 +91,14 @@ namespace EditorHost
                     Show(output);
                     return true;
                 case "click":
-                    Imgui.Click(int.Parse(argument));
+                    // click N [right]: with the right mouse button
+                    var clickParts = argument.Split(' ');
+                    Imgui.Click(int.Parse(clickParts[0]), clickParts.Length > 1 && clickParts[1] == "right" ? 1 : 0);
                     Show(output);
                     return true;
                 case "set":
                     var setParts = argument.Split(new[] { ' ' }, 2);
-                    Imgui.Set(int.Parse(setParts[0]), setParts.Length > 1 ? setParts[1] : "");
+                    Imgui.Set(int.Parse(setParts[0]), setParts.Length > 1 ? setParts[1].Replace("\\n", "\n") : "");
                     Show(output);
                     return true;
                 case "key":
@@ -94,6 +129,32 @@ namespace EditorHost
                     AssetDatabase.ImportAsset(argument);
                     Show(output);
                     return true;
+                case "answer":
+                    // answer yes|no: what confirmations return; answer VALUE: what file and folder panels return
+                    if (argument == "yes" || argument == "no") Windows.DialogAnswer = argument == "yes";
+                    else Windows.PanelAnswer = argument ?? "";
+                    return true;
+                case "size":
+                    // size W H: resizes the top window, as dragging its edge does
+                    var size = argument.Split(' ').Select(float.Parse).ToArray();
+                    Windows.Top.position = new Rect(Windows.Top.position.x, Windows.Top.position.y, size[0], size[1]);
+                    Show(output);
+                    return true;
+                case "add":
+                    // add TYPE: Add Component on the inspected GameObject
+                    var added = FindType(argument);
+                    if (added == null) output.WriteLine("no type: " + argument);
+                    else
+                    {
+                        ((Component) inspector.target).gameObject.AddComponent(added);
+                        Show(output);
+                    }
+                    return true;
+                case "place":
+                    // place PATH: the prefab asset at PATH dragged into the scene
+                    PrefabUtility.InstantiatePrefab(AssetDatabase.LoadAssetAtPath<GameObject>(argument));
+                    Show(output);
+                    return true;
                 case "choose":
                     Imgui.Choose(int.Parse(argument));
                     Show(output);
@@ -112,7 +173,7 @@ namespace EditorHost
                     Show(output);
                     return true;
                 case "inspect":
-                    var componentType = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == argument);
+                    var componentType = FindType(argument);
                     if (componentType == null) output.WriteLine("no type: " + argument);
                     else
                     {
@@ -136,6 +197,11 @@ namespace EditorHost
                     output.WriteLine("unknown command: " + parts[0]);
                     return true;
             }
+        }
+
+        private static Type FindType(string name)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name);
         }
 
         /// <summary>acts on the top window's element tree (numbered as `elements` lists it), then lists it again</summary>
@@ -195,14 +261,23 @@ namespace EditorHost
             var shown = inspector != null && !InspectorCovered ? inspector : null;
             var window = shown == null ? Windows.Top : null;
             if (shown != null) Imgui.Frame(shown.OnInspectorGUI, new Rect(0, 0, 400, 800));
-            else if (window != null) Windows.Draw(window);
+            else if (window != null)
+            {
+                Windows.Draw(window);
+                // a popup that closed itself leaves the window below it on screen
+                if (!Windows.Open.Contains(window))
+                {
+                    Show(output);
+                    return;
+                }
+            }
             else
             {
                 output.WriteLine("no window");
                 return;
             }
             output.WriteLine("== " + (shown != null ? shown.GetType().Name : window.titleContent?.text ?? window.GetType().Name));
-            foreach (var control in Imgui.Controls) output.WriteLine(control.Index + " " + control.Kind + (string.IsNullOrEmpty(control.Label) ? "" : " [" + control.Label + "]") + (control.Value == null ? "" : " = " + control.Value));
+            foreach (var control in Imgui.Controls) output.WriteLine(control.Index + " " + control.Kind + (string.IsNullOrEmpty(control.Label) ? "" : " [" + control.Label + "]") + (control.Value == null ? "" : " = " + control.Value) + (control.Disabled ? " (disabled)" : ""));
             if (Imgui.Menu != null) output.WriteLine("menu: " + Imgui.DescribeMenu());
         }
 

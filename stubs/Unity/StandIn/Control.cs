@@ -11,6 +11,7 @@ namespace UnityStandIn
         public string Label;
         public string Value;
         public Rect Rect;
+        public bool Disabled;
         internal int Twin;
 
         public override string ToString()

@@ -22,6 +22,7 @@ namespace UnityStandIn
         private static readonly Stack<LayoutGroup> groups = new Stack<LayoutGroup>();
         private static List<Control> drawn = new List<Control>();
         private static int pendingClick = -1;
+        private static int pendingButton;
         private static int pendingSet = -1;
         private static string pendingValue;
         private static KeyCode pendingKey;
@@ -39,9 +40,11 @@ namespace UnityStandIn
         internal static Rect LastRect;
         internal static float ViewWidth = 400f;
 
-        public static void Click(int index)
+        /// <summary>a click on control `index` with mouse button `button` (0 left, 1 right)</summary>
+        public static void Click(int index, int button = 0)
         {
             pendingClick = index;
+            pendingButton = button;
         }
 
         internal static bool ClickPending
@@ -160,6 +163,7 @@ namespace UnityStandIn
             {
                 clickTarget = setTarget = null;
                 controlHeld = pendingControl = false;
+                pendingButton = 0;
                 pendingOver = -1;
             }
             Pass(onGui, area, EventType.Layout, Nowhere, KeyCode.None);
@@ -168,7 +172,7 @@ namespace UnityStandIn
 
         private static void Pass(Action onGui, Rect area, EventType type, Vector2 mouse, KeyCode key)
         {
-            Event.current = new Event { type = type, mousePosition = mouse, keyCode = key, control = controlHeld };
+            Event.current = new Event { type = type, mousePosition = mouse, keyCode = key, control = controlHeld, button = pendingButton };
             groups.Clear();
             groups.Push(new LayoutGroup(false, 0, 0, area.width, 0, 0));
             drawn = new List<Control>();
@@ -202,7 +206,7 @@ namespace UnityStandIn
 
         internal static Control Record(string kind, string label, string value, Rect rect)
         {
-            var control = new Control { Index = drawn.Count, Id = kind == "Label" ? 0 : GUIUtility.GetControlID(FocusType.Passive), Kind = kind, Label = label, Value = value, Rect = rect };
+            var control = new Control { Index = drawn.Count, Id = kind == "Label" ? 0 : GUIUtility.GetControlID(FocusType.Passive), Kind = kind, Label = label, Value = value, Rect = rect, Disabled = !GUI.enabled };
             control.Twin = drawn.Count(c => c.Kind == kind && c.Rect == rect);
             if (GUI.NextControlName != null)
             {
