@@ -261,19 +261,16 @@ namespace EditorHost
             var shown = inspector != null && !InspectorCovered ? inspector : null;
             var window = shown == null ? Windows.Top : null;
             if (shown != null) Imgui.Frame(shown.OnInspectorGUI, new Rect(0, 0, 400, 800));
-            else if (window != null)
-            {
-                Windows.Draw(window);
-                // a popup that closed itself leaves the window below it on screen
-                if (!Windows.Open.Contains(window))
-                {
-                    Show(output);
-                    return;
-                }
-            }
+            else if (window != null) Windows.Draw(window);
             else
             {
                 output.WriteLine("no window");
+                return;
+            }
+            // a popup that the frame opened is on top; one that closed itself leaves the window below it on screen
+            if (shown != null ? InspectorCovered : Windows.Top != window)
+            {
+                Show(output);
                 return;
             }
             output.WriteLine("== " + (shown != null ? shown.GetType().Name : window.titleContent?.text ?? window.GetType().Name));
