@@ -45,6 +45,7 @@ namespace UnityStandIn
         {
             pendingClick = index;
             pendingButton = button;
+            Menu = null; // a click elsewhere closes an open context menu
         }
 
         internal static bool ClickPending
