@@ -346,7 +346,23 @@ namespace BansheeGz.BGDatabase
             entity.Index = entities.Count;
             entities.Add(entity);
             id2Entity.Add(entity.Id, entity);
-            foreach (var field in fields) field.OnRowAdded();
+            for (var i = 0; i < fields.Count; i++)
+            {
+                try
+                {
+                    fields[i].OnRowAdded();
+                }
+                catch
+                {
+                    // the row fails whole: the fields that took it drop it again
+                    entities.RemoveAt(entity.Index);
+                    id2Entity.Remove(entity.Id);
+                    var order = new int[entities.Count];
+                    for (var j = 0; j < order.Length; j++) order[j] = j;
+                    for (var j = 0; j < i; j++) fields[j].OnRowsReordered(order);
+                    throw;
+                }
+            }
             context.Created?.Invoke(entity);
             repo.Events.FireDataChange(() => AnyEntityAdded?.Invoke(this, new BGEventArgsAnyEntity(entity)));
             return entity;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace BansheeGz.BGDatabase
 {
     /// <summary>A top-level table whose rows stand on their own</summary>
@@ -17,14 +20,7 @@ namespace BansheeGz.BGDatabase
             Repo.ErrorIfMetaNameIsNotUnique(name);
             var copy = Create(Repo, GetType().FullName, BGId.NewId, name, ConfigToString(), false, null, UniqueName, Singleton, EmptyName);
             copy.Comment = Comment;
-            var fieldCopies = new BGField[CountFields];
-            ForEachField(field =>
-            {
-                var fieldCopy = BGField.Create(copy, field.GetType().FullName, BGId.NewId, field.Name, field.ConfigToString(), field.System, field.Addon,
-                    field.DefaultValue, field.Required);
-                fieldCopy.Comment = field.Comment;
-                fieldCopies[field.Index] = fieldCopy;
-            });
+            var fieldCopies = CopyFields(this, copy, null);
             if (!copyRows) return copy;
             ForEachEntity(entity =>
             {
@@ -32,6 +28,34 @@ namespace BansheeGz.BGDatabase
                 foreach (var fieldCopy in fieldCopies) fieldCopy.CopyValue(GetField(fieldCopy.Name), entity.Index, entityCopy.Index);
             });
             return copy;
+        }
+
+        /// <summary>Copies the fields (but the skipped) under new ids; a nested field's copy gets a copy of its nested table</summary>
+        private static BGField[] CopyFields(BGMetaEntity from, BGMetaEntity to, Predicate<BGField> skip)
+        {
+            var copies = new List<BGField>();
+            from.ForEachField(field =>
+            {
+                if (skip != null && skip(field)) return;
+                var config = field.ConfigToString();
+                if (field is BGFieldNestedContract nested && nested.OwnerRelation != null) config = CopyNested(nested, to, config);
+                var fieldCopy = BGField.Create(to, field.GetType().FullName, BGId.NewId, field.Name, config, field.System, field.Addon,
+                    field.DefaultValue, field.Required);
+                fieldCopy.Comment = field.Comment;
+                copies.Add(fieldCopy);
+            });
+            return copies.ToArray();
+        }
+
+        /// <summary>A copy of the nested table of the field, owned by the table copy: returns the field's settings naming it</summary>
+        private static string CopyNested(BGFieldNestedContract field, BGMetaEntity owner, string config)
+        {
+            var nested = field.NestedMeta;
+            var nestedCopy = new BGMetaNested(owner.Repo, nested.DuplicateMetaName()) { Comment = nested.Comment };
+            var relation = new BGFieldRelationSingle(nestedCopy, owner.Name, owner) { OnEntityDeleteMode = BGEntityDeleteRelationMode.DeleteRelation, System = true };
+            nestedCopy.OwnerRelationId = relation.Id;
+            CopyFields(nested, nestedCopy, nestedField => nestedField is BGFieldEntityName || nestedField == field.OwnerRelation);
+            return config.Replace(nested.Id.ToString(), nestedCopy.Id.ToString()).Replace(field.OwnerRelation.Id.ToString(), relation.Id.ToString());
         }
     }
 }

@@ -40,7 +40,6 @@ namespace BansheeGz.BGDatabase
                 if (metaIds.Contains(metaId)) return;
                 var meta = view.Repo.GetMeta(metaId);
                 BGException.ThrowIf(meta == null, "View [{0}] can not map table with id [{1}]: no such table", view.Name, metaId);
-                CheckStatus(meta);
                 metaIds.Add(metaId);
                 view.Repo.Events.FireStructureChange(meta);
             }

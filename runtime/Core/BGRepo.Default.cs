@@ -23,7 +23,7 @@ namespace BansheeGz.BGDatabase
         /// <summary>Why the last load failed; null if it succeeded</summary>
         public static string DefaultRepoErrorOnLoad { get; set; }
 
-        /// <summary>If set, the next load starts with fresh DefaultEvents (no listeners)</summary>
+        /// <summary>Set on a play mode switch; a load clears it and keeps DefaultEvents with the listeners the editor attached</summary>
         public static bool DefaultRepoResetEventsOnLoad { get; set; }
 
         public static bool IsLoading { get; private set; }
@@ -58,7 +58,7 @@ namespace BansheeGz.BGDatabase
         {
             get
             {
-                if (!DefaultRepoLoaded) Load();
+                if (!DefaultRepoLoaded && !IsLoading) Load();
                 return defaultRepo;
             }
         }
@@ -67,8 +67,9 @@ namespace BansheeGz.BGDatabase
         {
             get
             {
-                // an error set while unloaded (e.g. between play modes) stands until the next load
-                if (!DefaultRepoLoaded && DefaultRepoErrorOnLoad != null) return false;
+                // an error set while unloaded stands in edit mode until the editor reloads (as it does on entering edit mode);
+                // in play mode the database loads on first use
+                if (!DefaultRepoLoaded && DefaultRepoErrorOnLoad != null && !Application.isPlaying) return false;
                 return I != null && DefaultRepoErrorOnLoad == null;
             }
         }
@@ -90,6 +91,8 @@ namespace BansheeGz.BGDatabase
             try
             {
                 var repo = new BGRepo();
+                // while it loads, BGRepo.I is this repo: formulas in it find their tables
+                defaultRepo = repo;
                 string error = null;
                 BGLoaderForRepoA loader = DefaultRepoCustomLoaderModel != null
                     ? new BGLoaderForRepoCustomModel(DefaultRepoCustomLoaderModel)
@@ -113,11 +116,7 @@ namespace BansheeGz.BGDatabase
                     repo = new BGRepo();
                 }
 
-                if (DefaultRepoResetEventsOnLoad)
-                {
-                    defaultEvents = new BGRepoEvents();
-                    DefaultRepoResetEventsOnLoad = false;
-                }
+                DefaultRepoResetEventsOnLoad = false;
                 repo.Events = defaultEvents;
                 defaultRepo = repo;
                 DefaultRepoLoader = loader;

@@ -61,7 +61,16 @@ namespace BansheeGz.BGDatabase
             var fields = new List<KeyValuePair<BGField, List<string>>>();
             for (var i = 0; i < metas.Count; i++)
             {
-                foreach (var fieldData in file.Metas[i].Fields) fields.Add(new KeyValuePair<BGField, List<string>>(ReadField(metas[i], fieldData), fieldData.Values));
+                foreach (var fieldData in file.Metas[i].Fields) fields.Add(new KeyValuePair<BGField, List<string>>(ReadField(metas[i], fieldData, false), fieldData.Values));
+            }
+
+            // settings once every field is there: a formula's units find the fields of the tables they name
+            for (var i = 0; i < metas.Count; i++)
+            {
+                foreach (var fieldData in file.Metas[i].Fields)
+                {
+                    if (!string.IsNullOrEmpty(fieldData.Config)) metas[i].GetField(BGId.Parse(fieldData.Id)).ConfigFromString(fieldData.Config);
+                }
             }
 
             for (var i = 0; i < metas.Count; i++)
@@ -133,9 +142,9 @@ namespace BansheeGz.BGDatabase
             return data;
         }
 
-        private static BGField ReadField(BGMetaEntity meta, FieldData data)
+        private static BGField ReadField(BGMetaEntity meta, FieldData data, bool withConfig = true)
         {
-            var field = BGField.Create(meta, data.Type, BGId.Parse(data.Id), data.Name, data.Config, data.System, data.Addon, data.DefaultValue, data.Required);
+            var field = BGField.Create(meta, data.Type, BGId.Parse(data.Id), data.Name, withConfig ? data.Config : null, data.System, data.Addon, data.DefaultValue, data.Required);
             field.Comment = data.Comment;
             field.UserDefinedReadonly = data.UserDefinedReadonly;
             field.CustomEditorTypeAsString = data.CustomEditorType;

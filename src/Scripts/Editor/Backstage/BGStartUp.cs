@@ -40,7 +40,7 @@ namespace BansheeGz.BGDatabase.Editor
                     break;
                 case PlayModeStateChange.ExitingEditMode:
                     BGRepoWindow.ExitingEditMode();
-                    ActionEnteredEdit();
+                    BGRepo.DefaultEvents.WithEventsDisabled(ActionEnteredEdit);
                     BGRepoCustomLocation.ClearDatabaseFromCustomLocation();
                     break;
                 case PlayModeStateChange.EnteredPlayMode:
