@@ -133,7 +133,7 @@ namespace BansheeGz.BGDatabase
         private void Awake()
         {
             var stopwatch = Stopwatch.StartNew();
-            var loaded = BGRepo.I != null && BGRepo.Ok;
+            var loaded = BGRepo.Ok;
             if (printLoadingTime) UnityEngine.Debug.Log("BGDatabase " + (loaded ? "loaded" : "failed to load") + " in " + stopwatch.ElapsedMilliseconds + " ms");
         }
 
