@@ -64,19 +64,13 @@ namespace BansheeGz.BGDatabase
                 foreach (var fieldData in file.Metas[i].Fields) fields.Add(new KeyValuePair<BGField, List<string>>(ReadField(metas[i], fieldData, false), fieldData.Values));
             }
 
-            // settings once every field is there: a formula's units find the fields of the tables they name
-            for (var i = 0; i < metas.Count; i++)
-            {
-                foreach (var fieldData in file.Metas[i].Fields)
-                {
-                    if (!string.IsNullOrEmpty(fieldData.Config)) metas[i].GetField(BGId.Parse(fieldData.Id)).ConfigFromString(fieldData.Config);
-                }
-            }
-
+            // settings once every field is there, a formula's once every row is: its units find the fields and rows they name
+            ReadFieldSettings(metas, file, false);
             for (var i = 0; i < metas.Count; i++)
             {
                 foreach (var id in file.Metas[i].Entities) metas[i].NewEntity(BGId.Parse(id));
             }
+            ReadFieldSettings(metas, file, true);
 
             foreach (var pair in fields)
             {
@@ -140,6 +134,18 @@ namespace BansheeGz.BGDatabase
             data.Values = new List<string>(field.Meta.CountEntities);
             foreach (var entity in field.Meta) data.Values.Add(field.ToString(entity.Index));
             return data;
+        }
+
+        private static void ReadFieldSettings(List<BGMetaEntity> metas, RepoData file, bool formulas)
+        {
+            for (var i = 0; i < metas.Count; i++)
+            {
+                foreach (var fieldData in file.Metas[i].Fields)
+                {
+                    var field = metas[i].GetField(BGId.Parse(fieldData.Id));
+                    if (!string.IsNullOrEmpty(fieldData.Config) && field is BGFieldCalcI == formulas) field.ConfigFromString(fieldData.Config);
+                }
+            }
         }
 
         private static BGField ReadField(BGMetaEntity meta, FieldData data, bool withConfig = true)

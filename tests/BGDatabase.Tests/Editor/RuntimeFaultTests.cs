@@ -62,6 +62,14 @@ namespace BGDatabase.Tests.Editor
             getRow.OutValues[0].Connect(get.EntityInput);
             get.FindPort(count.Id.ToString()).Connect(calc.Graph.FindUnits(unit => unit is BGCalcUnitSetResult, null)[0].InValues[0]);
             Assert.Equal(7, calc[0]);
+            // a fixed row as an input's value
+            var fixedRow = new BGFieldCalcInt(items, "fixedRow") { Graph = BGCalcGraph.NewGraph(BGCalcTypeCodeRegistry.Int) };
+            var getFixed = new BGCalcUnitDbGet();
+            getFixed.Init(parts.Id);
+            fixedRow.Graph.AddUnit(getFixed);
+            getFixed.EntityInput.DefaultValue = parts[0];
+            getFixed.FindPort(count.Id.ToString()).Connect(fixedRow.Graph.FindUnits(unit => unit is BGCalcUnitSetResult, null)[0].InValues[0]);
+            Assert.Equal(7, fixedRow[0]);
             Save(session);
 
             // the next start
@@ -70,6 +78,7 @@ namespace BGDatabase.Tests.Editor
             session.Run("menu Window/BGDatabase");
             Assert.True(BGRepo.Ok, BGRepo.DefaultRepoErrorOnLoad);
             Assert.Equal(7, ((BGFieldCalcInt)BGRepo.I["items"].GetField("calc"))[0]);
+            Assert.Equal(7, ((BGFieldCalcInt)BGRepo.I["items"].GetField("fixedRow"))[0]);
         }
 
         private static int Badges()
