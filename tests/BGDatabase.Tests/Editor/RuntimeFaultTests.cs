@@ -11,16 +11,6 @@ namespace BGDatabase.Tests.Editor
     /// <summary>Runtime faults found by use (issue 20, items 1-5)</summary>
     public class RuntimeFaultTests
     {
-        private static EditorSession Open()
-        {
-            BGEditorPrefs.RepoAutosave = false;
-            var session = new EditorSession();
-            session.Run("menu Window/BGDatabase");
-            if (session.Has("Back")) session.Click("Back");
-            session.OpenWithNewDatabase();
-            return session;
-        }
-
         private static void Save(EditorSession session)
         {
             session.Run("show");
@@ -40,7 +30,7 @@ namespace BGDatabase.Tests.Editor
         [Fact]
         public void SavedFormulaNamingTableAndRowLoadsAtNextStart()
         {
-            var session = Open();
+            var session = StartTests.OpenWithNewDatabase();
             var items = new BGMetaRow(BGRepo.I, "items");
             var calc = new BGFieldCalcInt(items, "calc") { Graph = BGCalcGraph.NewGraph(BGCalcTypeCodeRegistry.Int) };
             items.NewEntity();
@@ -89,7 +79,7 @@ namespace BGDatabase.Tests.Editor
         [Fact]
         public void PlayAndStopLeaveTheWindowAsItWas()
         {
-            var session = Open();
+            var session = StartTests.OpenWithNewDatabase();
             var items = new BGMetaRow(BGRepo.I, "items");
             new BGFieldString(items, "title") { Required = true };
             items.NewEntity().Name = "row";
@@ -120,7 +110,7 @@ namespace BGDatabase.Tests.Editor
         [Fact]
         public void NewRowWithUnparsableDefaultFailsWhole()
         {
-            var session = Open();
+            var session = StartTests.OpenWithNewDatabase();
             var items = new BGMetaRow(BGRepo.I, "items");
             new BGFieldString(items, "title");
             new BGFieldInt(items, "count") { DefaultValue = "abc" };
@@ -136,7 +126,7 @@ namespace BGDatabase.Tests.Editor
         [Fact]
         public void DuplicatedTableGetsItsOwnNestedTable()
         {
-            var session = Open();
+            var session = StartTests.OpenWithNewDatabase();
             var items = new BGMetaRow(BGRepo.I, "items");
             new BGFieldNested(items, "parts");
             new BGFieldInt(BGRepo.I["parts"], "count");
@@ -159,7 +149,7 @@ namespace BGDatabase.Tests.Editor
         [Fact]
         public void ViewMapsTableLackingItsFieldAndShowsTheProblem()
         {
-            var session = Open();
+            var session = StartTests.OpenWithNewDatabase();
             new BGMetaRow(BGRepo.I, "Parts");
             var goods = new BGMetaView(BGRepo.I, "Goods");
             new BGFieldInt(goods.DelegateMeta, "count");

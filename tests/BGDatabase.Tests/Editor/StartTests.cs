@@ -27,7 +27,7 @@ namespace BGDatabase.Tests.Editor
         private static readonly string DatabaseFile = Path.Combine(Application.dataPath, "Db", "Resources", "bansheegz_database.bytes");
 
         /// <summary>a new database from the landing page (which stays on its wizard page once a database was made in this process), autosave off</summary>
-        private static EditorSession OpenWithNewDatabase()
+        internal static EditorSession OpenWithNewDatabase()
         {
             BGEditorPrefs.RepoAutosave = false;
             var session = new EditorSession();
