@@ -128,6 +128,7 @@ namespace UnityEditor
         public static void CreateAsset(Object asset, string path)
         {
             var normalized = Normalize(path);
+            asset.name = Path.GetFileNameWithoutExtension(normalized);
             File.WriteAllText(normalized, asset.GetType().FullName + "\n" + JsonUtility.ToJson(asset));
             loaded[normalized] = new Loaded { Written = File.GetLastWriteTimeUtc(normalized), Assets = new[] { asset } };
             paths[asset] = normalized;

@@ -46,7 +46,7 @@ namespace UnityEditor
         public static void DeleteAll()
         {
             values = new Dictionary<string, object>();
-            File.Delete(file);
+            if (File.Exists(file)) File.Delete(file);
         }
 
         public static string GetString(string key)

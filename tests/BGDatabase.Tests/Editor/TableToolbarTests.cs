@@ -299,7 +299,6 @@ namespace BGDatabase.Tests.Editor
         {
             OpenTable(1);
             var sword = ScriptableObject.CreateInstance<Item>();
-            sword.name = "sword";
             sword.count = 7;
             UnityEditor.AssetDatabase.CreateAsset(sword, "Assets/Db/sword.asset");
             session.Click("≡", 1);
