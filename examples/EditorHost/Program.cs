@@ -22,6 +22,8 @@ namespace EditorHost
         public readonly Assembly EditorAssembly;
         public readonly Dictionary<string, MethodInfo> Menu = new Dictionary<string, MethodInfo>();
         private UnityEditor.Editor inspector;
+        // the editors of the components added to the inspected GameObject, drawn below its own, as Unity's inspector does
+        private readonly List<UnityEditor.Editor> addedInspectors = new List<UnityEditor.Editor>();
         private int windowsBelowInspector;
 
         public Host()
@@ -146,7 +148,7 @@ namespace EditorHost
                     if (added == null) output.WriteLine("no type: " + argument);
                     else
                     {
-                        ((Component) inspector.target).gameObject.AddComponent(added);
+                        addedInspectors.Add(Windows.Inspect(((Component) inspector.target).gameObject.AddComponent(added)));
                         Show(output);
                     }
                     return true;
@@ -178,6 +180,7 @@ namespace EditorHost
                     else
                     {
                         inspector = Windows.Inspect(componentType);
+                        addedInspectors.Clear();
                         windowsBelowInspector = Windows.Open.Count;
                         Show(output);
                     }
@@ -260,7 +263,7 @@ namespace EditorHost
             Windows.Tick();
             var shown = inspector != null && !InspectorCovered ? inspector : null;
             var window = shown == null ? Windows.Top : null;
-            if (shown != null) Imgui.Frame(shown.OnInspectorGUI, new Rect(0, 0, 400, 800));
+            if (shown != null) Imgui.Frame(() => addedInspectors.Prepend(shown).ToList().ForEach(editor => editor.OnInspectorGUI()), new Rect(0, 0, 400, 800));
             else if (window != null) Windows.Draw(window);
             else
             {

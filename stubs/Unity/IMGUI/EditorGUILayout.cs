@@ -315,7 +315,7 @@ namespace UnityEditor
             var drawer = property == null ? null : Drawers.For(property.ValueType);
             if (drawer == null)
             {
-                Imgui.Record("PropertyField", null, null, FieldRect(null, null, options));
+                Imgui.Record("PropertyField", property?.propertyPath, property == null ? null : Convert.ToString(property.GetValue()), FieldRect(null, null, options));
                 return false;
             }
             var label = new GUIContent(property.propertyPath.Substring(property.propertyPath.LastIndexOf('.') + 1));

@@ -77,8 +77,13 @@ namespace UnityStandIn
 
         public static Editor Inspect(Type componentType)
         {
-            var component = new GameObject(componentType.Name).AddComponent(componentType);
-            var editor = (Editor)Activator.CreateInstance(EditorFor(componentType) ?? typeof(Editor), true);
+            return Inspect(new GameObject(componentType.Name).AddComponent(componentType));
+        }
+
+        /// <summary>the editor of a component, drawn in the inspector</summary>
+        public static Editor Inspect(Component component)
+        {
+            var editor = (Editor)Activator.CreateInstance(EditorFor(component.GetType()) ?? typeof(Editor), true);
             editor.target = component;
             Message(editor, "OnEnable")?.Invoke();
             return editor;

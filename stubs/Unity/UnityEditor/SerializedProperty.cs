@@ -158,7 +158,7 @@ namespace UnityEditor
             return owner;
         }
 
-        private object GetValue()
+        internal object GetValue()
         {
             var owner = Owner();
             return owner == null ? null : field != null ? field.GetValue(owner) : ((IList)owner)[index];

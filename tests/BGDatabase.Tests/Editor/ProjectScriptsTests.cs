@@ -20,7 +20,7 @@ namespace BGDatabase.Tests.Editor
             Directory.Delete(folder, true);
 
             session.Run("inspect BGDataBinderRowGo");
-            session.Run("add ProjectScriptHero");
+            Assert.Contains("PropertyField [hp] = 0", session.Run("add ProjectScriptHero"));
             session.Run("set " + session.Index("Target", 1) + " ProjectScriptHero");
             Assert.Equal("ProjectScriptHero", UnityEngine.Object.FindObjectsOfType<BGDataBinderRowGo>().Last().TargetComponent.GetType().Name);
         }
