@@ -58,23 +58,23 @@ namespace BansheeGz.BGDatabase
                 metas.Add(meta);
             }
 
-            var fields = new List<KeyValuePair<BGField, List<string>>>();
+            var fields = new List<KeyValuePair<BGField, FieldData>>();
             for (var i = 0; i < metas.Count; i++)
             {
-                foreach (var fieldData in file.Metas[i].Fields) fields.Add(new KeyValuePair<BGField, List<string>>(ReadField(metas[i], fieldData, false), fieldData.Values));
+                foreach (var fieldData in file.Metas[i].Fields) fields.Add(new KeyValuePair<BGField, FieldData>(ReadField(metas[i], fieldData, false), fieldData));
             }
 
             // settings once every field is there, a formula's once every row is: its units find the fields and rows they name
-            ReadFieldSettings(metas, file, false);
+            ReadFieldSettings(fields, false);
             for (var i = 0; i < metas.Count; i++)
             {
                 foreach (var id in file.Metas[i].Entities) metas[i].NewEntity(BGId.Parse(id));
             }
-            ReadFieldSettings(metas, file, true);
+            ReadFieldSettings(fields, true);
 
             foreach (var pair in fields)
             {
-                var values = pair.Value;
+                var values = pair.Value.Values;
                 if (values == null) continue;
                 for (var row = 0; row < values.Count && row < pair.Key.Meta.CountEntities; row++) pair.Key.FromString(row, values[row]);
             }
@@ -136,15 +136,11 @@ namespace BansheeGz.BGDatabase
             return data;
         }
 
-        private static void ReadFieldSettings(List<BGMetaEntity> metas, RepoData file, bool formulas)
+        private static void ReadFieldSettings(List<KeyValuePair<BGField, FieldData>> fields, bool formulas)
         {
-            for (var i = 0; i < metas.Count; i++)
+            foreach (var pair in fields)
             {
-                foreach (var fieldData in file.Metas[i].Fields)
-                {
-                    var field = metas[i].GetField(BGId.Parse(fieldData.Id));
-                    if (!string.IsNullOrEmpty(fieldData.Config) && field is BGFieldCalcI == formulas) field.ConfigFromString(fieldData.Config);
-                }
+                if (!string.IsNullOrEmpty(pair.Value.Config) && pair.Key is BGFieldCalcI == formulas) pair.Key.ConfigFromString(pair.Value.Config);
             }
         }
 
