@@ -20,14 +20,22 @@ namespace BansheeGz.BGDatabase
             Repo.ErrorIfMetaNameIsNotUnique(name);
             var copy = Create(Repo, GetType().FullName, BGId.NewId, name, ConfigToString(), false, null, UniqueName, Singleton, EmptyName);
             copy.Comment = Comment;
-            var fieldCopies = CopyFields(this, copy, null);
+            CopyFields(this, copy, null);
             if (!copyRows) return copy;
-            ForEachEntity(entity =>
-            {
-                var entityCopy = copy.NewEntity();
-                foreach (var fieldCopy in fieldCopies) fieldCopy.CopyValue(GetField(fieldCopy.Name), entity.Index, entityCopy.Index);
-            });
+            ForEachEntity(entity => CopyRow(entity, copy.NewEntity()));
             return copy;
+        }
+
+        /// <summary>Copies the row's values to its copy; a nested field's rows are copied to the copy's nested table, owned by the row copy</summary>
+        private static void CopyRow(BGEntity entity, BGEntity entityCopy)
+        {
+            entityCopy.Meta.ForEachField(fieldCopy =>
+            {
+                if (BGMetaNested.IsNestedRelation(fieldCopy)) return;
+                var field = entity.Meta.GetField(fieldCopy.Name);
+                if (!(fieldCopy is BGFieldNestedContract nestedCopy)) fieldCopy.CopyValue(field, entity.Index, entityCopy.Index);
+                else foreach (var nested in ((BGFieldNestedContract)field)[entity.Index]) CopyRow(nested, ((BGMetaNestedContract)nestedCopy.NestedMeta).NewEntity(entityCopy));
+            });
         }
 
         /// <summary>Copies the fields (but the skipped) under new ids; a nested field's copy gets a copy of its nested table</summary>

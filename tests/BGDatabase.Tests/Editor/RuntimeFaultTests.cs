@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BGDatabase.Tests.Editor
 {
-    /// <summary>Runtime faults found by use (issue 20, items 1-5)</summary>
+    /// <summary>Runtime faults found by use (issue 20, items 1-5; issue 24, item 1)</summary>
     public class RuntimeFaultTests
     {
         private static void Save(EditorSession session)
@@ -144,6 +144,38 @@ namespace BGDatabase.Tests.Editor
             BGRepo.I["copies"].GetField("parts").Delete();
             session.Run("show");
             Assert.NotNull(((BGFieldNested)items.GetField("parts")).NestedMeta);
+        }
+
+        [Fact]
+        public void DuplicatedTableWithDataCopiesNestedRowsAtEachLevel()
+        {
+            var session = StartTests.OpenWithNewDatabase();
+            var bag = new BGMetaRow(BGRepo.I, "bag");
+            new BGFieldNested(bag, "parts");
+            var parts = (BGMetaNested)BGRepo.I["parts"];
+            new BGFieldNested(parts, "screws");
+            var pack = bag.NewEntity();
+            pack.Name = "pack";
+            parts.NewEntity(pack).Name = "strap";
+            ((BGMetaNested)BGRepo.I["screws"]).NewEntity(parts.NewEntity(pack)).Name = "pin";
+            session.Click("Configuration");
+            session.Click("bag");
+            session.Click("Tools");
+            session.Run("choose " + Imgui.DescribeMenu().Split('\n').First(line => line.EndsWith(" Duplicate")).Split(':')[0]);
+            session.Set("Name", "bag1");
+            session.Click("Yes");
+            session.Click("Duplicate");
+            Save(session);
+            session.Run("close");
+            BGRepo.DefaultRepoLoaded = false;
+            session.Run("menu Window/BGDatabase");
+
+            var copy = BGRepo.I["bag1"].GetEntity(0);
+            var copiedParts = ((BGFieldNested)copy.Meta.GetField("parts"))[0];
+            Assert.Equal(new[] { "strap", "" }, copiedParts.Select(part => part.Name ?? ""));
+            Assert.Equal(copy, ((BGMetaNested)copiedParts[0].Meta).GetOwner(copiedParts[0]));
+            Assert.Equal("pin", ((BGFieldNested)copiedParts[1].Meta.GetField("screws"))[copiedParts[1].Index].Single().Name);
+            Assert.Equal(2, BGRepo.I["parts"].CountEntities);
         }
 
         [Fact]

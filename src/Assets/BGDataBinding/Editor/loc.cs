@@ -7,7 +7,7 @@ namespace BansheeGz.BGDatabase.Editor.Bindings
         public const string Binder_Resources = "Resources";
         public const string Binder_Resources_Help = "Bind when the database is loaded";
         public const string Binder_Database = "Database";
-        public const string Binder_Database_Help = "Bind when the database is loaded and when it changes";
+        public const string Binder_Database_Help = "Bind once, with the loaded database, when the scene starts";
         public const string Binder_Manual = "Manual";
         public const string Binder_Manual_Help = "Bind only when the Bind method is called";
         public const string Binder_Manual_Warning = "The binder binds only when its Bind method is called";
