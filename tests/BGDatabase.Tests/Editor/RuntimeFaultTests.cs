@@ -27,6 +27,27 @@ namespace BGDatabase.Tests.Editor
             session.Run("menu Window/BGDatabase");
         }
 
+        /// <summary>saves and starts again: the window loads the database from its file</summary>
+        private static void Restart(EditorSession session)
+        {
+            Save(session);
+            session.Run("close");
+            BGRepo.DefaultRepoLoaded = false;
+            session.Run("menu Window/BGDatabase");
+        }
+
+        /// <summary>Configuration tab, the table's Tools > Duplicate under the name, with its data or not</summary>
+        private static void Duplicate(EditorSession session, string table, string name, bool withData)
+        {
+            session.Click("Configuration");
+            session.Click(table);
+            session.Click("Tools");
+            session.Run("choose " + Imgui.DescribeMenu().Split('\n').First(line => line.EndsWith(" Duplicate")).Split(':')[0]);
+            session.Set("Name", name);
+            if (withData) session.Click("Yes");
+            session.Click("Duplicate");
+        }
+
         [Fact]
         public void SavedFormulaNamingTableAndRowLoadsAtNextStart()
         {
@@ -60,12 +81,7 @@ namespace BGDatabase.Tests.Editor
             getFixed.EntityInput.DefaultValue = parts[0];
             getFixed.FindPort(count.Id.ToString()).Connect(fixedRow.Graph.FindUnits(unit => unit is BGCalcUnitSetResult, null)[0].InValues[0]);
             Assert.Equal(7, fixedRow[0]);
-            Save(session);
-
-            // the next start
-            session.Run("close");
-            BGRepo.DefaultRepoLoaded = false;
-            session.Run("menu Window/BGDatabase");
+            Restart(session);
             Assert.True(BGRepo.Ok, BGRepo.DefaultRepoErrorOnLoad);
             Assert.Equal(7, ((BGFieldCalcInt)BGRepo.I["items"].GetField("calc"))[0]);
             Assert.Equal(7, ((BGFieldCalcInt)BGRepo.I["items"].GetField("fixedRow"))[0]);
@@ -130,12 +146,7 @@ namespace BGDatabase.Tests.Editor
             var items = new BGMetaRow(BGRepo.I, "items");
             new BGFieldNested(items, "parts");
             new BGFieldInt(BGRepo.I["parts"], "count");
-            session.Click("Configuration");
-            session.Click("items");
-            session.Click("Tools");
-            session.Run("choose " + Imgui.DescribeMenu().Split('\n').First(line => line.EndsWith(" Duplicate")).Split(':')[0]);
-            session.Set("Name", "copies");
-            session.Click("Duplicate");
+            Duplicate(session, "items", "copies", false);
             session.Run("show");
 
             var copyNested = ((BGFieldNested)BGRepo.I["copies"].GetField("parts")).NestedMeta;
@@ -158,17 +169,8 @@ namespace BGDatabase.Tests.Editor
             pack.Name = "pack";
             parts.NewEntity(pack).Name = "strap";
             ((BGMetaNested)BGRepo.I["screws"]).NewEntity(parts.NewEntity(pack)).Name = "pin";
-            session.Click("Configuration");
-            session.Click("bag");
-            session.Click("Tools");
-            session.Run("choose " + Imgui.DescribeMenu().Split('\n').First(line => line.EndsWith(" Duplicate")).Split(':')[0]);
-            session.Set("Name", "bag1");
-            session.Click("Yes");
-            session.Click("Duplicate");
-            Save(session);
-            session.Run("close");
-            BGRepo.DefaultRepoLoaded = false;
-            session.Run("menu Window/BGDatabase");
+            Duplicate(session, "bag", "bag1", true);
+            Restart(session);
 
             var copy = BGRepo.I["bag1"].GetEntity(0);
             var copiedParts = ((BGFieldNested)copy.Meta.GetField("parts"))[0];
