@@ -25,7 +25,7 @@ namespace BansheeGz.BGDatabase
         internal override byte[] Load()
         {
             if (string.IsNullOrEmpty(BGRepo.DefaultRepoAssetPath)) return null;
-            var file = Path.Combine(Application.dataPath, "StreamingAssets", FileName);
+            var file = Path.Combine(Application.streamingAssetsPath, FileName);
             return File.Exists(file) ? File.ReadAllBytes(file) : null;
         }
     }

@@ -10,6 +10,11 @@ namespace UnityEngine
             get { return Path.Combine(Directory.GetCurrentDirectory(), "Assets"); }
         }
 
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(dataPath, "StreamingAssets"); }
+        }
+
         public static bool isPlaying { get; internal set; }
 
         public static string unityVersion
