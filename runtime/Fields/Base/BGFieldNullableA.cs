@@ -18,7 +18,7 @@ namespace BansheeGz.BGDatabase
 
         protected override T? ConvertFromString(string value)
         {
-            return BGFieldConvert.FromString<T>(value);
+            return value == null ? (T?)null : BGFieldConvert.FromString<T>(value);
         }
     }
 }
