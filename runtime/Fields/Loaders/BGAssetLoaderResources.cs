@@ -13,7 +13,7 @@ namespace BansheeGz.BGDatabase
 
         public override T[] LoadAll<T>(string path)
         {
-            return AsArray(Load<T>(path));
+            return Resources.LoadAll<T>(path);
         }
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for Unity's API: UnityEngine.Resources; Load reads from any "Resources" folder under Assets/ in the current folder.
+// Stand-in for Unity's API: UnityEngine.Resources; Load and LoadAll read from any "Resources" folder under Assets/ in the current folder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -16,15 +17,29 @@ namespace UnityEngine
 
         private static Object Load(string path, Type systemTypeInstance)
         {
+            // as in Unity, an image asked for as a sprite gives its sprite
+            return Find(path, false).Select(asset => UnityEditor.AssetDatabase.LoadAssetAtPath(asset, systemTypeInstance)).FirstOrDefault(asset => asset != null);
+        }
+
+        // as in Unity, a folder gives all its assets, a file all its sub-assets
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            return Find(path, true).SelectMany(UnityEditor.AssetDatabase.LoadAllAssetsAtPath).OfType<T>().ToArray();
+        }
+
+        private static IEnumerable<string> Find(string path, bool folderToo)
+        {
             var assets = Application.dataPath;
             if (!Directory.Exists(assets))
             {
-                return null;
+                yield break;
             }
             var folders = Directory.GetDirectories(assets, "Resources", SearchOption.AllDirectories);
             foreach (var folder in folders.OrderBy(f => f, StringComparer.Ordinal))
             {
-                var directory = Path.GetDirectoryName(Path.Combine(folder, path));
+                var asFolder = Path.Combine(folder, path);
+                var isFolder = folderToo && Directory.Exists(asFolder);
+                var directory = isFolder ? asFolder : Path.GetDirectoryName(asFolder);
                 if (!Directory.Exists(directory))
                 {
                     continue;
@@ -32,19 +47,13 @@ namespace UnityEngine
                 var wanted = Path.GetFileName(path);
                 foreach (var file in Directory.GetFiles(directory).OrderBy(f => f, StringComparer.Ordinal))
                 {
-                    if (Path.GetExtension(file) == ".meta" || Path.GetFileNameWithoutExtension(file) != wanted)
+                    if (Path.GetExtension(file) == ".meta" || !isFolder && Path.GetFileNameWithoutExtension(file) != wanted)
                     {
                         continue;
                     }
-                    // as in Unity, an image asked for as a sprite gives its sprite
-                    var asset = UnityEditor.AssetDatabase.LoadAssetAtPath("Assets" + file.Substring(assets.Length).Replace('\\', '/'), systemTypeInstance);
-                    if (asset != null)
-                    {
-                        return asset;
-                    }
+                    yield return "Assets" + file.Substring(assets.Length).Replace('\\', '/');
                 }
             }
-            return null;
         }
 
         public static Object[] FindObjectsOfTypeAll(Type type)
