@@ -260,6 +260,11 @@ namespace BGDatabase.Tests.Editor
             session.Click("Apply");
             Assert.Equal(new[] { "row0=10", "row1=9", "row2=8" }, other.Select(e => e.Name + "=" + amount[e.Index]));
             Assert.Equal(3, meta.CountEntities);
+            // the second strategy with "Move rows" off keeps the source rows
+            session.Click("+Insert New");
+            session.Click("Apply");
+            Assert.Equal(6, other.CountEntities);
+            Assert.Equal(3, meta.CountEntities);
             session.Run("close");
 
             session.Click("≡", 1);

@@ -85,7 +85,7 @@ namespace BansheeGz.BGDatabase.Editor
 				BGEditorUtility.Label(tmp.Count + " of " + (sourceMeta != null ? sourceMeta.CountEntities.ToString() : "-"));
 			});
 
-			using (BGUsingEditor.DisableGUI(copyMode.Current != 1))
+			using (BGUsingEditor.DisableGUI(copyMode.Current != 0))
 				deleteOldEntities = EditorGUILayout.Toggle(new GUIContent("Move rows (delete old ones)","UniqueString"), deleteOldEntities,BGStyle.Editor_toggle);
 
 			if (sourceMeta != null && targetMeta != null){
@@ -243,9 +243,9 @@ namespace BansheeGz.BGDatabase.Editor
 			});
 			BGEditorUtility.ExitIf(sourceEntities.Count == 0, "No entities to move/copy. Please check your filters");
 
-			var updateExisting = copyMode.Current == 1;
+			var updateExisting = copyMode.Current == 0;
 
-			var moveData = updateExisting && !deleteOldEntities;
+			var moveData = updateExisting && deleteOldEntities;
 
 			var targetEntities = new List<BGEntity>();
 			foreach (var sourceEntity in sourceEntities)
@@ -262,7 +262,7 @@ namespace BansheeGz.BGDatabase.Editor
 				for (var i = 0; i < sourceEntities.Count; i++) targetField1.CopyValue(sourceField1, sourceEntities[i].Id, sourceEntities[i].Index,targetEntities[i].Id);
 			}
 
-			if (updateExisting)
+			if (updateExisting && deleteOldEntities)
 			{
 				var deleteEntities = new List<BGEntity>(sourceEntities);
 				if (deleteChecker != null)deleteEntities.RemoveAll(delegate(BGEntity entity) { return deleteChecker.IsDeleteDisabled(entity.MetaId,entity.Id); });
