@@ -184,6 +184,7 @@ namespace BansheeGz.BGDatabase.Editor
                 var fieldBool2d = new BGFieldBool2d(meta, name);
                 fieldBool2d.DefaultRows = defaultRows;
                 fieldBool2d.DefaultColumns = defaultColumns;
+                fieldBool2d.SwapAxis = createValue;
             }
         }        
         
