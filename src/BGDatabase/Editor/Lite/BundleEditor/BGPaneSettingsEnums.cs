@@ -207,8 +207,9 @@ namespace BansheeGz.BGDatabase.Editor
                                            BGRepo.I.ForEachMeta(m => m.ForEachField(f =>
                                                                 {
 													                if (!(f is BGFieldEnumI enumFieldAbstract)) return;
-																	if (!map.TryGetValue(enumFieldAbstract.EnumType.FullName, out var result)) map.Add(enumFieldAbstract.EnumType.FullName, f.FullName);
-													                else map[enumFieldAbstract.EnumType.FullName] = result + va.apa.cS() + f.FullName;
+													                var typeKey = enumFieldAbstract.EnumTypeNullable != null ? enumFieldAbstract.EnumType.FullName : va.apa.Ve() + enumFieldAbstract.EnumTypeName + va.apa.VF();
+																	if (!map.TryGetValue(typeKey, out var result)) map.Add(typeKey, f.FullName);
+													                else map[typeKey] = result + va.apa.cS() + f.FullName;
                                                                 }));
                                            
                                            var keyValuePairs = new List<System.Tuple<string, string>>();
