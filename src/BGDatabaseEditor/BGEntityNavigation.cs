@@ -175,11 +175,11 @@ namespace BansheeGz.BGDatabase.Editor
 							() =>
 							{
 								//remove everything after target
-								for (var ii = index + 1; ii < Back.Count; ii++) AddForward(Back[ii]);
+								AddForward(table);
+								for (var ii = Back.Count - 1; ii > index; ii--) AddForward(Back[ii]);
 								for (var ii = Back.Count - 1; ii >= index; ii--) Back.RemoveAt(ii);
 
 								//set current left/right lists
-								AddForward(table);
 								Navigate(pointer);
 
 								wantRepaintList = true;
@@ -220,11 +220,11 @@ namespace BansheeGz.BGDatabase.Editor
 							() =>
 							{
 								//remove everything before target
+								AddBack(table);
 								for (var ii = 0; ii < index; ii++) AddBack(Forward[ii]);
 								for (var ii = index; ii >= 0; ii--) Forward.RemoveAt(ii);
 
 								//set current left/right lists
-								AddBack(table);
 								Navigate(pointer);
 
 								wantRepaintList = true;
