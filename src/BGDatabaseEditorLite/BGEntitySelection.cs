@@ -97,7 +97,7 @@ namespace BansheeGz.BGDatabase.Editor
                                 if (BGEditorUtility.Button(BGRepoI18n.deselect_all, 60))
                                 {
                                     selected.Clear();
-                                    Select(notSelected);
+                                    FireSelectionChangedEvent();
                                     bgPopup.Close();
                                 }
                             });

@@ -60,6 +60,11 @@ namespace BGDatabase.Tests.Editor
             session.Run("show");
             Assert.True(session.Has("Filtered by text (1), add 1 row(s)"));
             Assert.True(session.Has("Selected: 0, not selected: 5, displayed: 1"));
+            session.Click("Filtered by text (1), add 1 row(s)");
+            session.Run("click " + (session.Index("Selected:") + 6));
+            session.Run("show");
+            session.Click("Deselect");
+            Assert.Equal("0", Imgui.Controls[session.Index("Selected:") + 1].Label);
         }
 
         [Fact]
