@@ -43,7 +43,7 @@ namespace BansheeGz.BGDatabase.Editor
         public override void Execute()
         {
             var sb = new StringBuilder();
-            if (!defaultMode || defaultMode && entities) GenerateDbStructure(sb);
+            if (!defaultMode || defaultMode && ddl) GenerateDbStructure(sb);
             System.IO.File.WriteAllText(path, sb.ToString());
         }
 

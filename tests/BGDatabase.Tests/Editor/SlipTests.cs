@@ -37,6 +37,9 @@ namespace BGDatabase.Tests.Editor
             session.Run("set " + Imgui.Controls.First(c => c.Kind == "TextArea").Index + " export ddl Assets/out.sql");
             session.Click("Run");
             Assert.Equal("CREATE TABLE items", File.ReadAllText(Path.Combine(Application.dataPath, "out.sql")).Trim());
+            session.Run("set " + Imgui.Controls.First(c => c.Kind == "TextArea").Index + " export ddl Assets/ddl.sql ddl");
+            session.Click("Run");
+            Assert.Equal("CREATE TABLE items", File.ReadAllText(Path.Combine(Application.dataPath, "ddl.sql")).Trim());
         }
 
         [Fact]
