@@ -225,8 +225,8 @@ namespace BansheeGz.BGDatabase.Editor
                         BGPopup.Popup(Localization.BGCalcTypeCodeControlFactory.VectorPopup, 250, 100, drawer, null, null, null);
                         void drawer(BGPopup popup)
                         {
-                            var newValue = EditorGUILayout.Vector2Field(Localization.BGCalcTypeCodeControlFactory.XY, (Vector2) value);
-                            if (newValue.Equals((Vector2) value)) return;
+                            var newValue = EditorGUILayout.Vector2Field(Localization.BGCalcTypeCodeControlFactory.XY, value == null ? Vector2.zero : (Vector2) value);
+                            if (value != null && newValue.Equals((Vector2) value)) return;
                             setter(newValue);
                             value = newValue;
                             button.text = newValue.ToString();
@@ -245,8 +245,8 @@ namespace BansheeGz.BGDatabase.Editor
                         BGPopup.Popup(Localization.BGCalcTypeCodeControlFactory.VectorPopup, 250, 100, drawer, null, null, null);
                         void drawer(BGPopup popup)
                         {
-                            var newValue = EditorGUILayout.Vector3Field(Localization.BGCalcTypeCodeControlFactory.XY, (Vector3) value);
-                            if (newValue.Equals((Vector3) value)) return;
+                            var newValue = EditorGUILayout.Vector3Field(Localization.BGCalcTypeCodeControlFactory.XY, value == null ? Vector3.zero : (Vector3) value);
+                            if (value != null && newValue.Equals((Vector3) value)) return;
                             setter(newValue);
                             value = newValue;
                             button.text = newValue.ToString();
@@ -265,8 +265,8 @@ namespace BansheeGz.BGDatabase.Editor
                         BGPopup.Popup(Localization.BGCalcTypeCodeControlFactory.VectorPopup, 250, 100, drawer, null, null, null);
                         void drawer(BGPopup popup)
                         {
-                            var newValue = EditorGUILayout.Vector4Field(Localization.BGCalcTypeCodeControlFactory.XY, (Vector4) value);
-                            if (newValue.Equals((Vector4) value)) return;
+                            var newValue = EditorGUILayout.Vector4Field(Localization.BGCalcTypeCodeControlFactory.XY, value == null ? Vector4.zero : (Vector4) value);
+                            if (value != null && newValue.Equals((Vector4) value)) return;
                             setter(newValue);
                             value = newValue;
                             button.text = newValue.ToString();
@@ -316,7 +316,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
             var button = new Button();
 
-            button.text = value.ToString();
+            button.text = value == null ? Localization.BGCalcTypeCodeControlFactory.Empty : value.ToString();
 
             button.clickable = new Clickable(Foo);
             return button;
