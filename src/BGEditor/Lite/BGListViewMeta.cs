@@ -178,7 +178,7 @@ namespace BansheeGz.BGDatabase.Editor {
                 menu.AddDisabledItem(new GUIContent(BGResource.View_default()), on);
             else
                 menu.AddItem(new GUIContent(BGResource.View_default()), !on, () => {
-                    BGSettingsEditor.Model.MetaListViewModelActive = BGResource.Settings();
+                    BGSettingsEditor.Model.MetaListViewModelActive = null;
                     update();
                     BGSettingsEditor.FireChange();
                 });
