@@ -1461,7 +1461,7 @@ namespace BansheeGz.BGDatabase.Editor
 
                 var ratio1 = rect.width / vector2.x;
                 {
-                    return new Rect(rect.x, rect.y + (rect.height - rect.height * ratio1 * 0.5f), rect.width, rect.height * ratio1);
+                    return new Rect(rect.x, rect.y + (rect.height - rect.height * ratio1) * 0.5f, rect.width, rect.height * ratio1);
                 }
             }
 
@@ -1469,7 +1469,7 @@ namespace BansheeGz.BGDatabase.Editor
             {
                 var ratio = rect.height / vector2.y;
                 {
-                    return new Rect(rect.x + (rect.width - rect.width * ratio * 0.5f), rect.y, rect.width * ratio, rect.height);
+                    return new Rect(rect.x + (rect.width - rect.width * ratio) * 0.5f, rect.y, rect.width * ratio, rect.height);
                 }
             }
 
