@@ -47,6 +47,10 @@ namespace BGDatabase.Tests.Editor
             Assert.Equal(new[] { "name", "price" }, Enumerable.Range(0, items.CountFields).Select(i => items.GetField(i).Name).ToArray());
             Assert.Null(BGRepo.I.GetMeta("Tmp"));
 
+            session.Run("set " + Nth("TextArea") + " alter table Items\nadd icon sprite loader=BansheeGz.BGDatabase.BGAssetLoaderAssetBundle assetbundle=icons");
+            session.Click("Run");
+            Assert.Equal("icons", ((BGAssetLoaderAssetBundle)((BGFieldUnitySprite)items.GetField("icon")).AssetLoader).AssetBundle);
+
             session.Run("set " + Nth("TextArea") + " alter table Missing\nadd x int");
             shown = session.Click("Run");
             Assert.Contains("Table Missing is not found, line 1", shown);

@@ -97,12 +97,12 @@ namespace BansheeGz.BGDatabase.Editor
         {
             //if has mutch parameters, add loader
             var parameters = proto.Parameters;
-            if (parameters == null || parameters.Length <= 2) return;
+            if (parameters == null || parameters.Length == 0) return;
 
             //read parameters
             string loaderName = null;
             string assetBundle = null;
-            for (var i = 2; i < parameters.Length; i++)
+            for (var i = 0; i < parameters.Length; i++)
             {
                 var parameter = parameters[i];
                 if (string.IsNullOrEmpty(parameter)) continue;
