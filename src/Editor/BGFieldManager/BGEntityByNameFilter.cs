@@ -127,9 +127,9 @@ namespace BansheeGz.BGDatabase.Editor
         {
             if (!all) return IsSubstring(array, GetEntityName(entity));
 
-            for (var i = 0; i < meta.CountFields; i++)
+            for (var i = 0; i < entity.Meta.CountFields; i++)
             {
-                var field = meta.GetField(i);
+                var field = entity.Meta.GetField(i);
                 if (IsSubstring(array, field.ToString(entity.Index))) return true;
             }
 
@@ -142,9 +142,9 @@ namespace BansheeGz.BGDatabase.Editor
 			if (!all) return IsSubstring(GetEntityName(entity));
 
 
-			for (var i = 0; i < meta.CountFields; i++)
+			for (var i = 0; i < entity.Meta.CountFields; i++)
 			{
-				var field = meta.GetField(i);
+				var field = entity.Meta.GetField(i);
 			    if (IsSubstring(field.ToString(entity.Index))) return true;
             }
 
