@@ -109,7 +109,13 @@ namespace BansheeGz.BGDatabase.Editor
             }
 
             //Drag and drop files
-            BGEditorUtility.DragArea<Object>(rect, o => LoadAndCheck(loaderManager, control.AssetLoader, AssetDatabase.GetAssetPath(o)));
+            BGEditorUtility.DragArea<Object>(rect, o =>
+            {
+                var droppedPath = loaderManager.ResolvePath(control.AssetLoader, o);
+                LoadAndCheck(loaderManager, control.AssetLoader, droppedPath);
+                context.SetLastUpdatedFieldId(field.Id);
+                control.SetStoredValue(entity.Index, droppedPath);
+            });
 
             if (!mouseDown) return;
 
@@ -140,7 +146,12 @@ namespace BansheeGz.BGDatabase.Editor
                        //select path
                        if (BGEditorUtility.Button("Select"))
                        {
-                           loaderManager.ChosePath(control.AssetLoader, SupportedFileFormats, path => LoadAndCheck(loaderManager, control.AssetLoader, path));
+                           loaderManager.ChosePath(control.AssetLoader, SupportedFileFormats, path =>
+                           {
+                               LoadAndCheck(loaderManager, control.AssetLoader, path);
+                               context.SetLastUpdatedFieldId(field.Id);
+                               control.SetStoredValue(entity.Index, path);
+                           });
                        }
 
                        //clear
@@ -228,7 +239,6 @@ namespace BansheeGz.BGDatabase.Editor
 
         private static readonly KeyValuePair<long, string>[] dims = {
             new KeyValuePair<long,string>(1, " B"),
-            new KeyValuePair<long,string>(2, " b"),
             new KeyValuePair<long,string>(1024, " KB"),
             new KeyValuePair<long,string>(1024*1024, " MB"),
             new KeyValuePair<long,string>(1024*1024*1024, " GB"),
