@@ -50,7 +50,8 @@ namespace BansheeGz.BGDatabase.Editor
             {
                 ForEachRoot(root =>
                 {
-                    var entity = (BGMetaEntity) root.Model;
+                    var entity = root.Model as BGMetaEntity;
+                    if (entity == null) return;
                     entity.ForEachField(field =>
                     {
                         var node = new BGTreeNode<BGMetaObject>(this, field) {Parent = root};
