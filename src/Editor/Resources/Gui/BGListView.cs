@@ -217,7 +217,7 @@ namespace BansheeGz.BGDatabase.Editor
                             if (((BGListViewItemSelectable) list[tmp]).CanBeSelected(list[tmp]))
                                 break;
                             tmp--;
-                            if (tmp == -1) tmp = list.Count - 1;
+                            if (tmp == -1 && indexPrev != -1) tmp = list.Count - 1;
                         }
 
                         if (tmp != indexPrev) Selected = list[tmp];
@@ -238,7 +238,7 @@ namespace BansheeGz.BGDatabase.Editor
                             if (((BGListViewItemSelectable) list[endIndex]).CanBeSelected(list[endIndex]))
                                 break;
                             endIndex++;
-                            if (endIndex == list.Count) endIndex = 0;
+                            if (endIndex == list.Count) endIndex = indexNext == -1 ? -1 : 0;
                         }
 
                         if (endIndex != indexNext) Selected = list[endIndex];
