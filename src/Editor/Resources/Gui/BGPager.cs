@@ -82,7 +82,7 @@ namespace BansheeGz.BGDatabase.Editor
             EmptyContent = new GUIContent(BGStrings.Instance.pager_1(), BGStrings.Instance.Pager2());
             
             //if source, try to get the same page 
-            if (source != null && totalProvider() > PageSize * source.page) this.page = source.page;
+            if (source != null && totalProvider != null && totalProvider() > PageSize * source.page) this.page = source.page;
         }
 
         public override void Gui()
