@@ -137,9 +137,7 @@ namespace BansheeGz.BGDatabase.Editor
                 var fieldInfos = typeFound.GetFields(BindingFlags.Public | BindingFlags.Static);
                 foreach (var fieldInfo in fieldInfos)
                 {
-                    if (fieldInfo.FieldType.Name !=
-                        LambdaExpression.GetActionType(new Type[] { })
-                            .Name) continue;
+                    if (!typeof(BGBinaryResourceTexture).IsAssignableFrom(fieldInfo.FieldType)) continue;
                     var trResource = (BGBinaryResourceTexture) fieldInfo.GetValue(null);
 
                     //unload
