@@ -53,7 +53,7 @@ namespace BansheeGz.BGDatabase.Editor
             private readonly Dictionary<BGId, Texture2D> cache = new Dictionary<BGId, Texture2D>(); 
             public void Clear() => cache.Clear();
             public bool TryGetValue(BGId entityId, out Texture2D result) => cache.TryGetValue(entityId, out result);
-            public void Add(BGId entityId, Texture2D texture) => cache.Add(entityId, texture);
+            public void Add(BGId entityId, Texture2D texture) => cache[entityId] = texture;
         }
 
         private static Texture2D emptyValueTexture;
