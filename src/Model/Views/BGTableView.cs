@@ -69,7 +69,7 @@ namespace BansheeGz.BGDatabase.Editor
                 columns.Insert(index, column);
             }
 
-            var fieldViewContext = new BGFieldViewContext(column.GetWidth(), RowHeight, 0, 1);
+            var fieldViewContext = new BGFieldViewContext(column.Width, RowHeight, 0, 1);
             //listen to events
             if (column.SetWidth != null)
             {
@@ -679,11 +679,10 @@ namespace BansheeGz.BGDatabase.Editor
                 Gui = (row, context) =>
                 {
                     BeforeGui?.Invoke();
-                    if (!GUILayout.Button(getter(row) ?? "", styleProvider(), context.Options))
+                    if (GUILayout.Button(getter(row) ?? "", styleProvider(), context.Options))
                     {
-                        return;
+                        action(row);
                     }
-                    action(row);
                     AfterGui?.Invoke();
                 };
             }
