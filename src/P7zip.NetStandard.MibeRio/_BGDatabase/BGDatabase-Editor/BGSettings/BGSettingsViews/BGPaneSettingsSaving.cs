@@ -82,6 +82,7 @@ namespace BansheeGz.BGDatabase.Editor
             showPopupEditorOnAdd = BGEditorPrefs.ShowPopupEditorOnAdd;
             noBackwardRelationNavigation = BGEditorPrefs.NoBackwardRelationNavigation;
             multiEditor = BGEditorPrefs.MultiEditor;
+            repaintWindowInPlayMode = BGEditorPrefs.RepaintWindowInPlayMode;
 
             BGRepoWindow.InitStyles();
         }
