@@ -111,7 +111,6 @@ namespace BansheeGz.BGDatabase.Editor
 		private static readonly KeyValuePair<long, string>[] sizes =
 		{
 			new(1, "B"),
-			new(2, "W"),
 			new(1024, "KB"),
 			new(1024 * 1024, "MB"),
 			new(1024 * 1024 * 1024, "GB"),
