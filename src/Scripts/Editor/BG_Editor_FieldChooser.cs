@@ -89,7 +89,8 @@ namespace BansheeGz.BGDatabase.Editor
             if (value >= 0 && value < fieldTypes.Count)
             {
                 index = value;
-                WithManager(fieldTypes[index], manager => onAddHandler = manager.GetAddHandler());
+                WithManager(fieldTypes[index], manager => onAddHandler = manager.GetAddHandler(),
+                    () => onAddHandler = null);
             }
             else
             {
