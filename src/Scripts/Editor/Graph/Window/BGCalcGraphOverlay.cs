@@ -105,8 +105,19 @@ namespace BansheeGz.BGDatabase.Editor
                     BGEditorUtility.CatchException(() =>
                     {
                         var json = File.ReadAllText(path);
-                        graph.Clear();
-                        graph.FromJsonString(json);
+                        var backup = graph.ToBytes();
+                        try
+                        {
+                            graph.Clear();
+                            graph.FromJsonString(json);
+                        }
+                        catch
+                        {
+                            graph.Clear();
+                            graph.FromBytes(new ArraySegment<byte>(backup));
+                            graphView.Build();
+                            throw;
+                        }
                         graphView.Build();
                     }, null, null, true));
             }
