@@ -145,7 +145,7 @@ namespace BansheeGz.BGDatabase.Editor
                     if (settingsContent == null || ErrorOnLoad != null)
                     {
                         CreateFile();
-                        settingsContent = NotFound;
+                        settingsContent = string.Empty;
                         ErrorOnLoad = null;
                     }
                     else
@@ -230,7 +230,7 @@ namespace BansheeGz.BGDatabase.Editor
                         settingPath = System.IO.Path.ChangeExtension(System.IO.Path.Combine(Application.dataPath, settingsFile), EditorConstants.SettingsExtension);
                         if (!File.Exists(settingPath))
                         {
-                            File.WriteAllText(settingPath, NotFound);
+                            File.WriteAllText(settingPath, string.Empty);
                             AssetDatabase.ImportAsset(System.IO.Path.Combine(EditorConstants.AssetsFolder, System.IO.Path.ChangeExtension(settingsFile, EditorConstants.SettingsExtension)));
                         }
                     }
@@ -407,7 +407,7 @@ namespace BansheeGz.BGDatabase.Editor
                 Directory.CreateDirectory(parentPath);
             }
             
-            File.WriteAllText(GetSettingsFilePath(), NotFound);
+            File.WriteAllText(GetSettingsFilePath(), string.Empty);
             Load();
         }
 
