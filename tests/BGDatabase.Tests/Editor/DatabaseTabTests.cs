@@ -248,8 +248,10 @@ namespace BGDatabase.Tests.Editor
             new BGFieldIntNullable(edit, "maybe");
             new BGFieldEnum(edit, "key", typeof(UnityEngine.KeyCode));
             new BGFieldFloat(edit, "weight");
+            var many = new BGFieldRelationMultiple(edit, "many", items);
             var row = edit.NewEntity();
             row.Set(edit.GetField("list"), new System.Collections.Generic.List<int> { 1, 2 });
+            many[row.Index] = new System.Collections.Generic.List<BGEntity> { items.GetEntity("first") };
             session.Click("Configuration");
             session.Click("Database");
             Windows.Top.position = new UnityEngine.Rect(0, 0, 40000, 600);
@@ -282,6 +284,13 @@ namespace BGDatabase.Tests.Editor
             session.Set("2", "7");
             session.Run("click " + (session.Index("1") - 1));
             Assert.Equal(new System.Collections.Generic.List<int> { 7 }, row.Get<System.Collections.Generic.List<int>>("list"));
+            session.Run("close");
+
+            // a left click on a related row keeps it
+            session.Click("{1 Selected} first");
+            session.Run("show");
+            session.Click("first");
+            Assert.Single(many[row.Index]);
             session.Run("close");
 
             session.Click("Not set");

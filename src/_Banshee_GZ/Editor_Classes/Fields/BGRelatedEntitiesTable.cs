@@ -229,7 +229,7 @@ namespace BansheeGz.BGDatabase.Editor
             var rect = context.LastRect;
             if (selection.IsSelected(entity)) GUI.DrawTextureWithTexCoords(context.LastRect, BGTableEntityRowHighlighter.SelectedTexture, new Rect(0, 0, 1, 1));
 
-            if (Event.current.type != EventType.MouseDown || !rect.Contains(Event.current.mousePosition)) return;
+            if (Event.current.type != EventType.MouseDown || Event.current.button != 1 || !rect.Contains(Event.current.mousePosition)) return;
 
             //right click interceptor
             if (RightClickInterceptor?.Invoke(entity) ?? false) return;
