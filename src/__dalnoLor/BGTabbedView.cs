@@ -223,6 +223,7 @@ namespace BansheeGz.BGDatabase.Editor
             options = optionsNew;
             Options_old = optionsOldNew;
             views = viewsNew;
+            if (selectedTabIndex >= views.Length && views.Length > 0) selectedTabIndex = views.Length - 1;
         }
     }
 }
