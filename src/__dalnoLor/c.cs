@@ -41,7 +41,7 @@ namespace BansheeGz.BGDatabase.Editor
 
         public override void Clear()
         {
-            selected.Length = 0;
+            selected.SetAll(false);
         }
 
         public override bool Add(object obj)
