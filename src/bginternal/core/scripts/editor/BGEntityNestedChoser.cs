@@ -62,16 +62,18 @@ namespace BansheeGz.BGDatabase.Editor
             if (flat)
             {
                 var selected = node?.Selected;
+                var filter = node?.Filter;
                 node = null;
-                nodeFlat = new NodeFlat(meta, OnNodeSelect, OnNodeNonFlat);
+                nodeFlat = new NodeFlat(meta, OnNodeSelect, OnNodeNonFlat) {Filter = filter};
                 if (!ReferenceEquals(selected, null))
                     nodeFlat.Selected = selected;
             }
             else
             {
                 var selected = nodeFlat?.Selected;
+                var filter = nodeFlat?.Filter;
                 nodeFlat = null;
-                node = new NodeTree(meta, OnNodeSelect, OnNodeFlat);
+                node = new NodeTree(meta, OnNodeSelect, OnNodeFlat) {Filter = filter};
                 if (!ReferenceEquals(selected, null))
                     node.Selected = selected;
             }
@@ -383,7 +385,7 @@ namespace BansheeGz.BGDatabase.Editor
             private List<BGEntity> Provider0()
             {
                 var list = metaPath[0].EntitiesToList(all);
-                if (Filter != null) list = list.Where(entity => Filter(entity)).ToList();
+                if (Filter != null && level == metaPath.Count - 1) list = list.Where(entity => Filter(entity)).ToList();
                 return pager.Filter(list);
             }
 
@@ -391,7 +393,7 @@ namespace BansheeGz.BGDatabase.Editor
             private List<BGEntity> ProviderNested()
             {
                 var list = ((BGMetaNestedContract) metaPath[level]).GetNested(entityPath[level - 1]);
-                if (Filter != null) list = list.Where(entity => Filter(entity)).ToList();
+                if (Filter != null && level == metaPath.Count - 1) list = list.Where(entity => Filter(entity)).ToList();
                 return pager.Filter(list);
             }
         }
