@@ -38,14 +38,14 @@ namespace BansheeGz.BGDatabase.Editor
 
             if (GUI.Button(pos, entity == null ? BGDatabaseLocalization.NotActive : BGEditorUtility.GetEntityName(entity), entity == null ? BGStyle.ButtonError : BGStyle.Button))
             {
-                BGMetaManagerA.GetManager(meta.GetType()).ChoseObject(meta, entity => BGEntityReferenceDrawer.SetReference(field, entity));
+                if (meta != null) BGMetaManagerA.GetManager(meta.GetType()).ChoseObject(meta, entity => BGEntityReferenceDrawer.SetReference(field, entity));
             }
 
             var enabled = GUI.enabled;
 
             GUI.enabled = true;
 
-            BGEntityDragNDrop.DragArea(GUILayoutUtility.GetLastRect(), dropped =>
+            BGEntityDragNDrop.DragArea(pos, dropped =>
             {
                 if (meta == null || meta.Id != dropped.MetaId)
                 {
