@@ -93,17 +93,9 @@ namespace BansheeGz.BGDatabase.Editor
             set
             {
                 if (parent == value) return;
-                if (parent != null && parent.Children != null)
-                    parent.Children.Remove(this);
-                parent = value;
-                if (parent == null) return;
-
-                //remove from roots
-                if (Tree.Roots.Contains(this))
-                    Tree.Roots.Remove(this);
 
                 //forbid setting parent, which could create circular references
-                var p = parent;
+                var p = value;
                 var level = 0;
                 while (p != null)
                 {
@@ -112,6 +104,15 @@ namespace BansheeGz.BGDatabase.Editor
                     p = p.Parent;
                     level++;
                 }
+
+                if (parent != null && parent.Children != null)
+                    parent.Children.Remove(this);
+                parent = value;
+                if (parent == null) return;
+
+                //remove from roots
+                if (Tree.Roots.Contains(this))
+                    Tree.Roots.Remove(this);
 
                 //set our node to this
                 var parentP = parent;
@@ -223,7 +224,7 @@ namespace BansheeGz.BGDatabase.Editor
             var count = 0;
             foreach (var childNode in ch)
             {
-                if (!childNode.Collapsed) count++;
+                count++;
                 count += VisibleChildrenCountI(childNode);
             }
 
