@@ -65,12 +65,12 @@ namespace BansheeGz.BGDatabase.Editor
 						if (BGEntityNavigation.OnNavigationButtonPressed(entity, BGEntityNavigation.EffectOrigin.RefField))
 							return;
 						
-						BGMetaManagerA.GetManager(meta.GetType()).ChoseObject(meta, entity1 => SetReference(entityProp, entity1));
+						if (meta != null) BGMetaManagerA.GetManager(meta.GetType()).ChoseObject(meta, entity1 => SetReference(entityProp, entity1));
 					}
 
 					var enabled = GUI.enabled;
 					GUI.enabled = true;
-					BGEntityDragNDrop.DragArea(GUILayoutUtility.GetLastRect(), entity1 =>
+					BGEntityDragNDrop.DragArea(buttonRect, entity1 =>
 					{
 						if (meta == null || meta.Id != entity1.MetaId)
 						{
