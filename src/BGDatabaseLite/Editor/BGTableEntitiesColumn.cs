@@ -45,7 +45,7 @@ namespace BansheeGz.BGDatabase.Editor
 
 			this.column = column;
 
-			context = new BGFieldViewContext(column.GetWidth(), BGTableEntitiesRenderer.GetRowHeight(meta.Id), 0, 1);
+			context = new BGFieldViewContext(column.Width, BGTableEntitiesRenderer.GetRowHeight(meta.Id), 0, 1);
 
 			if (column.SetWidth != null)
 			{

@@ -384,7 +384,7 @@ namespace BansheeGz.BGDatabase.Editor
 				var width = 0;
 				foreach (var column in pinnedColumns)
 				{
-					width += (int) column.column.GetWidth();
+					width += (int) column.column.Width;
 				}
 				return width;
 			}

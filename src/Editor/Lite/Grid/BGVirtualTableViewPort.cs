@@ -52,7 +52,7 @@ namespace BansheeGz.BGDatabase.Editor
             //second iteration - we know width of pinned columns
             pinnedWidth = 0;
             if (pinnedColumns.Count > 0)
-                foreach (var w in pinnedColumns.Select(a => a.column.GetWidth()))
+                foreach (var w in pinnedColumns.Select(a => a.column.Width))
                 {
                     pinnedWidth += w;
                     viewPortWidth -= w;
