@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BGDatabase.Tests.Editor
 {
-    /// <summary>Runtime faults found by use (issue 20, items 1-5; issue 24, item 1)</summary>
+    /// <summary>Runtime faults found by use</summary>
     public class RuntimeFaultTests
     {
         private static void Save(EditorSession session)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace BGDatabase.Tests.Editor
 {
-    /// <summary>Jobs a new user tried from the host that went wrong in the runtime (issue 20, items 6-10)</summary>
+    /// <summary>Jobs a new user tried from the host that went wrong in the runtime</summary>
     public class UseFaultTests
     {
         /// <summary>a user's component the batch binder writes to</summary>
