@@ -291,7 +291,7 @@ namespace BansheeGz.BGDatabase.Editor
         protected readonly BGEntityColumnRenderer renderer;
         protected readonly BGEntityViewContext entityContext;
         private readonly BGTableShortCutsController shortCutsController;
-        private readonly bool rendererEditable;
+        private readonly bool rendererReadOnly;
         private readonly BGKeyboardNavigationHolder keyboardNavigationHolder;
         private readonly BGCustomCellRenderer customRenderer;
         private readonly bool entityIdCustomRendererOn;
@@ -309,7 +309,7 @@ namespace BansheeGz.BGDatabase.Editor
             {
                 if (renderer.CanReceiveKeyboardFocus)
                     keyboardNavigationHolder.KeyboardNavigation?.Before(field, row);
-                using (BGUsingEditor.DisableGUI(rendererEditable))
+                using (BGUsingEditor.DisableGUI(rendererReadOnly))
                 {
                     renderer.Edit(entityContext, field, row, context);
                 }

@@ -16,7 +16,7 @@ namespace BansheeGz.BGDatabase.Editor
             columnId = field.Id.ToString();
             renderer = BGEntityColumnRendererProvider.GetRenderer(new BGEntityColumnRendererProvider.GetRendererRequest {Field = field}) ?? editor;
             //system fields are read only, except the entity name (as BGColumnDelta shows them)
-            rendererEditable = field.System && !(field is BGFieldEntityNameContract);
+            rendererReadOnly = field.System && !(field is BGFieldEntityNameContract);
             UseGuiMethod = true;
         }
     }
