@@ -158,7 +158,7 @@ namespace BansheeGz.BGDatabase.Editor
         {
             private int defaultRows = 1;
             private int defaultColumns = 1;
-            private bool createValue;
+            private bool swapAxis;
             
             public override void OnGui(BGMetaEntity meta, Type fieldType)
             {
@@ -174,8 +174,8 @@ namespace BansheeGz.BGDatabase.Editor
                 );
                 BGEditorUtility.EditorToggle(
                     new GUIContent(BGL.eng.rD(), BGL.eng.rd()), 
-                    createValue, 
-                    value => createValue = value
+                    swapAxis, 
+                    value => swapAxis = value
                 );
             }
 
@@ -184,7 +184,7 @@ namespace BansheeGz.BGDatabase.Editor
                 var fieldBool2d = new BGFieldBool2d(meta, name);
                 fieldBool2d.DefaultRows = defaultRows;
                 fieldBool2d.DefaultColumns = defaultColumns;
-                fieldBool2d.SwapAxis = createValue;
+                fieldBool2d.SwapAxis = swapAxis;
             }
         }        
         
