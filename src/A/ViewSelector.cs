@@ -5,13 +5,13 @@ using va;
 
 namespace A
 {
-	internal class MetaSelector : d<BGMetaEntity>
+	internal class ViewSelector : SelectorA<BGMetaView>
 	{
-		private static string GetName(BGMetaEntity meta)
+		private static string GetName(BGMetaView view)
 		{
-			if (meta != null)
+			if (view != null)
 			{
-				return meta.Name;
+				return view.Name;
 			}
 			return apa.cC();
 		}
@@ -29,6 +29,6 @@ namespace A
 			base.Gui();
 		}
 
-		private readonly FilterField<BGMetaEntity> filter;
+		private readonly FilterField<BGMetaView> filter;
 	}
 }

@@ -4,9 +4,9 @@ using BansheeGz.BGDatabase.Editor;
 namespace A
 {
     /// <summary>Base of the selectors of this namespace: a list view shown in a popup (see BGListViewFieldBase); the subclass fills Provider</summary>
-    internal abstract class d<T> : BGListViewFieldBase<T>
+    internal abstract class SelectorA<T> : BGListViewFieldBase<T>
     {
-        protected d() : base(null, () => new List<T>(), default)
+        protected SelectorA() : base(null, () => new List<T>(), default)
         {
         }
     }

@@ -6,7 +6,7 @@ using va;
 
 namespace A
 {
-	internal class TypeSelector : d<Type>
+	internal class TypeSelector : SelectorA<Type>
 	{
 		private static string GetTypeName(Type type)
 		{
