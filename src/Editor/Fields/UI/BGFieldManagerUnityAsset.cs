@@ -109,13 +109,15 @@ namespace BansheeGz.BGDatabase.Editor
             }
 
             //Drag and drop files
-            BGEditorUtility.DragArea<Object>(rect, o =>
+            BGEditorUtility.DragArea<Object>(rect, o => AssignPath(loaderManager.ResolvePath(control.AssetLoader, o)));
+
+            //checks the path can be loaded, then stores it as the cell's value
+            void AssignPath(string path)
             {
-                var droppedPath = loaderManager.ResolvePath(control.AssetLoader, o);
-                LoadAndCheck(loaderManager, control.AssetLoader, droppedPath);
+                LoadAndCheck(loaderManager, control.AssetLoader, path);
                 context.SetLastUpdatedFieldId(field.Id);
-                control.SetStoredValue(entity.Index, droppedPath);
-            });
+                control.SetStoredValue(entity.Index, path);
+            }
 
             if (!mouseDown) return;
 
@@ -146,12 +148,7 @@ namespace BansheeGz.BGDatabase.Editor
                        //select path
                        if (BGEditorUtility.Button("Select"))
                        {
-                           loaderManager.ChosePath(control.AssetLoader, SupportedFileFormats, path =>
-                           {
-                               LoadAndCheck(loaderManager, control.AssetLoader, path);
-                               context.SetLastUpdatedFieldId(field.Id);
-                               control.SetStoredValue(entity.Index, path);
-                           });
+                           loaderManager.ChosePath(control.AssetLoader, SupportedFileFormats, AssignPath);
                        }
 
                        //clear
