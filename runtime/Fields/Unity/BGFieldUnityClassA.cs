@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace BansheeGz.BGDatabase
@@ -13,14 +14,21 @@ namespace BansheeGz.BGDatabase
         {
         }
 
+        /// <summary>Unity's JSON writer keeps these native-backed values only as a field of a serializable class, not at the top level</summary>
+        [Serializable]
+        private class Holder
+        {
+            public T Value;
+        }
+
         protected override string ConvertToString(T value)
         {
-            return JsonUtility.ToJson(value);
+            return JsonUtility.ToJson(new Holder { Value = value });
         }
 
         protected override T ConvertFromString(string value)
         {
-            return string.IsNullOrEmpty(value) ? new T() : JsonUtility.FromJson<T>(value);
+            return string.IsNullOrEmpty(value) ? new T() : JsonUtility.FromJson<Holder>(value)?.Value ?? new T();
         }
     }
 }

@@ -438,10 +438,10 @@ namespace BansheeGz.BGDatabase.Editor
             if (graph != null)
             {
                 if (!BGEditorDataBinderGraphGo.ConfirmSetResultRemoval(graph, DataBinder)) return;
-                
-                Undo.RecordObject(DataBinder, "BGEditorDataBinderComponentsGo: Change Return type");
-                DataBinder.GraphTypeCode = TypeOptions[newVal].TypeCode;
             }
+                
+            Undo.RecordObject(DataBinder, "BGEditorDataBinderComponentsGo: Change Return type");
+            DataBinder.GraphTypeCode = TypeOptions[newVal].TypeCode;
         }
         
         

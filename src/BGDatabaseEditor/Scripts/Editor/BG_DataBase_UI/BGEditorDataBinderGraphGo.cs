@@ -136,11 +136,11 @@ namespace BansheeGz.BGDatabase.Editor
                     if (graph != null)
                     {
                         if (!ConfirmSetResultRemoval(graph, graphBinder)) return;
-
-                        Undo.RecordObject(graphBinder, apa.Hz());
-                        graphBinder.TypeCode = TypeOptions[index].TypeCode;
-                        ClearTarget();
                     }
+
+                    Undo.RecordObject(graphBinder, apa.Hz());
+                    graphBinder.TypeCode = TypeOptions[index].TypeCode;
+                    ClearTarget();
                 }
             });
             BGEditorUtility.Horizontal(delegate
